@@ -1,0 +1,25 @@
+using FenroRio.Services;
+using FenroRio.Services.Notification;
+using System;
+using FenroRio.Helpers;
+using FenroRio.Services.NativeApiAccess;
+
+namespace FenroRio.Core
+{
+    public class FenroRioServiceExt
+    {
+        /// <summary>
+        /// Shared mutable static field; it must be set before CreateServiceClientForApp runs to
+        /// take effect.
+        /// </summary>
+        public static FenroRioServiceAccess.EnvironmentsTypes CurrentEnvironment = FenroRioServiceAccess.EnvironmentsTypes.DEVELOPMENT;
+
+        public static FenroRioServiceClient CreateServiceClientForApp(string appId, string appSecret, string naylahClientId)
+        {
+            // The custom URI is a static setting that applies to every client created afterwards.
+            FenroRioServiceAccess.FenroRioServiceCustomUri = new Uri("http://192.168.18.39:3000/fenrorio/");
+
+            return FenroRioServiceClient.Create(CurrentEnvironment, appId, appSecret, naylahClientId);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace FenroRio.ViewModels
+{
+    /// <summary>
+    /// The action to take when leaving the financial request screen.
+    /// </summary>
+    public enum FinancialRequestTypeNavigate
+    {
+        NavigateToPayment,
+        CloseFinancialRequest,
+        SendWhatsApp,
+        TrackOrder
+    }
+}

@@ -1,0 +1,11 @@
+namespace FenroRio.ViewModels
+{
+    /// <summary>
+    /// Selects the lead screen mode.
+    /// </summary>
+    public enum LeadViewModelType
+    {
+        Default,
+        SendWhatsApp
+    }
+}
