@@ -1,0 +1,20 @@
+using System.Globalization;
+using FenroRio.Converters;
+using Xunit;
+
+namespace FenroRio.Tests
+{
+	// Rules that the price and fee entries rest on (J27 item price, J29 delivery fees).
+	public class ConverterRuleTests
+	{
+		[Theory]
+		[InlineData("R$ 12,34", 12.34)]
+		[InlineData("", 0)]
+		[InlineData("99999999999999999999", 0)]
+		public void TypedPriceIsReadAsCents(string typed, double expected)
+		{
+			var value = new ValueFormatAsCurrencyConverter().ConvertBack(typed, typeof(decimal), null, CultureInfo.InvariantCulture);
+			Assert.Equal((decimal)expected, value);
+		}
+	}
+}
