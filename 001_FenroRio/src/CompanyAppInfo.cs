@@ -41,7 +41,18 @@ namespace FenroRio
             LorreTo,
             MelveRo,
             NorbeVel,
-            BrariTor
+            BrariTor,
+            SocialClub,
+            AluguelPizzaiolo,
+            PrimeApp,
+            Selridor,
+            One,
+            GalleTia,
+            FENLARIA_DEV,
+            FENLARIA_PROD,
+            Zallevia,
+            CompanyApp1,
+            CompanyApp6
         }
 
         public static CompanyApp CompanyAppSelected = CompanyApp.zenrofen;

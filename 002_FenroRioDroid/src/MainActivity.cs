@@ -116,7 +116,7 @@ namespace FenroRio.Droid
             MobileBarcodeScanner.Initialize(Application);
 
             //Xamarin Essentials Initialization
-            Platform.Init(this, bundle);
+            Xamarin.Essentials.Platform.Init(this, bundle);
 
             // App Center Crash Analytics and more 
             AppCenter.Start("<APP_CENTER_APP_SECRET>",
@@ -216,9 +216,9 @@ namespace FenroRio.Droid
                     return;
                 }
 
-                Theme theme = await DependencyService.Get<IEnvironment>().GetOperatingSystemTheme();
+                FenroRio.Services.UI.Theme theme = await DependencyService.Get<IEnvironment>().GetOperatingSystemTheme();
 
-                PreferenceService.IsDarkMode = theme == Theme.Dark;
+                PreferenceService.IsDarkMode = theme == FenroRio.Services.UI.Theme.Dark;
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Splat;
 using System;
 using System.Collections;
 using System.Collections.Generic;

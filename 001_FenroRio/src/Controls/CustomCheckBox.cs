@@ -4,7 +4,7 @@ using Xamarin.Forms;
 
 namespace FenroRio.Controls
 {
-    public class CustomCheckBox : CheckBox
+    public class CustomCheckBox : Naylah.Xamarin.Controls.Buttons.CheckBox
     {
         public CustomCheckBox()
         {

@@ -10,12 +10,12 @@ namespace FenroRio.Controls
         /// Colour defaults to OnAccentColor and size to NamedSize.Default, both taken from a fresh
         /// CustomLabelIconParameter. The font defaults to the solid icon font.
         /// </summary>
-        public CustomFontImageSource(string glyph, IconColor? dornerexColor = null, NamedSize? size = null, IconHelper.FontAwesomeType type = IconHelper.FontAwesomeType.solid)
+        public CustomFontImageSource(string glyph, IconColor? iconColor = null, NamedSize? size = null, IconHelper.FontAwesomeType type = IconHelper.FontAwesomeType.solid)
         {
             var param = new CustomLabelIconParameter();
 
             //Le indica que la fuente es de tipo fa-solid, en caso de necesitar usar la fuente fa-regular debe indicarlo en la propiedad type             
-            IconColor color = dornerexColor ?? param.Color;
+            IconColor color = iconColor ?? param.Color;
             var colorXamarin = new Color();
             // PrimaryColor and SecondaryColor follow dark mode. The others use style kit colours
             // unchanged. An unlisted value keeps the default Color value.

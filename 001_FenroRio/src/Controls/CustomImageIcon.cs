@@ -9,10 +9,10 @@ namespace FenroRio.Controls
         /// <summary>
         /// Icono de fuente
         /// </summary>
-        public CustomImageIcon(string glyph = "", IconColor? dornerexColor = null, NamedSize? size = null)
+        public CustomImageIcon(string glyph = "", IconColor? iconColor = null, NamedSize? size = null)
         {
             // This form always uses the solid icon font.
-            Source = new CustomFontImageSource(glyph, dornerexColor, size, type: IconHelper.FontAwesomeType.solid);
+            Source = new CustomFontImageSource(glyph, iconColor, size, type: IconHelper.FontAwesomeType.solid);
         }
 
         public CustomImageIcon(CustomFontImageSource fontImageSource)
@@ -27,7 +27,7 @@ namespace FenroRio.Controls
         {
             // The brand icon font is used only when options are given and IsBrand is set;
             // otherwise the solid font is used.
-            var fontAwesomeType = options != null ? options.IsBrand ? IconHelper.FontAwesomeType.brands : IconHelper.FontAwesomeType.solid : IconHelper.FontAwesomeType.solid;
+            var fontAwesomeType = options != null ? options.IsBrand ? IconHelper.FontAwesomeType.brand : IconHelper.FontAwesomeType.solid : IconHelper.FontAwesomeType.solid;
             var param = options ?? new CustomLabelIconParameter();
             Source = new CustomFontImageSource(text, param.Color, param.Size, fontAwesomeType);
         }

@@ -33,5 +33,23 @@ namespace FenroRio.Controls
                 CharMaxLength = maxLength;
             }
         }
+
+        public enum ImageType { None }
+
+        public CustomSfTextInputLayout(InputView inputView, string hind, ImageType imageType) : this(inputView, hind) { }
+
+        public CustomSfTextInputLayout(InputView inputView, string hind, TextInputLayoutType layoutType) : this(inputView, hind) { }
+
+        public CustomSfTextInputLayout(InputView inputView, string hind, ContainerType containerType) : this(inputView, hind)
+        {
+            ContainerType = containerType;
+        }
+
+        public Entry InnerElement => InputView as Entry;
     }
+
+    /// <summary>
+    /// OutlinedFullWidth: outlined box filling the row, which is the layout's default.
+    /// </summary>
+    public enum TextInputLayoutType { OutlinedFullWidth }
 }

@@ -52,7 +52,7 @@ namespace FenroRio.Controls
                 { MaxLines = 1 };
                 labelPrice.SetBinding(CustomLabel.TextProperty, Binding.Create<FinancialRequestItem>(x => x.Price.FinalPricePresentation));
 
-                var customImage = new CustomImageWithLoading(width: 50, height: 50, verticalOptions: true, aspectFit: Aspect.AspectFill);
+                var customImage = new CustomImageWithLoading(widthRequest: 50, heightRequest: 50, aspect: Aspect.AspectFill);
                 customImage.CustomCachedImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, Binding.Create<FinancialRequestItem>(o => o.MediaImageData.WideImageUri));
                 // The image is hidden when there is no wide image URI, so no blank box is left.
                 customImage.CustomCachedImage.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialRequestItem>(o => o.MediaImageData.WideImageUri, converter: new HasTextToVisibleConverter()));
@@ -65,9 +65,9 @@ namespace FenroRio.Controls
 
                 quantity.SetBinding(Entry.TextProperty, Binding.Create<FinancialRequestItem>(x=> x.Quantity, BindingMode.TwoWay));
                 // IsEditableQuantity is inverted, so non-editable items show a read-only entry.
-                quantity.SetBinding(InputView.IsReadOnlyProperty, Binding.Create<FinancialRequestItem>(x => x.IsEditableQuantity, converter: new BoolToInverseConverter()));
+                quantity.SetBinding(InputView.IsReadOnlyProperty, Binding.Create<FinancialRequestItem>(x => x.IsEditableQuantity, converter: new InverseBoolToVisibilityConverter()));
 
-                var btnRemoveOne = new CustomImageIcon(Helpers.FontAwesomeIcons.MinusCircle, IconColor.Accent, NamedSize.Large);
+                var btnRemoveOne = new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.MinusCircle, IconColor.Accent, NamedSize.Large);
                 btnRemoveOne.Behaviors.Add(new TapViewBehavior
                 {
                     Command = new Command( async () =>
@@ -126,7 +126,7 @@ namespace FenroRio.Controls
                 });
                 btnRemoveOne.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialRequestItem>(x=>x.IsEditableQuantity));
 
-                var btnAddOne = new CustomImageIcon(Helpers.FontAwesomeIcons.PlusCircle, IconColor.Accent, NamedSize.Large);
+                var btnAddOne = new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.PlusCircle, IconColor.Accent, NamedSize.Large);
                 btnAddOne.Behaviors.Add(new TapViewBehavior
                 {
                     Command = new Command(async () =>
@@ -143,7 +143,7 @@ namespace FenroRio.Controls
                 });
                 btnAddOne.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialRequestItem>(x => x.IsEditableQuantity));
 
-                var btnRemoveAll = new CustomImageIcon(Helpers.FontAwesomeIcons.TrashAlt, IconColor.Accent, NamedSize.Large);
+                var btnRemoveAll = new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.TrashAlt, IconColor.Accent, NamedSize.Large);
                 btnRemoveAll.Behaviors.Add(new TapViewBehavior
                 {
                     Command = new Command(async () =>

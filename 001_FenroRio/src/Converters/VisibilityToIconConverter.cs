@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using Xamarin.Forms;
 using FenroRio.Controls;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 
 namespace FenroRio.Converters
 {

@@ -17,7 +17,7 @@ namespace FenroRio.Core
         public static FenroRioServiceClient CreateServiceClientForApp(string appId, string appSecret, string naylahClientId)
         {
             // The custom URI is a static setting that applies to every client created afterwards.
-            FenroRioServiceAccess.FenroRioServiceCustomUri = new Uri("http://192.168.18.39:3000/fenrorio/");
+            FenroRioServiceAccess.FenroRioServiceCustomUri = Uri.TryCreate(System.Environment.GetEnvironmentVariable("FENRORIO_SERVICE_URI"), UriKind.Absolute, out var uri) ? uri : null;
 
             return FenroRioServiceClient.Create(CurrentEnvironment, appId, appSecret, naylahClientId);
         }

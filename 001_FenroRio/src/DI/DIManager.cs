@@ -1,7 +1,6 @@
 using Autofac;
 using FenroRio.Services;
 using FenroRio.Services.Dialog;
-using FenroRio.Services.Task;
 using XLabs.Ioc;
 using XLabs.Ioc.Autofac;
 

@@ -10,10 +10,10 @@ namespace FenroRio.Database
     public abstract class BaseDatabase
     {
         /// <summary>
-        /// Fetched once, on first use of the class, through DependencyService. The platform ISQLite
+        /// Fetched once, on first use of the class, from the container. The platform ISQLite
         /// must already be registered. All subclasses share this connection.
         /// </summary>
-        private static readonly SQLiteAsyncConnection _databaseConnection = DependencyService.Get<ISQLite>().GetConnection();
+        private static readonly SQLiteAsyncConnection _databaseConnection = App.Resolve<ISQLite>().GetConnection();
 
         private static bool _isInitialized;
 

@@ -11,7 +11,7 @@ namespace FenroRio.Extensions
         /// <returns>The period.</returns>
         /// <param name="start">Start.</param>
         /// <param name="end">End.</param>
-        public static TimeSpan CalculatePeriod(TimeSpan start, TimeSpan end)
+        public static TimeSpan CalculatePeriod(this TimeSpan start, TimeSpan end)
         {
               
             try

@@ -47,7 +47,7 @@ namespace FenroRio.Extensions
             var layout = new Grid { VerticalOptions = LayoutOptions.Start };
             layout.Children.Add(view);
             // The glyph is sized to the image's HeightRequest.
-            var icon = new CustomImageIcon(new CustomFontImageSource(glyph, iconColor, fontType: IconHelper.FontAwesomeType.solid) { Size = view.HeightRequest});
+            var icon = new CustomImageIcon(new CustomFontImageSource(glyph, iconColor, type: IconHelper.FontAwesomeType.solid) { Size = view.HeightRequest});
             layout.Children.Add(icon);
 
             // Hides the placeholder once a non-empty Source is set. Nothing here shows it again if

@@ -24,8 +24,10 @@ namespace FenroRio.Helpers
         /// flag is set before OnCreate, so the page starts in a loading state until the view model
         /// clears it.
         /// </summary>
-        public ContentPageDataBase(bool setIsLoading = true)
+        public ContentPageDataBase(bool setIsLoading = true, bool hideNavigationBar = false, bool navigationBarButtonVisible = true)
         {
+            if (hideNavigationBar) NavigationPage.SetHasNavigationBar(this, false);
+            if (!navigationBarButtonVisible) NavigationPage.SetHasBackButton(this, false);
             BindingContext = App.Resolve<T>();
             BackgroundColor = App.Current.StyleKit.BackgroundPrimary;
             if (setIsLoading) Vm?.SetIsLoading(true);

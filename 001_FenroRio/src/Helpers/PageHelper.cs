@@ -90,7 +90,7 @@ namespace FenroRio.Helpers
 			};
 
 			label.SetBinding(Label.TextProperty, Binding.Create((FenroRioViewModelBase x) => x.LoadingMessage));
-			label.SetBinding(VisualElement.IsVisibleProperty, Binding.Create((FenroRioViewModelBase x) => x.LoadingMessage, converter: new NullOrEmptyVisibilityConverter(isReverse: false)));
+			label.SetBinding(VisualElement.IsVisibleProperty, Binding.Create((FenroRioViewModelBase x) => x.LoadingMessage, converter: new HasTextToVisibleConverter(isInverse: false)));
 
 			var stackLayout = new StackLayout();
 			stackLayout.Children.Add(activity);

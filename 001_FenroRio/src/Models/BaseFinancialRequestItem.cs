@@ -1,5 +1,4 @@
 using FenroRio.Core.Data.DataModels;
-using Microsoft.WindowsAzure.MobileServices;
 using Newtonsoft.Json;
 using OData.QueryBuilder;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using GalaSoft.MvvmLight.Threading;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Services.Account;
 using FenroRio.Services.Application;

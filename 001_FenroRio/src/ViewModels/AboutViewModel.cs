@@ -23,7 +23,7 @@ namespace FenroRio.ViewModels
         {
         }
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             await LoadData();
         }
@@ -38,7 +38,7 @@ namespace FenroRio.ViewModels
             
         }
 
-        public override async Task OnNavigatingToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatingToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             LoadData();
         }

@@ -19,6 +19,7 @@ using FenroRio.ViewModels.Base;
 using Naylah.Core.Extentions;
 using Naylah.Core.Validation;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using Xamarin.Essentials;
 using GalaSoft.MvvmLight.Command;
 using FenroRio.Core.Extensions;

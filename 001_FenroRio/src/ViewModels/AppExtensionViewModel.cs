@@ -175,7 +175,7 @@ namespace FenroRio.ViewModels
                 if (ApplicationService.CurrentApplication == null)
                     return;
 
-                App.Current.StyleKit.ChangeTheme(licenciado: ApplicationService?.CurrentApplication);
+                App.Current.StyleKit.ChangeTheme(ApplicationService?.CurrentApplication);
 
                 App.Resolve<IDeviceStyle>()?.SetColorStyle(App.Current.StyleKit);
 

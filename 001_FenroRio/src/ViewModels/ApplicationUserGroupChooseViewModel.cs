@@ -9,6 +9,7 @@ using FenroRio.ViewModels.Base;
 using Naylah.Xamarin.Extensions;
 using Naylah.Xamarin.Services.NavigationService;
 using Syncfusion.ListView.XForms;
+using SelectionMode = Syncfusion.ListView.XForms.SelectionMode;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -155,7 +156,7 @@ namespace FenroRio.ViewModels
                         NavigationService.NavigateSetRootAsync(new MainMasterDetailPage());
                         NavigationService.ModalGoBack();
                     });
-                }, requireAccount: true);
+                });
 
             }
             catch (Exception ex)

@@ -182,7 +182,7 @@ namespace FenroRio.ViewModels
                     var dataItemType = new NavMenuItem {Title = "Meus " + DataItemEnums.ToPresentation(type, true),IconSource =  DataItemEnums.GetIcon(type) , DataItemType = type, Tag = NavMenuTag.DataItemListCurrentApplicationUser };
                     // For this app the inscription list gets its own title in place of the generic
                     // one.
-                    if(CompanyAppInfo.CompanyAppSelected == Common.CompanyAppInfo.CompanyApp.TelmeLin && type == DataItemEnums.DataItemType.Inscription)
+                    if(CompanyAppInfo.CompanyAppSelected == CompanyAppInfo.CompanyApp.TelmeLin && type == DataItemEnums.DataItemType.Inscription)
                     {
                         dataItemType.Title = "Minhas Vagas";
                     }
@@ -298,7 +298,7 @@ namespace FenroRio.ViewModels
         public async Task SignOutClean(Action callback)
         {
             
-            if (CompanyAppInfo.CompanyAppSelected == Common.CompanyAppInfo.CompanyApp.Evrodex || CompanyAppInfo.CompanyAppSelected == Common.CompanyAppInfo.CompanyApp.BrireNix)
+            if (CompanyAppInfo.CompanyAppSelected == CompanyAppInfo.CompanyApp.Evrodex || CompanyAppInfo.CompanyAppSelected == CompanyAppInfo.CompanyApp.BrireNix)
             {
                     
                     var evrodexService = new Services.Custom.EvrodexService();

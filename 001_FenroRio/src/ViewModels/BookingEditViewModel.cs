@@ -9,6 +9,7 @@ using FenroRio.Services.Dialog;
 using FenroRio.Services.FInancial;
 using FenroRio.Services.SalesOrder;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using Syncfusion.SfCalendar.XForms;
 using System;
 using System.Collections.Generic;

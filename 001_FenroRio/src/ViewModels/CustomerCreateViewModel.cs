@@ -45,7 +45,7 @@ namespace FenroRio.ViewModels
 
 		private FinancialRequest _customer;
 
-		public async override Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+		public async override Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
 
 		{
 

@@ -39,7 +39,7 @@ namespace FenroRio.ViewModels
 
 
 
-		public async override Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+		public async override Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
 
 		{
 

@@ -6,6 +6,7 @@ namespace FenroRio.ViewModels
     public enum CutType
     {
         Rectangle,
-        Square
+        Square,
+        Wide
     }
 }

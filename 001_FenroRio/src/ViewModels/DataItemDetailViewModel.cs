@@ -18,6 +18,7 @@ using FenroRio.ViewModels.Base;
 using FenroRio.Views;
 using Naylah.Xamarin.Extensions;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -575,7 +576,7 @@ namespace FenroRio.ViewModels
                     // The cart holds items from only one store. When the selected cart items
                     // belong to a different parent store, the user must agree to clear the cart
                     // first. Only the first cart item's ParentId is compared.
-                    var itens = await FinancialRequestItemCachedService.GetAll(filterOnlySelected: true);
+                    var itens = await FinancialRequestItemCachedService.GetAll(anyNotFinalized: true);
                     if(itens?.Count > 0)
                     {
                         if((SelectedDataItem?.Parent?.Type.Equals(DataItemEnums.DataItemType.Store.ToString()) == true)

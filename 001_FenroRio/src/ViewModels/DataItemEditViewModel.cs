@@ -1239,7 +1239,7 @@ namespace FenroRio.ViewModels
 
                         // Only relations marked Required for the chosen tag (stored in
                         // GroupTypeId) become order lines.
-                        var responseTagdataItemRelation = await TagDataItemRelationService.GetAllByTagId(CurrentNewDataItem.GroupTypeId, x => x.RelationType.ToString() == TagDataItemRelationType.Required.ToString());
+                        var responseTagdataItemRelation = await TagDataItemRelationService.GetAllByTagId(CurrentNewDataItem.GroupTypeId, x => x.RelationType.ToString() == TagDataItemRelation.TagDataItemRelationType.Required.ToString());
                         var hostsRequired = responseTagdataItemRelation?.Count > 0
                             ? responseTagdataItemRelation.Select(x => x.DataItem)
                             : null;

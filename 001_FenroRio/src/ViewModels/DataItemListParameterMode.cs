@@ -8,7 +8,9 @@ namespace FenroRio.ViewModels
         NavigateDetail,
         AtachInDataItemEdit,
         AtachInTag,
-        AddInCurrentShoppingCart
+        AddInCurrentShoppingCart,
+        EditItemInCard,
+        OnlySelectDataItem
     }
 
     public enum DataItemDetailNavigationMode

@@ -14,6 +14,7 @@ using FenroRio.Views;
 using Naylah.Core.Extensions;
 using Naylah.Xamarin.Extensions;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using OData.QueryBuilder;
 using System;
 using System.Collections.Generic;

@@ -10,8 +10,6 @@ using FenroRio.Core.Data.Services.Kernel.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Naylah.Core.ViewModel;
 using Plugin.DownloadManager;
-using FenroRio.Core.Services;
-using FenroRio.Core.Services.Dialogs;
 using Plugin.DownloadManager.Abstractions;
 using Plugin.Media.Abstractions;
 using FenroRio.Core.Data.DataModels.Action;

@@ -14,7 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static FenroRio.Common.AppShell;
+using FenroRio.Common.AppShell;
 using static FenroRio.CompanyAppInfo;
 
 namespace FenroRio.ViewModels

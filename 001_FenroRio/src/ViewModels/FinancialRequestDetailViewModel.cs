@@ -257,7 +257,7 @@ namespace FenroRio.ViewModels
             BookingService = _bookingService;
         }
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             CurrentParameter = (FinancialRequestDetailParameter)parameter ?? new FinancialRequestDetailParameter();
             await LoadData();

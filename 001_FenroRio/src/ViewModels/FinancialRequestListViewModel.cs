@@ -53,7 +53,7 @@ namespace FenroRio.ViewModels
 
         public override async Task OnNavigatedToAsync(
             object parameter,
-            NavigationService.NavigationMode mode
+            Naylah.Xamarin.Services.NavigationService.NavigationMode mode
             )
         {
             try

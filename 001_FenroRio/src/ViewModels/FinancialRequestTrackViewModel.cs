@@ -30,7 +30,7 @@ namespace FenroRio.ViewModels
         }
         public override async Task OnNavigatedToAsync(
             object parameter,
-            NavigationService.NavigationMode mode
+            Naylah.Xamarin.Services.NavigationService.NavigationMode mode
             )
         {
             // The parameter must be a FinancialRequest; any other type throws here, before the try

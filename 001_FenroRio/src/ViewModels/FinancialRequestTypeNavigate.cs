@@ -8,6 +8,14 @@ namespace FenroRio.ViewModels
         NavigateToPayment,
         CloseFinancialRequest,
         SendWhatsApp,
-        TrackOrder
+        TrackOrder,
+        WhatsApp = SendWhatsApp,
+        OrderByWhatsApp = SendWhatsApp,
+        Done = SendWhatsApp,
+        Normal = CloseFinancialRequest,
+        Order = CloseFinancialRequest,
+        Bookings = CloseFinancialRequest,
+        Creation = CloseFinancialRequest,
+        Default = CloseFinancialRequest
     }
 }

@@ -32,12 +32,12 @@ namespace FenroRio.ViewModels
             dataItemUserService = _dataItemUserService;
         }
 
-        public override async  Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async  Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             // A null parameter falls back to FollowerType.All, the enum's default value.
             CurrentParameter = parameter != null ? (FollowerListParameter)parameter : new FollowerListParameter();//aqui vem uma propriedade do follower list se eu quero follower de dataItemUser ou talvez todos do sistema
             //aqui eu faço a validação. Deve levar em consideração a alteração de pagina, pois caso gere a alteração page o mesmo ficou deastualizado
-            if (mode == NavigationService.NavigationMode.New)
+            if (mode == Naylah.Xamarin.Services.NavigationService.NavigationMode.New)
             {
                 await LoadData();
             }

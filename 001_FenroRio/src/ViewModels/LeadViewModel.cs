@@ -1,13 +1,15 @@
 using GalaSoft.MvvmLight.Command;
 using FenroRio.Core.Data.Commands.DataItem;
 using FenroRio.Core.Data.DataModels;
-using FenroRio.Core.Data.DataModels.DataItemUser;
+using FenroRio.Helpers;
+using static FenroRio.Core.Data.DataModels.DataItemUser;
 using FenroRio.Services.DataStore;
 using FenroRio.Services.Dialog;
 using FenroRio.Services.Lead;
 using FenroRio.ViewModels.Base;
 using Naylah.Xamarin.Extensions;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

@@ -6,6 +6,8 @@ namespace FenroRio.ViewModels
     public enum LeadViewModelType
     {
         Default,
-        SendWhatsApp
+        SendWhatsApp,
+        ConfirmLeadWhatsApp = SendWhatsApp,
+        CaptureLead = Default
     }
 }

@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using FenroRio.ViewModels.Base;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Essentials;

@@ -6,7 +6,6 @@ using FenroRio.Services.NativeApiAccess;
 using FenroRio.Services.Publication;
 using FenroRio.Services.Storage;
 using FenroRio.ViewModels.Base;
-using Microsoft.WindowsAzure.Storage.Blob;
 using Naylah.Xamarin.Helpers;
 using Naylah.Xamarin.Services.NavigationService;
 using Plugin.Media.Abstractions;

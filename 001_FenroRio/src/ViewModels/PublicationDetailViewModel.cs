@@ -2,7 +2,7 @@ using Acr.UserDialogs;
 using FFImageLoading.Forms;
 using GalaSoft.MvvmLight.Command;
 using FenroRio.Core.Data.DataModels;
-using FenroRio.Core.Data.DataModels.DataItemInteractions;
+using static FenroRio.Core.Data.DataModels.DataItemInteractions;
 using FenroRio.Helpers;
 using FenroRio.Mvvm;
 using FenroRio.Services.DataItem;
@@ -10,6 +10,7 @@ using FenroRio.Services.Publication;
 using FenroRio.ViewModels.Base;
 using FenroRio.Views;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using PublicationViewModel = FenroRio.Core.Data.DataModels.Publication;
@@ -242,7 +243,7 @@ namespace FenroRio.ViewModels
         {
             // Requires InteractionsVM and SelectedPublication to be set, as LoadData does
             // beforehand.
-            await InteractionsVM.LoadInteractions(SelectedPublication.Id);
+            await InteractionsVM.LoadInteractions(SelectedPublication.Id, false);
         }
         #endregion
 

@@ -11,7 +11,7 @@ namespace FenroRio.ViewModels
     using Naylah.Xamarin.Services.NavigationService;
     using GalaSoft.MvvmLight.Command;
 
-    using App.AppInfo;
+    using static App.AppInfo;
     using FenroRio.Mvvm;
     using FenroRio.Views;
     using FenroRio.ViewModels.Base;
@@ -73,7 +73,7 @@ namespace FenroRio.ViewModels
                 App.AppInfo.AppId = SelectedApplication.AppId;
                 App.AppInfo.AppSecret = SelectedApplication.AppSecret;
                 // The menu is cleared before reinitializing so no entries from the old app remain.
-                AppShell.MenuListData.ResetMenu();
+                Common.AppShell.MenuListData.ResetMenu();
                 await ApplicationService.ChangeCurrentApplicationInfo(SelectedApplication.AppId,
                                                                         SelectedApplication.AppSecret);
                 await App.Current.InitializeApp();

@@ -19,6 +19,7 @@ namespace FenroRio.ViewModels
     using FenroRio.Database;
     using FenroRio.Services.DataItem;
     using FenroRio.ViewModels.Base;
+    using FenroRio.Views;
 
     using FenroRio.Services.Booking;
     using FenroRio.Services.FInancial;

@@ -34,7 +34,7 @@ namespace FenroRio.ViewModels
 
         #region Base Methods
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             // The parameter is cast directly, so navigating here with a parameter of another type
             // throws before any loading starts.

@@ -27,7 +27,7 @@ namespace FenroRio.ViewModels
         private ObservableCollection<SharedAux> _sharedList;
         private ThanksPageParameter _currentParameter;
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             // A null parameter falls back to defaults, so ShowMoreOption is never null below and
             // both extra options are hidden.

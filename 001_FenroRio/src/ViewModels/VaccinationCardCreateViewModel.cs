@@ -37,7 +37,7 @@ namespace FenroRio.ViewModels
 
         #region Base Methods
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             
             // Expects a VaccinationCard; a null parameter makes LoadData fail on AnimalWeight and

@@ -32,11 +32,11 @@ namespace FenroRio.ViewModels
             vaccinationCardService = _vaccinationCardService;
         }
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             // Loads only on first navigation; coming back from the create screen keeps the current
             // pet.
-            if (mode == NavigationService.NavigationMode.New)
+            if (mode == Naylah.Xamarin.Services.NavigationService.NavigationMode.New)
                 await LoadData((DataItem)parameter);
         }
         public override async Task OnNavigatedFromAsync()

@@ -64,11 +64,11 @@ namespace FenroRio.ViewModels
 			set { Set(ref _bookingButtonText, value); }
 		}
 
-		public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+		public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
 		{
 			// Only a fresh navigation reloads the data. Coming back from the option page keeps the
 			// choices already made in each grid.
-			if (mode != NavigationService.NavigationMode.New) return;
+			if (mode != Naylah.Xamarin.Services.NavigationService.NavigationMode.New) return;
 			CurrentParameter = (VariationChooseParameter)parameter ?? new VariationChooseParameter();
 			await LoadData();
 		}

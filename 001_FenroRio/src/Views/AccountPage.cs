@@ -23,9 +23,9 @@ namespace FenroRio.Views
             // running the save are both handled by the view model.
             ToolbarItems.Add(new ToolbarItem
             {
-                IconImageSource = new CustomFontImageSource(Icon.FontAwesomeSolid.Save, IconColor.OnPrimaryColor),
+                IconImageSource = new CustomFontImageSource(Helpers.Icon.FontAwesomeSolid.Save, IconColor.OnPrimaryColor),
                 Text = "Salvar"
-            }.SetBinding(MenuItem.CommandProperty, CreateBinding(vm => vm.SaveAccountCommand)));
+            }.Assign(v => v.SetBinding(MenuItem.CommandProperty, CreateBinding(vm => vm.SaveAccountCommand))));
 
             var layout = new StackLayout();
 
@@ -43,17 +43,17 @@ namespace FenroRio.Views
 
         private View BaseInfo()
         {
-            var nameEntry = new CustomEditor().SetBinding(Editor.TextProperty,
-                CreateBinding(vm => vm.CurrentApplicationUser.FirstName, BindingMode.TwoWay));
-            var lastNameEntry = new CustomEditor().SetBinding(Editor.TextProperty,
-                CreateBinding(vm => vm.CurrentApplicationUser.LastName, BindingMode.TwoWay));
+            var nameEntry = new CustomEditor().Assign(v => v.SetBinding(Editor.TextProperty,
+                CreateBinding(vm => vm.CurrentApplicationUser.FirstName, BindingMode.TwoWay)));
+            var lastNameEntry = new CustomEditor().Assign(v => v.SetBinding(Editor.TextProperty,
+                CreateBinding(vm => vm.CurrentApplicationUser.LastName, BindingMode.TwoWay)));
 
             var layout = new StackLayout();
 
             layout.Children.Add(new CustomSfTextInputLayout(nameEntry, "Nome"));
             layout.Children.Add(new CustomSfTextInputLayout(lastNameEntry, "Sobrenome"));
 
-            return new CustomFrame(layout, "Informações", icon: Icon.FontAwesomeSolid.UserAlt);
+            return new CustomFrame(layout, "Informações", iconLeft: Helpers.Icon.FontAwesomeSolid.UserAlt);
         }
 
         private View DocumentInfo()
@@ -64,15 +64,15 @@ namespace FenroRio.Views
             {
                 Mask = "XXX.XXX.XXX-XX",
                 Keyboard = Keyboard.Numeric
-            }).SetBinding(Entry.TextProperty,
-                CreateBinding(vm => vm.AccountService.CurrentAccount.User.DocumentIdentifier, BindingMode.TwoWay)).SetBinding(
-                VisualElement.IsVisibleProperty, CreateBinding(vm => vm.IdentityVisible)).SetBinding(Entry.PlaceholderProperty, CreateBinding(x=>x.IdentityDocumentDescription));
+            }); cpfEntry.SetBinding(Entry.TextProperty,
+                CreateBinding(vm => vm.AccountService.CurrentAccount.User.DocumentIdentifier, BindingMode.TwoWay)); cpfEntry.SetBinding(
+                VisualElement.IsVisibleProperty, CreateBinding(vm => vm.IdentityVisible)); cpfEntry.SetBinding(Entry.PlaceholderProperty, CreateBinding(x=>x.IdentityDocumentDescription));
 
             var stack = new StackLayout();
             // The 14 matches the length of the masked document number, including its separators.
             stack.Children.Add(new CustomSfTextInputLayout(cpfEntry, "CPF", 14));
 
-            return new CustomFrame(stack, "Documentos", icon: Icon.FontAwesomeSolid.IdCard);
+            return new CustomFrame(stack, "Documentos", iconLeft: Helpers.Icon.FontAwesomeSolid.IdCard);
         }
 
         private View ContactInfo()
@@ -85,7 +85,7 @@ namespace FenroRio.Views
                 Keyboard = Keyboard.Numeric,
                 MaxLength = 5,
                 Text="55"
-            }.SetBinding(Entry.TextProperty, CreateBinding(x=>x.AccountService.CurrentAccount.User.Phone.IDD));
+            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(x=>x.AccountService.CurrentAccount.User.Phone.IDD)));
             // The two-character limit matches a two-digit area code. The country code allows up to
             // 5 characters and the number up to 13.
             var dddNumber = new CustomEntry()
@@ -94,13 +94,13 @@ namespace FenroRio.Views
                 Keyboard = Keyboard.Numeric,
                 MaxLength = 2,
                 
-            }.SetBinding(Entry.TextProperty, CreateBinding(x=>x.AccountService.CurrentAccount.User.Phone.DDD));
+            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(x=>x.AccountService.CurrentAccount.User.Phone.DDD)));
             var number = new CustomEntry()
             {
                 ReturnType = ReturnType.Send,
                 Keyboard = Keyboard.Numeric,
                 MaxLength = 13
-            }.SetBinding(Entry.TextProperty, CreateBinding(x=>x.AccountService.CurrentAccount.User.Phone.PhoneNumber));
+            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(x=>x.AccountService.CurrentAccount.User.Phone.PhoneNumber)));
 
             // Return moves focus from the country code to the area code and then to the number.
             // The number field uses Send and has no command of its own.
@@ -118,7 +118,7 @@ namespace FenroRio.Views
             gridInput.Children.Add(new CustomSfTextInputLayout(dddNumber, "DDD"), 1, 0);
             gridInput.Children.Add(new CustomSfTextInputLayout(number, "Número"), 2, 0);
 
-            return new CustomFrame(gridInput, "Contato", icon: Icon.FontAwesomeSolid.Phone);
+            return new CustomFrame(gridInput, "Contato", iconLeft: Helpers.Icon.FontAwesomeSolid.Phone);
         }
 
         private View ExtraInfo()
@@ -131,14 +131,14 @@ namespace FenroRio.Views
             pickerOption.MinYear = DateTime.Now.AddYears(-60).Year;
             
             // This binding takes the default mode, unlike the TwoWay name bindings above.
-            var birthDayPicker = new CustomSfDatePicker(pickerOption).SetBinding(CustomSfDatePicker.SelectedDateProperty,
-                CreateBinding(x => x.AccountService.CurrentAccount.User.BirthDay));
+            var birthDayPicker = new CustomSfDatePicker(pickerOption).Assign(v => v.SetBinding(CustomSfDatePicker.SelectedDateProperty,
+                CreateBinding(x => x.AccountService.CurrentAccount.User.BirthDay)));
 
             var stack = new StackLayout();
 
             stack.Children.Add(birthDayPicker);
 
-            return new CustomFrame(stack, "Data de Nascimento", icon: Icon.FontAwesomeSolid.Baby);
+            return new CustomFrame(stack, "Data de Nascimento", iconLeft: Helpers.Icon.FontAwesomeSolid.Baby);
         }
 
         private View SocialMediaInfo()
@@ -162,14 +162,14 @@ namespace FenroRio.Views
                 ReturnType = ReturnType.Next
             };
             
-            var instagramEntry = new CustomEntry(socialParam).SetBinding(Entry.TextProperty,
-                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Instagram.Uri));
-            var facebookEntry = new CustomEntry(socialParam).SetBinding(Entry.TextProperty,
-                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Facebook.Uri));
-            var twitterEntry = new CustomEntry(socialParam).SetBinding(Entry.TextProperty,
-                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Twitter.Uri));
-            var linkedinEntry = new CustomEntry(socialParam).SetBinding(Entry.TextProperty,
-                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Linkedin.Uri));
+            var instagramEntry = new CustomEntry(socialParam).Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Instagram.Uri)));
+            var facebookEntry = new CustomEntry(socialParam).Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Facebook.Uri)));
+            var twitterEntry = new CustomEntry(socialParam).Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Twitter.Uri)));
+            var linkedinEntry = new CustomEntry(socialParam).Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(x => x.AccountService.CurrentAccount.User.SocialMedia.Linkedin.Uri)));
 
             grid.Children.Add(new CustomLabel(new CustomLabelParameter()
             {
@@ -212,7 +212,7 @@ namespace FenroRio.Views
             facebookEntry.ReturnCommand = new Command((() => twitterEntry.Focus()));
             twitterEntry.ReturnCommand = new Command((() => linkedinEntry.Focus()));
             
-            return new CustomFrame(grid, "Redes Sociais", icon: Icon.FontAwesomeSolid.UserFriends);
+            return new CustomFrame(grid, "Redes Sociais", iconLeft: Helpers.Icon.FontAwesomeSolid.UserFriends);
         }
 
         private View BillingAddressInfo()
@@ -241,7 +241,7 @@ namespace FenroRio.Views
             {
                 ReturnType = ReturnType.Search,
                 ReturnCommand = new Command((() => Vm.SearchAdressByZipCodeCommand.Execute(null)))
-            }.SetBinding(Entry.TextProperty, CreateBinding(vm=> vm.AddressSearchText));
+            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(vm=> vm.AddressSearchText)));
             
             
             // Every keystroke triggers a place search, so searches can overlap while typing;
@@ -269,7 +269,7 @@ namespace FenroRio.Views
             var frame = new CustomFrame(new CustomSfTextInputLayout(entrySearchByAddressName,"Digite um endereço ou local")
             {
                 HelperText = "Exemplo: Rua XV de novembro"
-            }, "Endereço de Cobrança", icon: Icon.FontAwesomeSolid.Search);
+            }, "Endereço de Cobrança", iconLeft: Helpers.Icon.FontAwesomeSolid.Search);
 
             // Element and template recycling keeps long suggestion lists cheap. HasUnevenRows lets
             // each place cell size to its own text.
@@ -277,7 +277,7 @@ namespace FenroRio.Views
             {
                 ItemTemplate = new DataTemplate(typeof(GooglePlaceCell)),
                 HasUnevenRows = true
-            }.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x=>x.Places)).SetBinding(ListView.IsRefreshingProperty, CreateBinding(x=>x.IsRefreshing)).SetBinding(VisualElement.IsVisibleProperty,CreateBinding(x => x.ResultByAddressVisible));
+            }; result.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x=>x.Places)); result.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x=>x.IsRefreshing)); result.SetBinding(VisualElement.IsVisibleProperty,CreateBinding(x => x.ResultByAddressVisible));
 
             result.ItemTapped += List_ItemTapped;
             
@@ -303,22 +303,22 @@ namespace FenroRio.Views
         }
         private View AddressBaseInfo()
         {
-            var city = new CustomEntry { ReturnType = ReturnType.Next }.SetBinding(Entry.TextProperty,
-                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.City));
-            var state = new CustomEntry { ReturnType = ReturnType.Next }.SetBinding(Entry.TextProperty,
-                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.StateProvince));
-            var address = new CustomEntry { ReturnType = ReturnType.Next }.SetBinding(Entry.TextProperty,
-                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.AddressLine1));
-            var neighborhood = new CustomEntry { ReturnType = ReturnType.Next }.SetBinding(
+            var city = new CustomEntry { ReturnType = ReturnType.Next }.Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.City)));
+            var state = new CustomEntry { ReturnType = ReturnType.Next }.Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.StateProvince)));
+            var address = new CustomEntry { ReturnType = ReturnType.Next }.Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.AddressLine1)));
+            var neighborhood = new CustomEntry { ReturnType = ReturnType.Next }.Assign(v => v.SetBinding(
                 Entry.TextProperty,
-                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.District));
+                CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.District)));
             var number = new CustomEntry()
             {
                 ReturnType = ReturnType.Next, Keyboard = Keyboard.Numeric, MaxLength = 6,
                 
-            }.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.Number));
+            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.Number)));
       
-            var postalCodeEntry = new CustomEntry {Keyboard = Keyboard.Numeric, MaxLength = 10}.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.PostalCode));
+            var postalCodeEntry = new CustomEntry {Keyboard = Keyboard.Numeric, MaxLength = 10}.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.CurrentApplicationUser.BillingAddress.PostalCode)));
         
 
             // Return moves focus in the order the fields are stacked below, except that the postal
@@ -343,7 +343,7 @@ namespace FenroRio.Views
                 HelperText = "Obrigatório",
             });
             
-            var frame = new CustomFrame(layout, "Endereço", icon: Icon.FontAwesomeSolid.MapMarkedAlt);
+            var frame = new CustomFrame(layout, "Endereço", iconLeft: Helpers.Icon.FontAwesomeSolid.MapMarkedAlt);
             // The whole address form is hidden or shown by the view model, so search results can
             // take its place.
             frame.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(vm => vm.FormsVisible));

@@ -1,6 +1,6 @@
 using System;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Controls.Extras;
 using FenroRio.Controls;
 using Xamarin.Forms;
@@ -63,7 +63,7 @@ namespace FenroRio.Views
                 HorizontalOptions = LayoutOptions.End,
                 Children =
                       {
-                          new CustomImageIcon(Icon.FontAwesomeSolid.MapMarkerAlt, IconColor.OnPrimaryColor),
+                          new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.MapMarkerAlt, IconColor.OnPrimaryColor),
                           new CustomLabel(new CustomLabelParameter()
                           {
                                Text = "Usar a minha localização atual",
@@ -126,7 +126,7 @@ namespace FenroRio.Views
 
             var text = new CustomSfTextInputLayout(name, "Digite um endereço ou local", 0) { HelperText = "Exemplo: Rua XV de novembro" };
 
-            var frame = new CustomFrame(text, "Buscar por um endereço ou local", true, Icon.FontAwesomeSolid.Search, false);
+            var frame = new CustomFrame(text, "Buscar por um endereço ou local", true, Helpers.Icon.FontAwesomeSolid.Search, false);
 
             // RecycleElement reuses cells, so GooglePlaceCell must take all of its content from
             // bindings and hold no state of its own per item.
@@ -265,7 +265,7 @@ namespace FenroRio.Views
                }
             };
 
-            var frame = new CustomFrame(stackLayout, "Endereço", true, Icon.FontAwesomeSolid.MapMarkedAlt, false);            
+            var frame = new CustomFrame(stackLayout, "Endereço", true, Helpers.Icon.FontAwesomeSolid.MapMarkedAlt, false);            
 
             // The address and extra frames share FormsVisible, so both appear and hide together.
             frame.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(vm => vm.FormsVisible));
@@ -352,7 +352,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var frame = new CustomFrame(stackLayout, "Informações Extra (Opcional)", true, Icon.FontAwesomeSolid.PlusCircle, false);
+            var frame = new CustomFrame(stackLayout, "Informações Extra (Opcional)", true, Helpers.Icon.FontAwesomeSolid.PlusCircle, false);
 
             frame.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(vm => vm.FormsVisible));
 
@@ -414,7 +414,7 @@ namespace FenroRio.Views
             // be of that type for text to appear.
             titleLabel.SetBinding(Label.TextProperty, Binding.Create<GooglePlaceAutoCompletePrediction>(o => o.Description));
 
-            gridPrinci.Children.Add(new CustomImageIcon(Icon.FontAwesomeSolid.MapMarkerAlt, IconColor.Accent, NamedSize.Small), 0, 0);
+            gridPrinci.Children.Add(new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.MapMarkerAlt, IconColor.Accent, NamedSize.Small), 0, 0);
             gridPrinci.Children.Add(titleLabel, 1, 0);
 
             var frame = new CustomFrameSimple()

@@ -4,7 +4,7 @@ using FenroRio.Helpers;
 using FenroRio.Entities;
 using FenroRio.Controls;
 using FenroRio.Controls.CustomCells;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using FenroRio.Controls.Extras;
 using FenroRio.Converters;
@@ -85,7 +85,7 @@ namespace FenroRio.Views
             custonListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, CreateBinding(x => x.AddressList));
             custonListView.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x => x.IsRefreshing));
             // The whole list, title included, is hidden while AddressList has no items.
-            custonListView.SetBinding(IsVisibleProperty, CreateBinding(x => x.AddressList, null, new HasItemOnListToVisibleConverter()));
+            custonListView.SetBinding(IsVisibleProperty, CreateBinding(x => x.AddressList, converter: new HasItemOnListToVisibleConverter()));
 
             return custonListView;
         }

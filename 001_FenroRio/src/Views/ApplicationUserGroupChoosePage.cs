@@ -4,7 +4,7 @@ using FenroRio.ViewModels;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using static FenroRio.Helpers.PageHelper;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Controls.CustomCells;
 using FenroRio.Converters;
 

@@ -5,7 +5,7 @@ using FenroRio.Controls.Extras;
 using FenroRio.ViewModels;
 using FenroRio.Controls.CustomCells;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Converters;
 
 namespace FenroRio.Views
@@ -86,7 +86,7 @@ namespace FenroRio.Views
             list.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x => x.IsRefreshing));
             list.SetBinding(ItemsView<Cell>.ItemsSourceProperty, CreateBinding(x => x.CurrentInteractions));
             // The ratings list is hidden while CurrentInteractions has no items.
-            list.SetBinding(IsVisibleProperty, CreateBinding(x => x.CurrentInteractions, null, new HasItemOnListToVisibleConverter()));
+            list.SetBinding(IsVisibleProperty, CreateBinding(x => x.CurrentInteractions, converter: new HasItemOnListToVisibleConverter()));
 
             return list;
         }

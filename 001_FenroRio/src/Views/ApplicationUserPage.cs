@@ -37,7 +37,7 @@ namespace FenroRio.Views
             ToolbarItems.Add(new ToolbarItem
             {
                 Text = "Logout",
-                IconImageSource = new CustomFontImageSource(Icon.FontAwesomeSolid.SignOutAlt, IconColor.OnPrimaryColor),
+                IconImageSource = new CustomFontImageSource(Helpers.Icon.FontAwesomeSolid.SignOutAlt, IconColor.OnPrimaryColor),
             }.SetBindingPair(MenuItem.CommandProperty, () => Vm.SignOutCommand));
 
             var layout = new StackLayout
@@ -63,8 +63,8 @@ namespace FenroRio.Views
             var image =  new CustomImage()
             {
                 HeightRequest = 65,
-            }.SetBindingPair(CachedImage.SourceProperty, () => Vm.AccountService.CurrentAccount.ServiceUser.ImageUri)
-            .WithPlaceholderIconContent(Icon.FontAwesomeSolid.UserCircle, IconColor.OnPrimaryColor);
+            }.SetBindingPair(CustomImage.SourceProperty, () => Vm.AccountService.CurrentAccount.ServiceUser.ImageUri)
+            .WithPlaceholderIconContent(Helpers.Icon.FontAwesomeSolid.UserCircle, IconColor.OnPrimaryColor);
 
             // Tapping the photo runs SelectImageCommand, read once here, so a command replaced on
             // Vm later is not picked up.
@@ -105,7 +105,7 @@ namespace FenroRio.Views
 
             return new StackLayout
             {
-                BackgroundColor = CurrentApp.StyleKit.PrimaryColor,
+                BackgroundColor = App.Current.StyleKit.PrimaryColor,
                 HorizontalOptions = LayoutOptions.Center,
                 Children =
                 {

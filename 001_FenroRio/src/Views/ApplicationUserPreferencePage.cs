@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using Naylah.Xamarin;
 using FenroRio.Services.NativeApiAccess;
-using Xamarin.Forms.Code;
 
 namespace FenroRio.Views
 {
@@ -136,7 +135,7 @@ namespace FenroRio.Views
                 new ViewCell{View = grid },
             };
 
-            sectionPreferences.TextColor = CurrentApp.StyleKit.PrimaryTextColorWithDarkSupport;
+            sectionPreferences.TextColor = App.Current.StyleKit.PrimaryTextColorWithDarkSupport;
 
             return sectionPreferences;
         }
@@ -192,7 +191,7 @@ namespace FenroRio.Views
                 new ViewCell{View = grid },
             };
 
-            sectionAccessibility.TextColor = CurrentApp.StyleKit.PrimaryTextColorWithDarkSupport;
+            sectionAccessibility.TextColor = App.Current.StyleKit.PrimaryTextColorWithDarkSupport;
 
             return sectionAccessibility;
         }

@@ -7,7 +7,7 @@ using FenroRio.Helpers;
 using FenroRio.Converters;
 using System.Linq.Expressions;
 using Naylah.Xamarin.Extensions;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Controls.Extras;
 using static FenroRio.Helpers.PageHelper;
 
@@ -46,7 +46,7 @@ namespace FenroRio.Views
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Data: ",
-                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.Start.LocalDateTime,valueConverter: new DateTimeToDateConverter()),
+                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.Start.LocalDateTime,converter: new DateTimeToDateConverter()),
                         DescriptionColor = Color.Black,
                         IconColor = Color.Black,
                         ValueColor = Color.Black
@@ -54,7 +54,7 @@ namespace FenroRio.Views
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Início: ",
-                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.Start.LocalDateTime, valueConverter: new DatetimeToHourConverter()),
+                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.Start.LocalDateTime, converter: new DatetimeToHourConverter()),
                         DescriptionColor = Color.Black,
                         IconColor = Color.Black,
                         ValueColor = Color.Black
@@ -62,7 +62,7 @@ namespace FenroRio.Views
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Fim: ",
-                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.End.LocalDateTime, valueConverter: new DatetimeToHourConverter()),
+                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.End.LocalDateTime, converter: new DatetimeToHourConverter()),
                         DescriptionColor = Color.Black,
                         IconColor = Color.Black,
                         ValueColor = Color.Black
@@ -70,7 +70,7 @@ namespace FenroRio.Views
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Status: ",
-                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.Status, valueConverter: new AppointmentStatusConverter()),
+                        BindingValue = CreateBinding((AppointmentDetailViewModel x) => x.SelectedAppointment.Status, converter: new AppointmentStatusConverter()),
                         DescriptionColor = Color.Black,
                         IconColor = Color.Black,
                         ValueColor = Color.Black
@@ -91,8 +91,7 @@ namespace FenroRio.Views
             var control = new CustomFrame(
                 somevVerticalBtnGroup,
                 "Detalhes do Agendamento",
-                customView: true,
-                iconFont: FontAwesomeSolid.CalendarCheck);
+                iconLeft: FontAwesomeSolid.CalendarCheck);
 
             // Padding of 10 keeps the frame off the screen edges, matching the list page.
             this.Content = new Grid

@@ -8,7 +8,7 @@ using FenroRio.Core.Resources.Views.Home;
 using FenroRio.Helpers;
 using FenroRio.Controls.CustomCells;
 using System.Linq.Expressions;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Controls;
 using FenroRio.Services.Client;
 

@@ -6,8 +6,8 @@ using FenroRio.Controls;
 using FenroRio.Controls.Extras;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.FontHelper;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.FontHelper;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Xamarin.Forms;
 
@@ -62,7 +62,7 @@ namespace FenroRio.Views
                 Width = GridLength.Star
             });
 
-            var productImage = new CustomImage(maskImage: true)
+            var productImage = new CustomImage()
             {
                 HeightRequest = 60
             };
@@ -102,8 +102,7 @@ namespace FenroRio.Views
             var control = new CustomFrame(
                 someVerticalBtnGroup,
                 "Detalhes do Item",
-                customView: true,
-                iconFont: FontAwesomeSolid.Gift);
+                iconLeft: FontAwesomeSolid.Gift);
 
             return control;
         }
@@ -128,8 +127,7 @@ namespace FenroRio.Views
             var control = new CustomFrame(
                 someVerticalBtnGroup,
                 "Detalhes da Reserva",
-                customView: true,
-                iconFont: FontAwesomeSolid.Calendar);
+                iconLeft: FontAwesomeSolid.Calendar);
 
             return control;
         }
@@ -151,8 +149,7 @@ namespace FenroRio.Views
             var control = new CustomFrame(
                 someVerticalBtnGroup,
                 "Status do Pagamento",
-                customView: true,
-                iconFont: FontAwesomeSolid.InfoCircle);
+                iconLeft: FontAwesomeSolid.InfoCircle);
 
             return control;
             
@@ -182,8 +179,7 @@ namespace FenroRio.Views
             var control = new CustomFrame(
                 someVerticalBtnGroup,
                 "Pedido",
-                customView: true,
-                iconFont: FontAwesomeSolid.Bookmark);
+                iconLeft: FontAwesomeSolid.Bookmark);
 
             // The whole frame is tappable and opens the related order; the small hint label tells
             // the user so.
@@ -194,7 +190,7 @@ namespace FenroRio.Views
 
             // Hidden when the order Id is empty, so there is no tappable frame without an order to
             // open.
-            control.SetBinding(IsVisibleProperty, CreateBinding((BookingDetailViewModel x) => x.CurrentFinancialRequest.Id, valueConverter: new HasTextToVisibleConverter()));
+            control.SetBinding(IsVisibleProperty, CreateBinding((BookingDetailViewModel x) => x.CurrentFinancialRequest.Id, converter: new HasTextToVisibleConverter()));
 
             return control;
         }
@@ -233,8 +229,7 @@ namespace FenroRio.Views
             var control = new CustomFrame(
                 someVerticalBtnGroup,
                 "Preço",
-                customView: true,
-                iconFont: FontAwesomeSolid.Tags);
+                iconLeft: FontAwesomeSolid.Tags);
 
             return control;
         }

@@ -51,7 +51,7 @@ namespace FenroRio.Views
 
 	    private Xamarin.Forms.View TitleItemInfo()
 	    {
-	        var imageAlbum = new CustomImage(roundedRectangle: true)
+	        var imageAlbum = new CustomImage()
 	        {
 	            HeightRequest = 60,
 	        };
@@ -64,7 +64,7 @@ namespace FenroRio.Views
 	        titleAlbum.SetBinding(Label.TextProperty, CreateBinding((BookingEditViewModel x) => x.CurrentDataItemToBooking.Description.Title));
 	        titleAlbum.SetBinding(IsVisibleProperty, CreateBinding((BookingEditViewModel x) => x.CurrentDataItemToBooking.Description.Title, Xamarin.Forms.BindingMode.Default, new HasTextToVisibleConverter(), null));
 
-	        var imageVariation = new CustomImage(roundedRectangle: true)
+	        var imageVariation = new CustomImage()
 	        {
 	            HeightRequest = 60,
 	        };

@@ -7,7 +7,7 @@ using FenroRio.Converters;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Extensions;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using Naylah.Xamarin.Extensions;
 using Xamarin.Forms;
 

@@ -4,7 +4,7 @@ using FenroRio.Controls.Extras;
 using FenroRio.Converters;
 using FenroRio.Extensions;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using Naylah.Xamarin.Extensions;
 using Plugin.Messaging;
 using Syncfusion.XForms.Expander;
@@ -216,7 +216,7 @@ namespace FenroRio.Views
             };
             // The video block is shown only when the company has a video URI; an empty or null
             // value hides the title and the player.
-            layoutVideoWeb.SetBinding(IsVisibleProperty, CreateBinding(v => v.CurrentApplication.CompanyInformation.VideoUri, BindingMode.Default, new NullOrEmptyVisibilityConverter(false)));
+            layoutVideoWeb.SetBinding(IsVisibleProperty, CreateBinding(v => v.CurrentApplication.CompanyInformation.VideoUri, BindingMode.Default, new HasTextToVisibleConverter(false)));
 
 
             var layout = new StackLayout()

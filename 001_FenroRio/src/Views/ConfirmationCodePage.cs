@@ -3,7 +3,7 @@ using FenroRio.Controls;
 using FenroRio.Controls.Extras;
 using FenroRio.Extensions;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using Naylah.Kernel.DataBinding;
 using Xamarin.Forms;
 

@@ -1,6 +1,6 @@
 using FenroRio.Controls;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Views.SubPages;
 using System;
 using FenroRio.ViewModels;
@@ -28,7 +28,7 @@ namespace FenroRio.Views
             var saveToolbar = new ToolbarItem
             {
                 IconImageSource =
-                    new CustomFontImageSource(FontAwesomeSolid.Save, fontAwesomeType: IconHelper.FontAwesomeType.solid),
+                    new CustomFontImageSource(FontAwesomeSolid.Save, type: IconHelper.FontAwesomeType.solid),
                 Text = "Salvar"
             };
             saveToolbar.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.SaveCustomerCommand));

@@ -3,7 +3,7 @@ using FenroRio.Controls.CustomCells;
 using FenroRio.Controls.Extras;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using FenroRio.Views.SubPages;
 using System;
@@ -28,7 +28,7 @@ namespace FenroRio.Views
             var addCustomer = new ToolbarItem
             {
                 IconImageSource =
-                    new CustomFontImageSource(FontAwesomeSolid.UserPlus, fontAwesomeType: IconHelper.FontAwesomeType.solid),
+                    new CustomFontImageSource(FontAwesomeSolid.UserPlus, type: IconHelper.FontAwesomeType.solid),
                 Text = "Adicionar Cliente"
             };
             addCustomer.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.CreateNewCustomerCommand));
@@ -54,7 +54,7 @@ namespace FenroRio.Views
                 BindingContext = searchBar,
                 Text = "Pesquisar",
                 IconImageSource =
-                   new CustomFontImageSource(FontAwesomeSolid.Search, IconColor.OnPrimaryColor, fontAwesomeType: IconHelper.FontAwesomeType.solid),
+                   new CustomFontImageSource(FontAwesomeSolid.Search, IconColor.OnPrimaryColor, type: IconHelper.FontAwesomeType.solid),
                 Command = new Command(() =>
                 {
                     // Toggling the bar off clears the search text and runs the search again, so

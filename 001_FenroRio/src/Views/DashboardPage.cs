@@ -14,6 +14,7 @@ using FFImageLoading.Forms;
 using FenroRio.Converters;
 using static FenroRio.Helpers.FontHelper;
 using FenroRio.Core.Data.DataModels;
+using FontType = FenroRio.Helpers.FontHelper.FontType;
 
 namespace FenroRio.Views
 {
@@ -217,7 +218,7 @@ namespace FenroRio.Views
                 Width = GridLength.Auto
             });
 
-            var iconHamburger = new CustomImageIcon(Icon.FontAwesomeSolid.Bars,
+            var iconHamburger = new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.Bars,
                 IconColor.OnPrimaryColor, NamedSize.Medium)
             {
                 VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -242,7 +243,7 @@ namespace FenroRio.Views
                 Command = Vm.OpenHamburgerMenuCommand
             });
 
-            var btnSearchByStore = new CustomImageIcon(Icon.FontAwesomeSolid.Search,
+            var btnSearchByStore = new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.Search,
                 IconColor.OnPrimaryColor)
             {
                 Margin = new Thickness(10, 0, 5, 0)
@@ -320,7 +321,7 @@ namespace FenroRio.Views
                     Children =
                     {
                         stackLayoutAddress,
-                        new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown,
+                        new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown,
                             IconColor.OnPrimaryColor, NamedSize.Small)
                         {
                             VerticalOptions = LayoutOptions.End
@@ -337,7 +338,7 @@ namespace FenroRio.Views
             }
             else
             {
-                var imageLogo = new CustomImage(useFadeAnimation: true)
+                var imageLogo = new CustomImage(false)
                 {
                     HeightRequest = 55,
                     TransformPlaceholders = true
@@ -348,7 +349,7 @@ namespace FenroRio.Views
                     x.CurrentApplication.Logo.SquareImageUri));
 
                 var imageContent =
-                    imageLogo.WithPlaceholderIconContent(Icon.FontAwesomeSolid.StoreAlt,
+                    imageLogo.WithPlaceholderIconContent(Helpers.Icon.FontAwesomeSolid.StoreAlt,
                         IconColor.OnPrimaryColor);
 
                 var lblName = new CustomLabel(new CustomLabelParameter()
@@ -431,7 +432,7 @@ namespace FenroRio.Views
                             Children =
                             {
                                 lblSegment,
-                                new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown,
+                                new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown,
                                     IconColor.OnAccentColor, NamedSize.Default)
                             }
                         },
@@ -544,7 +545,7 @@ namespace FenroRio.Views
         {
             // Glyph starts empty and is filled by the binding below once the menu's icon source is
             // converted to a Unicode character.
-            var icon = new CustomFontImageSource("", IconColor.OnPrimaryColor, iconType: IconHelper.FontAwesomeType.solid);
+            var icon = new CustomFontImageSource("", IconColor.OnPrimaryColor, type: IconHelper.FontAwesomeType.solid);
             var lbl = new CustomLabel(new CustomLabelParameter()
             {
                 FontSize = CustomLabelFontSize.Micro,

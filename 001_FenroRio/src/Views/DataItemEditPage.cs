@@ -90,7 +90,7 @@ namespace FenroRio.Views
                 {
                     new CustomLabel(labelExtra){Text = "Grupo Selecionado: "},
                     labelGroup,
-                    new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
+                    new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
                 },
             };
 
@@ -113,7 +113,7 @@ namespace FenroRio.Views
                 {
                     new CustomLabel(labelExtra){Text = "Sub-Grupo Selecionado: "},
                     labelSubGroup,
-                    new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
+                    new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
                 },
             };
 
@@ -121,7 +121,7 @@ namespace FenroRio.Views
             stackLayerSubGroup.SetBinding<DataItemEditViewModel>(VisualElement.IsVisibleProperty, x => x.SelectedSubGroupParameter.SubGroupList, converter: new HasItemOnListToVisibleConverter());
             stackLayerSubGroup.Behaviors.Add(new TapViewBehavior { Command = Vm.SelectedSubGroupCommand });
 
-            var imageWide = new CustomImage(fade: true)
+            var imageWide = new CustomImage(false)
             {
                 HeightRequest = 75
             };
@@ -130,7 +130,7 @@ namespace FenroRio.Views
             // added below is what the user taps.
             imageWide.SetBinding<DataItemEditViewModel>(CachedImage.SourceProperty, vm => vm.WideImageSelected);
 
-            var wideBoxView = imageWide.WithPlaceholderIconContent(Icon.FontAwesomeSolid.Camera, IconColor.OnPrimaryColor);
+            var wideBoxView = imageWide.WithPlaceholderIconContent(Helpers.Icon.FontAwesomeSolid.Camera, IconColor.OnPrimaryColor);
             // The tap is attached to the placeholder wrapper rather than the image, so it also
             // works before any image exists.
             wideBoxView.Behaviors.Add(new TapViewBehavior { Command = Vm.SelectImageCommand });
@@ -169,7 +169,7 @@ namespace FenroRio.Views
             var labelParent = new CustomLabel(labelExtra);
             labelParent.SetBinding<DataItemEditViewModel>(Label.TextProperty, x => x.SelectedParentParameter.Title);
 
-            var parentImage = new CustomImage(monoColor: true);
+            var parentImage = new CustomImage();
             parentImage.SetBinding<DataItemEditViewModel>(CachedImage.SourceProperty, x => x.SelectedParentParameter.SelectedParent.MediaImageData.WideImageUri);
             // The parent image is hidden when the parent has no wide image URI, so no empty box
             // takes up space.
@@ -188,7 +188,7 @@ namespace FenroRio.Views
                         Children =
                         {
                             labelParent,
-                            new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.OnAccentColor)
+                            new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.OnAccentColor)
                         }
                     },
                     parentImage
@@ -266,7 +266,7 @@ namespace FenroRio.Views
         /// </summary>
         private View SelectedImageLayout()
         {
-            var imageWide = new CustomImage(fade: true)
+            var imageWide = new CustomImage(false)
             {
                 HeightRequest = 75
             };
@@ -275,7 +275,7 @@ namespace FenroRio.Views
             // built.
             imageWide.SetBinding<DataItemEditViewModel>(CachedImage.SourceProperty, vm => vm.WideImageSelected);
 
-            var wideBoxView = imageWide.WithPlaceholderIconContent(Icon.FontAwesomeSolid.Camera, IconColor.OnPrimaryColor);
+            var wideBoxView = imageWide.WithPlaceholderIconContent(Helpers.Icon.FontAwesomeSolid.Camera, IconColor.OnPrimaryColor);
             wideBoxView.Behaviors.Add(new TapViewBehavior { Command = Vm.SelectImageCommand });
 
             var labelSelectedImage = new CustomLabel(new CustomLabelParameter
@@ -337,7 +337,7 @@ namespace FenroRio.Views
                 {
                     new CustomLabel(labelExtra){Text = "Grupo Selecionado: "},
                     labelGroup,
-                    new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
+                    new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
                 },
             };
 
@@ -357,7 +357,7 @@ namespace FenroRio.Views
                 {
                     new CustomLabel(labelExtra){Text = "Sub-Grupo Selecionado: "},
                     labelSubGroup,
-                    new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
+                    new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.White)
                 },
             };
 
@@ -376,7 +376,7 @@ namespace FenroRio.Views
                 Children =
                 {
                     labelParent,
-                    new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.OnAccentColor)
+                    new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.OnAccentColor)
                 },
             };
 
@@ -396,7 +396,7 @@ namespace FenroRio.Views
                 {
                     new CustomLabel(labelExtra){Text = "Horário de Funcionamento: "},
                     labelSchedule,
-                    new CustomImageIcon(Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.OnAccentColor)
+                    new CustomImageIcon(Helpers.Icon.FontAwesomeSolid.ArrowAltCircleDown, IconColor.OnAccentColor)
                 },
             };
 
@@ -543,7 +543,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var descritionFrame = new CustomFrame(descriptionLayout, "Descrição", false, Icon.FontAwesomeSolid.List);
+            var descritionFrame = new CustomFrame(descriptionLayout, "Descrição", false, Helpers.Icon.FontAwesomeSolid.List);
 
             // The whole description block can be hidden by the view model for item types that have
             // no description.
@@ -579,7 +579,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var companyFrame = new CustomFrame(companyLayout, "Documento", false, Icon.FontAwesomeSolid.Fingerprint);
+            var companyFrame = new CustomFrame(companyLayout, "Documento", false, Helpers.Icon.FontAwesomeSolid.Fingerprint);
 
             companyFrame.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.DescriptionLayoutVisible);
             companyFrame.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, x => x.CurrentNewDataItem.IsCompany);
@@ -606,7 +606,7 @@ namespace FenroRio.Views
             var priceInputLayout = new CustomSfTextInputLayout(entryPrice, "");
             priceInputLayout.SetBinding<DataItemEditViewModel>(Syncfusion.XForms.TextInputLayout.SfTextInputLayout.HintProperty, vm => vm.Placeholder.Price);
 
-            var priceFrame = new CustomFrame(priceInputLayout, "Preço", false, Icon.FontAwesomeSolid.MoneyBill);
+            var priceFrame = new CustomFrame(priceInputLayout, "Preço", false, Helpers.Icon.FontAwesomeSolid.MoneyBill);
 
             priceFrame.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.PriceLayoutVisible);
 
@@ -694,7 +694,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var percentDiscountfFrame = new CustomFrame(percentDiscountLayout, "Desconto em % (de 5% até 30%): ", false, Icon.FontAwesomeSolid.Heart);
+            var percentDiscountfFrame = new CustomFrame(percentDiscountLayout, "Desconto em % (de 5% até 30%): ", false, Helpers.Icon.FontAwesomeSolid.Heart);
             // TelmeLin never shows the discount. Every other app shows it only for company items.
             if (CompanyAppInfo.CompanyAppSelected == CompanyAppInfo.CompanyApp.TelmeLin)
             {
@@ -720,7 +720,7 @@ namespace FenroRio.Views
             var labelPrice = new CustomLabel();
             // Binds to the item's own Price.InitialPrice, not the view model's InitialPrice used
             // by the entry fields.
-            labelPrice.SetBinding<DataItemEditViewModel>(Label.TextProperty, vm => vm.CurrentNewDataItem.Price.InitialPrice, BindingMode.Default, converter: new ValueFormatAsCurrencyConverter(), stringFormat: "C", format: "{0}");
+            labelPrice.SetBinding<DataItemEditViewModel>(Label.TextProperty, vm => vm.CurrentNewDataItem.Price.InitialPrice, BindingMode.Default, converter: new ValueFormatAsCurrencyConverter(), stringFormat: "C");
 
             var priceLayout = new StackLayout
             {
@@ -733,7 +733,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var priceFrame = new CustomFrame(priceLayout, "Preço", false, Icon.FontAwesomeSolid.MoneyBillAlt);
+            var priceFrame = new CustomFrame(priceLayout, "Preço", false, Helpers.Icon.FontAwesomeSolid.MoneyBillAlt);
 
             priceFrame.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.PriceDescriptionLayoutVisible);
 
@@ -795,7 +795,7 @@ namespace FenroRio.Views
             entryMark.ReturnCommand = new Command(() => entryMarkLine.Focus());
             entryMarkLine.ReturnCommand = new Command(() => entryUnity.Focus());
 
-            var frameProduct = new CustomFrame(productLayout, "Informações do Produto", false, Icon.FontAwesomeSolid.List);
+            var frameProduct = new CustomFrame(productLayout, "Informações do Produto", false, Helpers.Icon.FontAwesomeSolid.List);
 
             // Shown only when the item is a product.
             frameProduct.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.CurrentNewDataItem.IsProduct);
@@ -1001,7 +1001,7 @@ namespace FenroRio.Views
                 stackLayer.Children.Insert(1, timeLayout);
             }
 
-            var frameEvent = new CustomFrame(stackLayer, "Informações do Evento", false, Icon.FontAwesomeSolid.CalendarAlt);
+            var frameEvent = new CustomFrame(stackLayer, "Informações do Evento", false, Helpers.Icon.FontAwesomeSolid.CalendarAlt);
 
             frameEvent.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.CurrentNewDataItem.IsEvent);
 
@@ -1281,7 +1281,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var paymentFrame = new CustomFrame(paymentLayout, "Formas de Pagamentos", false, Icon.FontAwesomeSolid.CreditCard);
+            var paymentFrame = new CustomFrame(paymentLayout, "Formas de Pagamentos", false, Helpers.Icon.FontAwesomeSolid.CreditCard);
 
             // SocialClub and TelmeLin never show payment methods. Every other app shows them only
             // for company items.
@@ -1320,7 +1320,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var deliveryFrame = new CustomFrame(deliveryLayout, "Formas de Entregas", false, Icon.FontAwesomeSolid.TruckLoading);
+            var deliveryFrame = new CustomFrame(deliveryLayout, "Formas de Entregas", false, Helpers.Icon.FontAwesomeSolid.TruckLoading);
 
             switch (CompanyAppInfo.CompanyAppSelected)
             {
@@ -1355,7 +1355,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var frameIdentity = new CustomFrame(layoutIdentity, "Informações do Item", false, Icon.FontAwesomeSolid.Barcode);
+            var frameIdentity = new CustomFrame(layoutIdentity, "Informações do Item", false, Helpers.Icon.FontAwesomeSolid.Barcode);
 
             frameIdentity.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.CurrentNewDataItem.IsProduct);
 
@@ -1392,7 +1392,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var frameExtra = new CustomFrame(extraLayout, "Outras Informações", false, Icon.FontAwesomeSolid.Info);
+            var frameExtra = new CustomFrame(extraLayout, "Outras Informações", false, Helpers.Icon.FontAwesomeSolid.Info);
 
             // Hidden when the item is being created.
             frameExtra.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.CurrentNewDataItem.IsEdit);
@@ -1461,7 +1461,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var frameIdentity = new CustomFrame(identityLayout, "Dados Pessoais", false, Icon.FontAwesomeSolid.User);
+            var frameIdentity = new CustomFrame(identityLayout, "Dados Pessoais", false, Helpers.Icon.FontAwesomeSolid.User);
 
             frameIdentity.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.CurrentNewDataItem.IsPerson);
 
@@ -1525,7 +1525,7 @@ namespace FenroRio.Views
             // the platforms that support it.
             entryNumber.ReturnCommand = new Command(() => pickerAccountType.Focus());
 
-            var frameBankAccount = new CustomFrame(bankAccountLayout, "Dados Bancários", false, Icon.FontAwesomeSolid.PiggyBank);
+            var frameBankAccount = new CustomFrame(bankAccountLayout, "Dados Bancários", false, Helpers.Icon.FontAwesomeSolid.PiggyBank);
             frameBankAccount.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, vm => vm.CurrentNewDataItem.IsPerson);
 
             return frameBankAccount;
@@ -1645,7 +1645,7 @@ namespace FenroRio.Views
                 }
             };
 
-            var framePet = new CustomFrame(petLayout, "Animal", false, Icon.FontAwesomeSolid.Paw);
+            var framePet = new CustomFrame(petLayout, "Animal", false, Helpers.Icon.FontAwesomeSolid.Paw);
 
             framePet.SetBinding<DataItemEditViewModel>(View.IsVisibleProperty, x => x.CurrentNewDataItem.IsPet);
 

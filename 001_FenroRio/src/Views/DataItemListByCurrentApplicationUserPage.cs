@@ -3,7 +3,7 @@ using FenroRio.Controls.CustomCells;
 using FenroRio.Controls.Extras;
 using FenroRio.Helpers;
 using FenroRio.Helpers.DataTemplates;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Xamarin.Forms;
 

@@ -3,7 +3,7 @@ using FenroRio.Controls.CustomCells;
 using FenroRio.Controls.Extras;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms;
@@ -125,7 +125,7 @@ namespace FenroRio.Views
             list.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x => x.DeliveryFeeList));
             list.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x => x.IsRefreshing));
             // The fee list is hidden while it has no items.
-            list.SetBinding(IsVisibleProperty, CreateBinding(x => x.DeliveryFeeList, new HasItemOnListToVisibleConverter()));
+            list.SetBinding(IsVisibleProperty, CreateBinding(x => x.DeliveryFeeList, converter: new HasItemOnListToVisibleConverter()));
 
             return list;
         }

@@ -4,7 +4,7 @@ using FenroRio.Helpers;
 using FenroRio.Controls;
 using FenroRio.Controls.CustomCells;
 using FenroRio.Converters;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using FenroRio.Controls.Extras;
 
@@ -40,11 +40,11 @@ namespace FenroRio.Views
             var search = new SearchBarView
             {
                 Placeholder = "Pesquisar...",
-                TextColor = DeviceHelper.IsIOS(StyleKit.PrimaryTextColor, App.Current.StyleKit.TextColorOfPrimaryColor),
-                PlaceholderColor = DeviceHelper.IsIOS(StyleKit.PrimaryTextColor, App.Current.StyleKit.TextColorOfPrimaryColor),
+                TextColor = (Color)DeviceHelper.IsIOS(StyleKit.PrimaryTextColor, App.Current.StyleKit.TextColorOfPrimaryColor),
+                PlaceholderColor = (Color)DeviceHelper.IsIOS(StyleKit.PrimaryTextColor, App.Current.StyleKit.TextColorOfPrimaryColor),
                 BackgroundColor = App.Current.StyleKit.PrimaryColor,
                 IsVisible = false,
-                CancelButtonColor = DeviceHelper.IsIOS(StyleKit.TextColorOfPrimaryColor, App.Current.StyleKit.TextColorOfPrimaryColor)
+                CancelButtonColor = (Color)DeviceHelper.IsIOS(StyleKit.TextColorOfPrimaryColor, App.Current.StyleKit.TextColorOfPrimaryColor)
             };
 
             search.SetBinding(SearchBar.TextProperty, CreateBinding(x => x.SearchInput, BindingMode.TwoWay));

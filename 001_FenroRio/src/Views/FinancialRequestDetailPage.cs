@@ -28,12 +28,12 @@ namespace FenroRio.Views
                 // The cancel action and its parameter both come from
                 // CurrentParameter.FinancialRequestTypeNavigate. The item is visible only for the
                 // statuses that FinancialRequestStatusToVisibleConverter accepts.
-                ToolbarItems.Add(new BindableToolbarItem()
+                var cancelItem = new BindableToolbarItem()
                 {
                     Text = "Cancelar Pedido"
-                }.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.CanceledCommandByFinancialRequestTypeNavigate))
-                .SetBinding(MenuItem.CommandParameterProperty, CreateBinding(x => x.CurrentParameter.FinancialRequestTypeNavigate))
-                .SetBinding(BindableToolbarItem.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.Status, converter: new FinancialRequestStatusToVisibleConverter())));
+                }; cancelItem.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.CanceledCommandByFinancialRequestTypeNavigate));
+                cancelItem.SetBinding(MenuItem.CommandParameterProperty, CreateBinding(x => x.CurrentParameter.FinancialRequestTypeNavigate));
+                cancelItem.SetBinding(BindableToolbarItem.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.Status, converter: new FinancialRequestStatusToVisibleConverter())); ToolbarItems.Add(cancelItem);
 
                 var grid = new Grid();
                 grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -65,7 +65,7 @@ namespace FenroRio.Views
 
                 // Shows the logged-in user's summary inside the confirmation, so the user can
                 // check what they are confirming.
-                CustomLabel textIsLogged = new CustomLabel().SetBinding(Label.TextProperty, CreateBinding(x => x.AccountService.CurrentAccount.User.ApplicationUserPresentation, BindingMode.TwoWay));
+                CustomLabel textIsLogged = new CustomLabel().Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.AccountService.CurrentAccount.User.ApplicationUserPresentation, BindingMode.TwoWay)));
 
 
                 // In the zenrofen variant the whole grid is wrapped in a confirmation overlay that
@@ -128,25 +128,25 @@ namespace FenroRio.Views
             var txtTrackingNumber = new CustomLabel(paramDefault)
             {
                 HorizontalOptions = LayoutOptions.EndAndExpand
-            }.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.TrackingCode.LetterAndNumberPresentation));
+            }.Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.TrackingCode.LetterAndNumberPresentation)));
             var txtDateCreated = new CustomLabel(paramDefault)
             {
                 HorizontalOptions = LayoutOptions.EndAndExpand
-            }.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.DateCreatedPresentation));
+            }.Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.DateCreatedPresentation)));
 
             var txtStatusSalesOrder = new CustomLabel(paramDefault)
             {
                 HorizontalOptions = LayoutOptions.EndAndExpand
-            }.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.Status, converter: new SalesOrderStatusToStringConverter()));
+            }.Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.Status, converter: new SalesOrderStatusToStringConverter())));
             var txtStatusFinancial = new CustomLabel(paramDefault)
             {
                 HorizontalOptions = LayoutOptions.EndAndExpand
-            }.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.FinancialStatusPresentation.PresentationSimple));
+            }.Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.FinancialStatusPresentation.PresentationSimple)));
             var txtStatusCanceledFinancial = new CustomLabel(paramDefault)
             {
                 HorizontalOptions = LayoutOptions.EndAndExpand
             }
-            .SetBinding(Label.TextProperty, CreateBinding(x => x.RefundSolicitation.Status, converter: new SolicitationStatusConverter()));
+            .Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.RefundSolicitation.Status, converter: new SolicitationStatusConverter())));
             // The bold parameter is used for the captions, which sit to the left of their values.
             var paramBold = new CustomLabelParameter
             {
@@ -165,7 +165,7 @@ namespace FenroRio.Views
                        new CustomLabel(paramBold){Text="Número: "},
                        txtTrackingNumber
                    }
-               }.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.TrackingCode.Number, BindingMode.Default, new MoreThenANumberToBoolConverter(), 0));
+               }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.TrackingCode.Number, BindingMode.Default, new MoreThenANumberToBoolConverter(), 0)));
             var stackDate =
                      new StackLayout
                      {
@@ -210,7 +210,7 @@ namespace FenroRio.Views
                     new CustomLabel(paramBold){Text="Status do Cancelamento:"},
                     txtStatusCanceledFinancial
                   }
-              }.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.RefundSolicitation.Id, converter: new HasTextToVisibleConverter()));
+              }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.RefundSolicitation.Id, converter: new HasTextToVisibleConverter())));
 
             return new StackLayout
             {
@@ -238,7 +238,7 @@ namespace FenroRio.Views
                 ItemTemplate = new DataTemplate(typeof(FinacialRequestDetailCell)),
                 SelectionMode = ListViewSelectionMode.None
 
-            }.SetBinding(Xamarin.Forms.ListView.ItemsSourceProperty, CreateBinding(x => x.SalesOrderItems));
+            }.Assign(v => v.SetBinding(Xamarin.Forms.ListView.ItemsSourceProperty, CreateBinding(x => x.SalesOrderItems)));
             ListView.AsNoSelectable();
             return new StackLayout
             {
@@ -257,7 +257,7 @@ namespace FenroRio.Views
         {
 
 
-            var txtTotalItens = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, HorizontalTextAlignment = TextAlignment.End }).SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.TotalItensPresentation));
+            var txtTotalItens = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, HorizontalTextAlignment = TextAlignment.End }).Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectSaleOrder.TotalItensPresentation)));
             var gridTotalItens = new Grid
             {
                 ColumnDefinitions =
@@ -273,7 +273,7 @@ namespace FenroRio.Views
             };
             // The initial Text is replaced as soon as the binding supplies DeliveryFeeText. The
             // whole row hides when that text is empty.
-            var txtDeliveryFee = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, Text = "entrega", HorizontalTextAlignment = TextAlignment.End }).SetBinding(Label.TextProperty, CreateBinding(x => x.DeliveryFeeText));
+            var txtDeliveryFee = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, Text = "entrega", HorizontalTextAlignment = TextAlignment.End }).Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.DeliveryFeeText)));
             var gridDeliveryFee = new Grid
             {
                 ColumnDefinitions =
@@ -286,10 +286,10 @@ namespace FenroRio.Views
                     {new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold,Text=$"{Core.Helpers.FromUnicodeConst.EmojiBike} Taxa de Entrega:" }) , 0 , 0},
                     {txtDeliveryFee,1,0}
                 }
-            }.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.DeliveryFeeText, converter: new HasTextToVisibleConverter()));
+            }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.DeliveryFeeText, converter: new HasTextToVisibleConverter())));
             // Hidden when DiscountPriceText is empty, so orders without a discount show no
             // discount line.
-            var txtDiscountPrice = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, Text = "desconto", HorizontalTextAlignment = TextAlignment.End }).SetBinding(Label.TextProperty, CreateBinding(x => x.DiscountPriceText));
+            var txtDiscountPrice = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, Text = "desconto", HorizontalTextAlignment = TextAlignment.End }).Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.DiscountPriceText)));
             var gridDiscountPrice = new Grid
             {
                 ColumnDefinitions =
@@ -302,9 +302,9 @@ namespace FenroRio.Views
                     {new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold,Text=$"{Core.Helpers.FromUnicodeConst.EmojlHeart} Desconto:" }) , 0 , 0},
                     {txtDiscountPrice,1,0}
                 }
-            }.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.DiscountPriceText, converter: new HasTextToVisibleConverter()));
+            }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.DiscountPriceText, converter: new HasTextToVisibleConverter())));
             // The total row is hidden until GeneratedTotalText has text.
-            var txtTotalValue = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, Text = "geral", FontColorXamarin = Color.DarkGreen, HorizontalTextAlignment = TextAlignment.End }).SetBinding(Label.TextProperty, CreateBinding(x => x.GeneratedTotalText,BindingMode.TwoWay));
+            var txtTotalValue = new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold, Text = "geral", FontColorXamarin = Color.DarkGreen, HorizontalTextAlignment = TextAlignment.End }).Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.GeneratedTotalText,BindingMode.TwoWay)));
             var gridTotal = new Grid
             {
                 ColumnDefinitions =
@@ -317,13 +317,13 @@ namespace FenroRio.Views
                     {new CustomLabel(new CustomLabelParameter { FontType = FontHelper.FontType.Bold,Text=$"{Core.Helpers.FromUnicodeConst.EmojCash} Total a Pagar:" }) , 0 , 0},
                     {txtTotalValue,1,0}
                 }
-            }.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.GeneratedTotalText, converter: new HasTextToVisibleConverter()));
+            }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.GeneratedTotalText, converter: new HasTextToVisibleConverter())));
 
             // MaxLength 500 matches the counter limit of 500 given to the input layout below.
             // Changing one without the other makes the counter disagree with the editor.
-            var obsEditor = new CustomEditor(NamedSize.Medium, FontHelper.FontType.Regular) { MaxLength = 500 }.SetBinding(Editor.TextProperty, CreateBinding(x => x.Observation, BindingMode.TwoWay));
+            var obsEditor = new CustomEditor(NamedSize.Medium, FontHelper.FontType.Regular) { MaxLength = 500 }.Assign(v => v.SetBinding(Editor.TextProperty, CreateBinding(x => x.Observation, BindingMode.TwoWay)));
             CustomSfTextInputLayout obsInput = new CustomSfTextInputLayout(obsEditor, "Coloque uma observação (Opcional)", 500)
-                .SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.StatusIsOpen));
+                .Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.StatusIsOpen)));
 
             return new CustomFrame(new StackLayout
             {
@@ -368,7 +368,7 @@ namespace FenroRio.Views
         {
             var button = new ButtonStackLayout(null, null);
             button.LabelButton.Text = "Turbinar Evento";
-            button.FontImageSource.Glyph = Icon.FontAwesomeSolid.Rocket;
+            button.FontImageSource.Glyph = Helpers.Icon.FontAwesomeSolid.Rocket;
 
             button.Behaviors.Add(new TapViewBehavior
             {

@@ -7,7 +7,7 @@ using FenroRio.ViewModels;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Helpers;
 using FenroRio.Controls.Extras;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Controls.CustomCells;
 
 namespace FenroRio.Views

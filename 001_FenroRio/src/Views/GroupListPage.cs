@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using FenroRio.ViewModels;
+using FenroRio.Helpers;
 using FenroRio.Controls.CustomCells;
 
 namespace FenroRio.Views

@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using FenroRio.ViewModels;
+using FenroRio.Helpers;
 using Syncfusion.SfImageEditor.XForms;
 
 namespace FenroRio.Views

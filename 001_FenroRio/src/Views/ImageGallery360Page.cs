@@ -2,7 +2,8 @@ using FFImageLoading.Forms;
 using FenroRio.Controls;
 using FenroRio.Converters;
 using FenroRio.Core.Data.DataModels;
-using FenroRio.Helpers.Icon;
+using FenroRio.Helpers;
+using static FenroRio.Helpers.Icon;
 using Xamarin.Forms;
 using FenroRio.ViewModels;
 

@@ -4,8 +4,9 @@ using FenroRio.Controls.Extras;
 using FenroRio.ViewModels;
 using FenroRio.Controls.CustomCells;
 using FenroRio.Core.Data.DataModels;
+using FenroRio.Helpers;
 using FFImageLoading.Forms;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Services.Services;
 using Xamarin.Forms;
 
@@ -39,7 +40,7 @@ namespace FenroRio.Views
 
             // Skeleton and placeholder are turned off so the black background shows while the
             // image loads.
-            var img = new CustomImage(Aspect.AspectFit, enableSkeletonScreen: false, isPlaceHolder: false);
+            var img = new CustomImage(Aspect.AspectFit);
 
             img.FadeAnimationEnabled = true;
 
@@ -73,7 +74,7 @@ namespace FenroRio.Views
             var listViewStackLayout = new StackLayout();
             listViewStackLayout.Children.Add(view);
 
-            var frame = new CustomFrame(listViewStackLayout, "Galeria", true, FontAwesomeSolid.Images, false, contentPadding: new Thickness(0));
+            var frame = new CustomFrame(listViewStackLayout, "Galeria", true, FontAwesomeSolid.Images, false, padding: new Thickness(0));
 
             var content = new Grid()
             {

@@ -52,7 +52,7 @@ namespace FenroRio.Views
                   }),
             };
 
-            carouselImages.SetBinding(CarouselViewControl.ItemsSourceProperty, CreateBinding<ViewModels.IntroductionViewModel>(x => x.IntroductionList));
+            carouselImages.SetBinding(CarouselViewControl.ItemsSourceProperty, CreateBinding(x => x.IntroductionList));
             // Every position change, whether by swipe or by the "Próximo" button, reaches the view
             // model. That keeps ButtonStartVisible in step with the current slide.
             carouselImages.PositionSelected += CarouselImages_PositionSelected;
@@ -79,7 +79,7 @@ namespace FenroRio.Views
                     }
                 },
             };
-            buttonStartGrid.SetBinding(VisualElement.IsVisibleProperty, CreateBinding<ViewModels.IntroductionViewModel>(x => x.ButtonStartVisible));
+            buttonStartGrid.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.ButtonStartVisible));
 
             var buttonNextGrid = new Controls.ButtonStackLayout
             {
@@ -102,7 +102,7 @@ namespace FenroRio.Views
             };
             // Bound to the same flag as the start button but inverted, so exactly one of the two
             // buttons shows at a time. Both share one grid cell.
-            buttonNextGrid.SetBinding(VisualElement.IsVisibleProperty, CreateBinding<ViewModels.IntroductionViewModel>(x => x.ButtonStartVisible, converter: new Converters.InverseBoolToVisibilityConverter()));
+            buttonNextGrid.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.ButtonStartVisible, converter: new Converters.InverseBoolToVisibilityConverter()));
 
             var ButtonsGrid = new Grid
             {

@@ -10,7 +10,7 @@ using FenroRio.ViewModels;
 using Naylah.Xamarin.Extensions;
 using Xamarin.Forms;
 using static FenroRio.Helpers.Icon;
-using static FenroRio.Config.CompanyAppInfo;
+using static FenroRio.CompanyAppInfo;
 
 namespace FenroRio.Views
 {
@@ -26,7 +26,7 @@ namespace FenroRio.Views
 
         public override void OnCreate()
         {
-            SetBinding(TitleProperty, CreateBinding<InvitedViewModel>(x => x.PageTitle, mode: BindingMode.OneWay));
+            SetBinding(TitleProperty, CreateBinding(x => x.PageTitle, mode: BindingMode.OneWay));
 
             var layout = new StackLayout();
             layout.Children.Add(InvitedSocialMedia());
@@ -59,7 +59,7 @@ namespace FenroRio.Views
 
             var frame = new CustomFrame(layout, "Envie para vários", true, FontAwesomeSolid.ShareAlt);
 
-            frame.SetBinding(VisualElement.IsVisibleProperty, CreateBinding<InvitedViewModel>(x => x.ShowEnvieMore));
+            frame.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.ShowEnvieMore));
 
             return frame;
         }
@@ -163,10 +163,10 @@ namespace FenroRio.Views
         View List()
         {
             var verticalCollection = new CustomListViewWithTitle(new DataTemplate(typeof(IndicationCell)), "Convidados", "");
-            verticalCollection.SetBinding(ListView.ItemsSourceProperty, CreateBinding<InvitedViewModel>(vm => vm.IndicationList, mode: BindingMode.TwoWay));
+            verticalCollection.SetBinding(ListView.ItemsSourceProperty, CreateBinding(vm => vm.IndicationList, mode: BindingMode.TwoWay));
             // The list is hidden while it has no items, so an empty "Convidados" section is never
             // shown.
-            verticalCollection.SetBinding(VisualElement.IsVisibleProperty, CreateBinding<InvitedViewModel>(vm => vm.IndicationList, converter: new HasItemOnListToVisibleConverter()));
+            verticalCollection.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(vm => vm.IndicationList, converter: new HasItemOnListToVisibleConverter()));
 
             return verticalCollection;
         }

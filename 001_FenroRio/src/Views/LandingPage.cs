@@ -130,7 +130,7 @@ namespace FenroRio.Views
 
             // The logo and title come from the current application. "MEUAPP" only shows until the
             // binding supplies Name.
-            logo.SetBinding(CachedImage.SourceProperty, CreateBinding<SignInViewModel>(x => x.CurrentApplication.Logo.SquareImageUri));
+            logo.SetBinding(CachedImage.SourceProperty, Binding.Create<SignInViewModel>(x => x.CurrentApplication.Logo.SquareImageUri));
 
             grid.Children.Add(logo, 0, 0);
 
@@ -144,7 +144,7 @@ namespace FenroRio.Views
                 Text = "MEUAPP",
             };
 
-            title.SetBinding(Label.TextProperty, CreateBinding<SignInViewModel>(x => x.CurrentApplication.Name));
+            title.SetBinding(Label.TextProperty, Binding.Create<SignInViewModel>(x => x.CurrentApplication.Name));
 
             grid.Children.Add(title, 0, 1);
 
@@ -177,7 +177,7 @@ namespace FenroRio.Views
 
             btnSkip.TextColor = StyleKit.TextColorOfPrimaryColor;
             btnSkip.Clicked += SkipSignInButton_Clicked;
-            btnSkip.SetBinding(VisualElement.IsVisibleProperty, CreateBinding<SignInViewModel>(x => x.CanSkipLogin));
+            btnSkip.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<SignInViewModel>(x => x.CanSkipLogin));
 
             // Spacing 0 keeps the buttons stacked flush. Any gap comes from each control's own
             // margin.
@@ -198,7 +198,7 @@ namespace FenroRio.Views
 
             // "ou" is shown only together with the skip button, since both are bound to
             // CanSkipLogin.
-            labelOr.SetBinding(VisualElement.IsVisibleProperty, CreateBinding<SignInViewModel>(x => x.CanSkipLogin));
+            labelOr.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<SignInViewModel>(x => x.CanSkipLogin));
 
 
             btncreateAccount = new Button

@@ -275,7 +275,7 @@ namespace FenroRio.Views
             locationText.SetBinding(Label.TextProperty, CreateBinding(vm => vm.CurrentParameter.CurrentDataItem.DistanceFromActualLocation.Presentation));
 
             var marker = locationText.WithLeftIconContent(
-                new CustomImageIcon(new CustomFontImageSource(Icon.FontAwesomeSolid.MapMarkerAlt, IconColor.Accent, null, IconHelper.FontAwesomeType.solid)),
+                new CustomImageIcon(new CustomFontImageSource(Helpers.Icon.FontAwesomeSolid.MapMarkerAlt, IconColor.Accent, null, IconHelper.FontAwesomeType.solid)),
                 false);
             // Visibility goes on the wrapper returned by WithLeftIconContent rather than on the
             // label, so the map icon hides together with an empty distance.

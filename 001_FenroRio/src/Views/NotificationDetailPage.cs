@@ -4,6 +4,7 @@ using Naylah.Xamarin.Converters.Comparer;
 using Naylah.Xamarin.Extensions;
 using FenroRio.Controls;
 using FenroRio.Controls.Extras;
+using FenroRio.Helpers;
 using FenroRio.ViewModels;
 using Xamarin.Forms;
 

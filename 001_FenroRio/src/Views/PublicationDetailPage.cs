@@ -20,8 +20,8 @@ namespace FenroRio.Views
             ToolbarItems.Add(new ToolbarItem
             {
                 Text = "Compartilhar",
-                IconImageSource = new CustomFontImageSource(Icon.FontAwesomeSolid.ShareAlt,type:IconHelper.FontAwesomeType.solid),
-            }.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.SharedCommand)));
+                IconImageSource = new CustomFontImageSource(Helpers.Icon.FontAwesomeSolid.ShareAlt,type:IconHelper.FontAwesomeType.solid),
+            }.Assign(v => v.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.SharedCommand))));
             // Row 0 gets half the star height of row 1, so the banner area takes one third and the
             // description two thirds of the grid.
             Content = new Grid
@@ -40,7 +40,7 @@ namespace FenroRio.Views
 
                 }
             }.ToScrollView();
-            this.SetContentLoader(LoaderType.WhiteSimple);
+            this.SetContentLoader(Content, FenroRioContentLoader.LoaderType.WhiteSimple);
         }
 
 
@@ -54,11 +54,11 @@ namespace FenroRio.Views
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-            }.SetBinding(WebView.SourceProperty, CreateBinding(o => o.SelectedPublication.HtmlUri))
-            .SetBinding(IsVisibleProperty, CreateBinding(o => o.SelectedPublication.NotIsDornerexType));
+            }; webView.SetBinding(WebView.SourceProperty, CreateBinding(o => o.SelectedPublication.HtmlUri));
+            webView.SetBinding(IsVisibleProperty, CreateBinding(o => o.SelectedPublication.NotIsDornerexType));
             // The wide image source includes a placeholder, so the banner shows something before
             // or without a real image.
-            var image = new CustomImage(Aspect.Fill,false,false).SetBinding(CustomImage.SourceProperty, CreateBinding(o => o.SelectedPublication.MediaImageData.WideImageUriWithPlaceholder));
+            var image = new CustomImage(Aspect.Fill,false,false).Assign(v => v.SetBinding(CustomImage.SourceProperty, CreateBinding(o => o.SelectedPublication.MediaImageData.WideImageUriWithPlaceholder)));
             return new Grid
             {
                 Children = {
@@ -84,9 +84,9 @@ namespace FenroRio.Views
                 FontSize = CustomLabelFontSize.Medium,
                 
                 
-            })
-                .SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle))
-                .SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle, converter: new HasTextToVisibleConverter()));
+            });
+                lblDescription.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle));
+                lblDescription.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle, converter: new HasTextToVisibleConverter()));
 
 
             var lblBody = new CustomLabelHiperlink(new CustomLabelParameter()
@@ -96,17 +96,17 @@ namespace FenroRio.Views
             })
             {
                 Margin = new Thickness(0,10,0,0)
-            }.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.Body, converter: new LineBreakModeLabelConverter()))
-           .SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.NotIsFeedType));
+            }; lblBody.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.Body, converter: new LineBreakModeLabelConverter()));
+           lblBody.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.NotIsFeedType));
 
             var webView = new WebView
             {
                 Source = new HtmlWebViewSource()
-                .SetBinding(HtmlWebViewSource.HtmlProperty, CreateBinding(o => o.SelectedPublication.Description.Body)),
+                .Assign(v => v.SetBinding(HtmlWebViewSource.HtmlProperty, CreateBinding(o => o.SelectedPublication.Description.Body))),
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
             }
-            .SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.IsFeedType));
+            .Assign(v => v.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.IsFeedType)));
             return new StackLayout
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -125,7 +125,7 @@ namespace FenroRio.Views
         /// <summary>
         /// Exceptions are handled by this page rather than passed on.
         /// </summary>
-        public PublicationDetailPage() : base(treatExceptionLocal: true)
+        public PublicationDetailPage() : base()
         {
         }
     }

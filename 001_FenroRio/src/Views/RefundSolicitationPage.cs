@@ -1,4 +1,5 @@
 using FenroRio.Controls;
+using FenroRio.Converters;
 using FenroRio.Helpers;
 using FenroRio.ViewModels;
 using FenroRio.Views;
@@ -14,11 +15,11 @@ namespace FenroRio.Views
             Title = "Cancelar Pedido";
 
             var editor = new Editor { }
-                .SetBinding(Editor.TextProperty, CreateBinding(vm => vm.CurrentSolicitation.Description, mode: BindingMode.TwoWay));
+                .Assign(v => v.SetBinding(Editor.TextProperty, CreateBinding(vm => vm.CurrentSolicitation.Description, mode: BindingMode.TwoWay)));
 
             // The editor binds two-way, so the typed reason lands in the current solicitation
             // before the save command reads it.
-            var txtDescription = new CustomSfTextInputLayout(editor, "Motivo do Cancelamento", Xamarin.Forms.ExpandDirection.Down)
+            var txtDescription = new CustomSfTextInputLayout(editor, "Motivo do Cancelamento")
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
              };
@@ -41,9 +42,9 @@ namespace FenroRio.Views
                     txtDescription,
                     btnSaveSolicitation
                 }
-            }.SetBinding(IsVisibleProperty, CreateBinding(x => x.CurrentSolicitation.Id, 
-                converter: new NullOrEmptyVisibilityConverter(false), 
-                converterParameter: true));
+            }.Assign(v => v.SetBinding(IsVisibleProperty, CreateBinding(x => x.CurrentSolicitation.Id, 
+                converter: new HasTextToVisibleConverter(false), 
+                converterParameter: true)));
 
             // The read-only side is visible only once the solicitation has an Id, so the two sides
             // never show together.
@@ -68,10 +69,10 @@ namespace FenroRio.Views
                             Description = "Comentário: ",
                             BindingValue = CreateBinding(x => x.CurrentSolicitation.Comment),
                             VisibilityBinding = CreateBinding(x => x.CurrentSolicitation.Comment, 
-                                converter: new NullOrEmptyVisibilityConverter(false)),
+                                converter: new HasTextToVisibleConverter(false)),
                         }),
                     }
-            }.SetBinding(IsVisibleProperty, CreateBinding(x => x.CurrentSolicitation.Id, converter: new NullOrEmptyVisibilityConverter(false)));
+            }.Assign(v => v.SetBinding(IsVisibleProperty, CreateBinding(x => x.CurrentSolicitation.Id, converter: new HasTextToVisibleConverter(false))));
 
             // Both sides share the grid's single cell; the Id-based visibility decides which one
             // appears.
@@ -88,7 +89,7 @@ namespace FenroRio.Views
 
         }
 
-        public RefundSolicitationPage() : base(treatExceptionLocal: true)
+        public RefundSolicitationPage() : base()
         {
         }
     }

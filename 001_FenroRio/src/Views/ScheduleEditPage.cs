@@ -9,7 +9,6 @@ using FenroRio.Views.AddProduct.Steps;
 using Naylah.Core.Helpers;
 using Naylah.Xamarin;
 using Naylah.Xamarin.Extensions;
-using Syncfusion.SfListView.XForms.Behaviors;
 using Xamarin.Forms;
 
 namespace FenroRio.Views

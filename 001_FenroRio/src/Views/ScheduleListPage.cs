@@ -8,7 +8,6 @@ using FenroRio.Services;
 using FenroRio.ViewModels;
 using FenroRio.Views.AddProduct.Steps;
 using Naylah.Services.Client;
-using Syncfusion.SfListView.XForms.Behaviors;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;

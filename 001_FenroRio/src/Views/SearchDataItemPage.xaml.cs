@@ -14,6 +14,7 @@ using FenroRio.Converters;
 using FenroRio.Controls.CustomCells;
 using FenroRio.Extensions;
 using FenroRio.ViewModels;
+using FenroRio.Views.Dashboard;
 
 namespace FenroRio.Views {
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -125,41 +126,6 @@ namespace FenroRio.Views {
             // A transparent selection background keeps a tapped item looking unchanged while tap
             // selection still fires.
             SelectionBackgroundColor = Color.Transparent;
-        }
-    }
-
-    public static class HeaderInfo {
-        /// <summary>
-        /// Returns a stack of title row, divider and list in that order; the list passed in becomes
-        /// a child of the new stack.
-        /// </summary>
-        public static StackLayout SetHearder(this SfListView list, string glyph, string title, bool iconIsBrand = false) {
-            var headerGrid = new Grid {
-                Margin = new Thickness(5d),
-                Children =
-                {
-                    new CustomLabel(new CustomLabelParameter {
-                        FontType = FontHelper.FontType.Bold,
-                        Text = title,
-                        FontColor = CustomLabelColor.Accent,
-                        FontSize = CustomLabelFontSize.Small,
-                    })
-                    {
-                        Margin = new Thickness(0,8)
-                    }
-                    .WithLeftIconContent(new CustomImageIcon(glyph, new CustomLabelIconParameter{
-                        Color = IconColor.OnAccentColor,
-                        IsBrand = iconIsBrand,
-                        Size = NamedSize.Micro
-                    }), centerContent:true)
-                }
-            };
-
-            var stack = new StackLayout {
-                Spacing = 0,
-                Children = { headerGrid, new Naylah.Xamarin.Controls.Customizations.HeaderDivider(), list }
-            };
-            return stack;
         }
     }
 }

@@ -49,7 +49,7 @@ namespace FenroRio.Views {
             // binding path changes.
             lottiAnimationView.SetBinding(BackgroundColorProperty, CreateBinding((SelectAppCategoryViewModel x) => x.CurrentApplication.Style.ColorScheme.PrimaryColor));
 
-            var shadow = new CustomImage(Aspect.Fill, fromChild: true) {
+            var shadow = new CustomImage(Aspect.Fill) {
                 Aspect = Aspect.AspectFill,
                 Source = "shadowoverlaytop"
             };
@@ -83,7 +83,7 @@ namespace FenroRio.Views {
                 };
             lottiAnimationView.SetBinding(BackgroundColorProperty, CreateBinding((SelectAppCategoryViewModel x) => x.CurrentApplication.Style.ColorScheme.PrimaryColor));
 
-            var shadow = new CustomImage(Aspect.Fill, fromChild: true) {
+            var shadow = new CustomImage(Aspect.Fill) {
                 Aspect = Aspect.AspectFill,
                 Source = "shadowoverlaytop"
             };

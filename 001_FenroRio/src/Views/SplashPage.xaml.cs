@@ -14,7 +14,7 @@ namespace FenroRio.Views {
             // On iOS the page opens as a form sheet when shown modally; other platforms ignore
             // this setting.
             On<Xamarin.Forms.PlatformConfiguration.iOS>().SetModalPresentationStyle(Xamarin.Forms.PlatformConfiguration.iOSSpecific.UIModalPresentationStyle.FormSheet);
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
             // Clearing HandleBack removes any custom back handling for this page.
             HandleBack = null;
 

@@ -13,7 +13,7 @@ namespace FenroRio.Views {
             this.BackgroundColor = App.Current.StyleKit.BackgroundPrimary;
             // The form sheet style applies only on iOS when this page is shown modally.
             On<Xamarin.Forms.PlatformConfiguration.iOS>().SetModalPresentationStyle(Xamarin.Forms.PlatformConfiguration.iOSSpecific.UIModalPresentationStyle.FormSheet);
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
             var stack = new StackLayout {
                 HorizontalOptions = LayoutOptions.Center,

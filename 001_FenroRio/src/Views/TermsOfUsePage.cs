@@ -1,7 +1,7 @@
 using FenroRio.Converters;
 using FenroRio.Controls;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Xamarin.Forms;
 
@@ -51,7 +51,7 @@ namespace FenroRio.Views
             stack.Children.Add(labelTermTitle);
             stack.Children.Add(labelTerm);
             
-            var frame = new CustomFrame(content: stack, title: "Regras de Uso", leftIcon: FontAwesomeSolid.HandsHelping);
+            var frame = new CustomFrame(content: stack, headerText: "Regras de Uso", iconLeft: FontAwesomeSolid.HandsHelping);
 
             var scroll = new ScrollView
             {

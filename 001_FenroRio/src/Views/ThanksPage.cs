@@ -173,12 +173,12 @@ namespace FenroRio.Views
 
             // The solid and brand icons bind to the same glyph and sit in the same cell. Only the
             // font family differs, so whichever family contains the glyph renders it.
-            var fontAwesomeSolid = new CustomFontImageSource(iconColor: IconColor.SecondaryColor, fontawesomeType: IconHelper.FontAwesomeType.solid);
+            var fontAwesomeSolid = new CustomFontImageSource("", iconColor: IconColor.SecondaryColor, type: IconHelper.FontAwesomeType.solid);
             fontAwesomeSolid.SetBinding(FontImageSource.GlyphProperty, Binding.Create<ViewModels.SharedAux>(x=> x.Icon, converter: new Converters.StringToUnicodeConverter()));
 
             var lefIconSolid = new CustomImageIcon(fontAwesomeSolid);
 
-            var fontAwesomeBrand = new CustomFontImageSource(iconColor: IconColor.SecondaryColor, fontawesomeType: IconHelper.FontAwesomeType.brand);
+            var fontAwesomeBrand = new CustomFontImageSource("", iconColor: IconColor.SecondaryColor, type: IconHelper.FontAwesomeType.brand);
             fontAwesomeBrand.SetBinding(FontImageSource.GlyphProperty, Binding.Create<ViewModels.SharedAux>(x => x.Icon, converter: new Converters.StringToUnicodeConverter()));
 
             var letIconBrand = new CustomImageIcon(fontAwesomeBrand);

@@ -42,7 +42,7 @@ namespace FenroRio.Views
             };
 
             vaccineName.SetBinding(Entry.TextProperty,
-                CreateBinding<VaccinationCardCreateViewModel, object>(vm => vm.CurrentVaccinationCard.VaccineName, BindingMode.TwoWay));
+                CreateBinding(vm => vm.CurrentVaccinationCard.VaccineName, BindingMode.TwoWay));
 
             var vaccineNameCustomEntry = new CustomSfTextInputLayout(vaccineName, "Vacina", 0);
 
@@ -55,7 +55,7 @@ namespace FenroRio.Views
             // Dose and weight bind to view model properties rather than card fields, so turning
             // the numeric text into numbers is left to the view model.
             dose.SetBinding(Entry.TextProperty,
-                CreateBinding<VaccinationCardCreateViewModel, object>(vm => vm.Dose, BindingMode.TwoWay));
+                CreateBinding(vm => vm.Dose, BindingMode.TwoWay));
 
             var doseCustomEntry = new CustomSfTextInputLayout(dose, "Dose (ml)", 0);
 
@@ -66,7 +66,7 @@ namespace FenroRio.Views
             };
 
             weight.SetBinding(Entry.TextProperty,
-                CreateBinding<VaccinationCardCreateViewModel, object>(vm => vm.PetWeight, BindingMode.TwoWay));
+                CreateBinding(vm => vm.PetWeight, BindingMode.TwoWay));
 
             var weightCustomEntry = new CustomSfTextInputLayout(weight, "Peso (kg)", 0);
 
@@ -76,7 +76,7 @@ namespace FenroRio.Views
             };
 
             responsible.SetBinding(Entry.TextProperty,
-                CreateBinding<VaccinationCardCreateViewModel, object>(vm => vm.CurrentVaccinationCard.Responsible, BindingMode.TwoWay));
+                CreateBinding(vm => vm.CurrentVaccinationCard.Responsible, BindingMode.TwoWay));
 
             var responsibleCustomEntry = new CustomSfTextInputLayout(responsible, "Responsável", 0);
 
@@ -86,7 +86,7 @@ namespace FenroRio.Views
             };
 
             observation.SetBinding(Entry.TextProperty,
-                CreateBinding<VaccinationCardCreateViewModel, object>(vm => vm.CurrentVaccinationCard.Observation, BindingMode.TwoWay));
+                CreateBinding(vm => vm.CurrentVaccinationCard.Observation, BindingMode.TwoWay));
 
             var observationCustomEntry = new CustomSfTextInputLayout(observation, "Observação", 0);
 
@@ -98,7 +98,7 @@ namespace FenroRio.Views
             };
 
             nextDateEntry.SetBinding(DatePicker.DateProperty,
-                CreateBinding<VaccinationCardCreateViewModel, object>(vm => vm.CurrentVaccinationCard.NextDate, BindingMode.TwoWay));
+                CreateBinding(vm => vm.CurrentVaccinationCard.NextDate, BindingMode.TwoWay));
 
             var nextDatelabel = new CustomLabel
             {

@@ -35,7 +35,7 @@ namespace FenroRio.Views
             // The empty-state label's visibility comes from the list itself through the converter,
             // so it follows the list as it changes.
             label.SetBinding(IsVisibleProperty,
-                CreateBinding<VaccinationCardListViewModel, object>(x => x.VaccinationCardList, converter: new ListEmptyVisibilityConverter()));
+                CreateBinding(x => x.VaccinationCardList, converter: new ListEmptyVisibilityConverter()));
 
             // RecycleElement reuses cells while scrolling, so VaccinationCardCell has to redraw
             // itself from each new BindingContext.
@@ -48,14 +48,14 @@ namespace FenroRio.Views
             };
 
             listView.SetBinding(ListView.RefreshCommandProperty,
-                CreateBinding<VaccinationCardListViewModel, object>(vm => vm.RefreshVaccinationCardListCommand));
+                CreateBinding(vm => vm.RefreshVaccinationCardListCommand));
 
             // The refresh spinner is tied to IsBusy, so it stops only when the view model clears
             // IsBusy.
             listView.SetBinding(ListView.IsRefreshingProperty,
-                CreateBinding<VaccinationCardListViewModel, object>(vm => vm.IsBusy));
+                CreateBinding(vm => vm.IsBusy));
 
-            listView.SetBinding(ListView.ItemsSourceProperty, CreateBinding<VaccinationCardListViewModel, object>(o => o.VaccinationCardList));
+            listView.SetBinding(ListView.ItemsSourceProperty, CreateBinding(o => o.VaccinationCardList));
 
             listView.ItemTapped += VaccineCards_ItemTapped;
 

@@ -4,7 +4,7 @@ using FenroRio.ViewModels;
 using FenroRio.Helpers;
 using Xamarin.Forms;
 using Humanizer;
-using FenroRio.Helpers.FontHelper;
+using static FenroRio.Helpers.FontHelper;
 using FenroRio.Converters;
 using FenroRio.Views.ContentViews;
 
@@ -24,7 +24,7 @@ namespace FenroRio.Views
             // The title follows a nested path through the current parameter, so it changes
             // whenever any link in that chain is replaced.
             this.SetBinding(TitleProperty,
-                CreateBinding<VariationChooseViewModel, object>(vm => vm.CurrentParameter.SelectedDataItem.Description.Title));
+                CreateBinding(vm => vm.CurrentParameter.SelectedDataItem.Description.Title));
 
             // Row 0 is star-sized and takes all remaining height for the variation list. Rows 1
             // and 2 size to their content and stay at the bottom.
@@ -66,7 +66,7 @@ namespace FenroRio.Views
             };
 
             listView.SetBinding(ListView.ItemsSourceProperty,
-                CreateBinding<VariationChooseViewModel, object>(x => x.VariationGridList));
+                CreateBinding(x => x.VariationGridList));
 
             // The tapped item is cast with as, so an item of another type reaches the command as
             // null.
@@ -101,7 +101,7 @@ namespace FenroRio.Views
 
             // The banner shows only once the item is already in the cart. Tapping it runs a
             // command on the shared ShoppingCartViewModel, not on this page's view model.
-            content.SetBinding(IsVisibleProperty, CreateBinding<VariationChooseViewModel, object>(x => x.AlreadyAddToCart));
+            content.SetBinding(IsVisibleProperty, CreateBinding(x => x.AlreadyAddToCart));
 
             content.Behaviors.Add(new TapViewBehavior { Command = new Xamarin.Forms.Command(() => Vm.GetService<ShoppingCartViewModel>().NavigateFinancialRequestDetail.Execute(null)) });
 
@@ -125,7 +125,7 @@ namespace FenroRio.Views
             });
 
             quantity.SetBinding(Label.TextProperty,
-                CreateBinding<VariationChooseViewModel, object>(x => x.SalesQuantiy, BindingMode.TwoWay));
+                CreateBinding(x => x.SalesQuantiy, BindingMode.TwoWay));
 
             var decreaseIconImage = new CustomImageIcon("\uF056", IconColor.Accent, NamedSize.Large);
 
@@ -134,7 +134,7 @@ namespace FenroRio.Views
             // The decrease icon is visible only when the converter, given 1, reports the quantity
             // as above that number. This way the minus control is hidden at the lowest quantity.
             decreaseIconImage.SetBinding(IsVisibleProperty,
-                CreateBinding<VariationChooseViewModel, object>(x => x.SalesQuantiy, converter: new MoreThenANumberToBoolConverter(), converterParams: 1));
+                CreateBinding(x => x.SalesQuantiy, converter: new MoreThenANumberToBoolConverter(), converterParameter: 1));
 
             StackLayout horizontalTapiconHorizontal = new StackLayout
             {
@@ -153,28 +153,28 @@ namespace FenroRio.Views
             // The quantity stepper and the add-to-cart button share AddVariationToCartVisible, so
             // they always appear and disappear together.
             horizontalTapiconHorizontal.SetBinding(IsVisibleProperty,
-                CreateBinding<VariationChooseViewModel, object>(x => x.AddVariationToCartVisible));
+                CreateBinding(x => x.AddVariationToCartVisible));
 
             var addToCartButton = new ButtonStackLayout();
 
             // The button label is the total price for the chosen quantity, not a fixed caption.
             addToCartButton.LabelButton
-                 .SetBinding(Label.TextProperty, CreateBinding<VariationChooseViewModel, object>(x => x.TotalPriceItemByQuantity));
+                 .SetBinding(Label.TextProperty, CreateBinding(x => x.TotalPriceItemByQuantity));
 
             addToCartButton.Behaviors.Add(new TapViewBehavior { Command = Vm.AddToCartCommand});
 
-            addToCartButton.SetBinding(IsVisibleProperty, CreateBinding<VariationChooseViewModel, object>(vm => vm.AddVariationToCartVisible));
+            addToCartButton.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.AddVariationToCartVisible));
 
             var addToBookingButton = new ButtonStackLayout();
 
             addToBookingButton.LabelButton.SetBinding(Label.TextProperty, 
-                CreateBinding<VariationChooseViewModel, object>(x => x.BookingButtonText));
+                CreateBinding(x => x.BookingButtonText));
 
             addToBookingButton.Behaviors.Add(new TapViewBehavior { Command = Vm.RedirectAddToBookingCommand });
 
             // The booking button has its own visibility flag and label, so it can show on its own
             // or alongside the cart controls.
-            addToBookingButton.SetBinding(IsVisibleProperty, CreateBinding<VariationChooseViewModel, object>(vm => vm.CreateBookingVisible));
+            addToBookingButton.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.CreateBookingVisible));
 
             // Top to bottom: stepper, add-to-cart, already-in-cart banner, booking.
             StackLayout layout = new StackLayout

@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using FenroRio.Helpers;
 using FenroRio.ViewModels;
 using FenroRio.Controls;
+using FenroRio.Controls.Extras;
 
 namespace FenroRio.Views
 {
@@ -68,7 +69,7 @@ namespace FenroRio.Views
             {
                 switch (parameters.PageType)
                 {
-                    case WebViewPageTypeEnum.Link:
+                    case WebViewSourceType.Uri:
                         return parameters.Link;
                     default:
                         return parameters.CodeHtml;

@@ -23,7 +23,7 @@ namespace FenroRio.Droid.Services
                 default:
                     LocalDirectory = Environment.DirectoryDownloads;
                     break;
-                case FileHelper.DirectoryType.Pictures:
+                case FileHelper.DirectoryType.Images:
                     LocalDirectory = Environment.DirectoryPictures;
                     break;
             }

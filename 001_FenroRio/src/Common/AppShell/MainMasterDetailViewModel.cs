@@ -12,6 +12,7 @@ using FenroRio.ViewModels;
 using FenroRio.ViewModels.Base;
 using FenroRio.ViewModels.Navigation;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using Xamarin.Forms;
 using FenroRio.Services.NativeApiAccess;
 using GalaSoft.MvvmLight.Command;
@@ -91,7 +92,7 @@ namespace FenroRio.Common.AppShell
                         await RequireAuthentication(async () =>
                         {
                             await RedirectFirstLoad();
-                        }, sendToLogin: true, sendMessageToLogin: true);
+                        });
                     else
                     {
                         await RedirectFirstLoad();
@@ -209,6 +210,10 @@ namespace FenroRio.Common.AppShell
                             Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new AboutPage()));
                             break;
 
+                        case PageNameType.SelectCategory:
+                            Device.BeginInvokeOnMainThread(() => NavigationService.NavigateSetRootAsync(new SelectAppCategoryPage()));
+                            break;
+                        case PageNameType.Config:
                         case PageNameType.UserPreference:
                             Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new ApplicationUserPreferencePage())); 
                             
@@ -219,7 +224,7 @@ namespace FenroRio.Common.AppShell
                             await RequireAuthentication(async () =>
                                     {
                                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new ApplicationUserPage(),structure.Target.Parameter));
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
 
                             break;
                         case PageNameType.ApplicationDescription:
@@ -272,7 +277,7 @@ namespace FenroRio.Common.AppShell
                                             PageTitle = structure.Title
                                         };
                                         Device.BeginInvokeOnMainThread(() => this.NavigationService.NavigateAsync(new DataItemListByCurrentApplicationUserPage(), dtParameter));
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                                     break;
 
                                 case NavigationType.Edit:
@@ -297,7 +302,7 @@ namespace FenroRio.Common.AppShell
                                         if (dtEditParameter.CurrentDataItem != null)
                                             Device.BeginInvokeOnMainThread(() => this.NavigationService.NavigateAsync(new DataItemEditPage(), dtEditParameter));
 
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                                     break;
                             }
                             break;
@@ -308,7 +313,7 @@ namespace FenroRio.Common.AppShell
                             await RequireAuthentication(async () =>
                                     {
                                         this.GetService<ApplicationUserViewModel>().SignOutCommand.Execute(null);
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                             break;
                         case PageNameType.Appointment:
 
@@ -316,7 +321,7 @@ namespace FenroRio.Common.AppShell
                                     {
                                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new AppointmentListPage(), new TargetPageParameter { PageTitle = structure.Title,Parameter=structure.Target.Parameter }));
 
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                             break;
                         case PageNameType.FinancialRequest:
 
@@ -324,7 +329,7 @@ namespace FenroRio.Common.AppShell
                                     {
                                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FinancialRequestListPage(), structure.Target.Parameter));
 
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                             break;
                         case PageNameType.Notification:
 
@@ -332,7 +337,7 @@ namespace FenroRio.Common.AppShell
                                     {
                                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new NotificationsPage(), structure.Target.Parameter));
 
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                             break;
                         case PageNameType.Invited:
 
@@ -349,7 +354,7 @@ namespace FenroRio.Common.AppShell
                                             Message = "Faça o cadastro de seus serviços, produtos ou cardápios e aumente suas oportunidades de vendas. Veja o vídeo e baixe o aplicativo na Google play ou Apple Store."
                                         }));
 
-                                    }, sendToLogin: true, sendMessageToLogin: true);
+                                    });
                             break;
                         case PageNameType.TermsOfUse:
 
@@ -396,42 +401,42 @@ namespace FenroRio.Common.AppShell
                     await RequireAuthentication(async () =>
                     {
                     Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FenroRio.Views.Custom.Soldevo.SoldevoMedicalReportListPage()));
-        }, sendToLogin: true, sendMessageToLogin: true);
+        });
                     break;
                 case "soldevomotoboy":
                     await RequireAuthentication(async () =>
                     {
                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FenroRio.Views.Custom.Soldevo.SoldevoCollectListPage(), structure.Title));
 
-                    }, sendToLogin: true, sendMessageToLogin: true);
+                    });
                     break;
                 case "soldevolistapet":
                     await RequireAuthentication(async () =>
                     {
                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FenroRio.Views.Custom.Soldevo.SoldevoPetListPage(), structure.Title));
 
-                    }, sendToLogin: true, sendMessageToLogin: true);
+                    });
                     break;
                 case "soldevopesquisa":
                     await RequireAuthentication(async () =>
                     {
                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FenroRio.Views.Custom.Soldevo.SoldevoSatisfactionSurveyPage(), structure.Title));
 
-                    }, sendToLogin: true, sendMessageToLogin: true);
+                    });
                     break;
                 case "soldevocadastroclinica":
                     await RequireAuthentication(async () =>
                     {
                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FenroRio.Views.Custom.Soldevo.SoldevoEditClinicPage(), structure.Title));
 
-                    }, sendToLogin: true, sendMessageToLogin: true);
+                    });
                     break;
                 case "soldevocadastroresponsavel":
                     await RequireAuthentication(async () =>
                     {
                         Device.BeginInvokeOnMainThread(() => NavigationService.NavigateAsync(new FenroRio.Views.Custom.Soldevo.SoldevoEditResponsiblePage(), structure.Title));
 
-                    }, sendToLogin: true, sendMessageToLogin: true);
+                    });
                     break;
 
                 // This branch is reached when the prefix check passes but the key is not one of

@@ -6,7 +6,7 @@ using Xamarin.Forms;
 using Naylah.Xamarin.Extensions;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Core.Data.Enums;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Extensions;
 
 namespace FenroRio.Common.AppShell

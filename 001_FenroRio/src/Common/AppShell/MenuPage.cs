@@ -7,7 +7,7 @@ using FenroRio.Controls;
 using FenroRio.Controls.CustomCells;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 
 namespace FenroRio.Common.AppShell
 {

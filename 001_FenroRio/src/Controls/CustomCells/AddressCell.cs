@@ -1,7 +1,7 @@
 using FenroRio.Converters;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Services.NativeApiAccess;
 using FenroRio.Services.PermissionServices;
 using FenroRio.ViewModels;
@@ -59,7 +59,7 @@ namespace FenroRio.Controls.CustomCells
             content.Children.Add(labelCityAndState);
 
             var iconMapPin = new CustomImageIcon(FontAwesomeSolid.MapMarkerAlt, size: Xamarin.Forms.NamedSize.Small,
-                        iconColor: FenroRio.Helpers.Icon.IconColor.Accent)
+                        iconColor: IconColor.Accent)
             {
                 VerticalOptions = LayoutOptions.StartAndExpand,
             };
@@ -74,7 +74,7 @@ namespace FenroRio.Controls.CustomCells
             };
             iconCheckPreference.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<Address>(o => o.IsPreference));
 
-            var iconEdit = new CustomImageIcon(FontAwesomeSolid.Edit, size: Xamarin.Forms.NamedSize.Medium, iconColor: Helpers.Icon.IconColor.Accent)
+            var iconEdit = new CustomImageIcon(FontAwesomeSolid.Edit, size: Xamarin.Forms.NamedSize.Medium, iconColor: IconColor.Accent)
             {
                 VerticalOptions = LayoutOptions.EndAndExpand
             };
@@ -141,7 +141,7 @@ namespace FenroRio.Controls.CustomCells
 
             infoContainer.Children.Add(iconEdit);
             infoContainer.Children.Add(iconCheckPreference);
-            var iconTrash = new CustomImageIcon(FontAwesomeSolid.TrashAlt, size: Xamarin.Forms.NamedSize.Medium, iconColor: Helpers.Icon.IconColor.Accent)
+            var iconTrash = new CustomImageIcon(FontAwesomeSolid.TrashAlt, size: Xamarin.Forms.NamedSize.Medium, iconColor: IconColor.Accent)
             {
                 VerticalOptions = LayoutOptions.EndAndExpand
             };

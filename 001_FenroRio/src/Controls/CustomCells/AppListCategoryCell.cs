@@ -24,7 +24,7 @@ namespace FenroRio.Controls.CustomCells
         {
 
             // Height is fixed at 35 with AspectFit, so logos of any ratio fit without cropping.
-            var image = new CustomImage(aspect: Aspect.AspectFit, isEnabledOpenZoomImage: true, setRadomColorPlaceHolder: true) { HeightRequest = 35.0 };
+            var image = new CustomImage(aspect: Aspect.AspectFit) { HeightRequest = 35.0 };
             image.SetBinding(CachedImage.SourceProperty, Binding.Create<Application>(x => x.Logo.SquareImageUri));
 
             // Hides the logo when there is no square image URI.

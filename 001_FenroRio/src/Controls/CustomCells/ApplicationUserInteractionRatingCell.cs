@@ -22,7 +22,7 @@ namespace FenroRio.Controls.CustomCells
     {
         public ApplicationUserInteractionRatingCell()
         {
-            var viewImage = new CustomImageWithLoading(60, 60, isEnabledOpenZoomImage: true, aspect: Aspect.AspectFill) { VerticalOptions = LayoutOptions.Start };
+            var viewImage = new CustomImageWithLoading(60, 60, aspect: Aspect.AspectFill) { VerticalOptions = LayoutOptions.Start };
             viewImage.CustomCachedImage.SetBinding(CachedImage.SourceProperty, Binding.Create<ApplicationUserInteractionRating>(x => x.ApplicationUser.ImageUri));
             // Hides the image when the user has no image URI, so no blank 60x60 box is shown.
             viewImage.CustomCachedImage.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<ApplicationUserInteractionRating>(q => q.ApplicationUser.ImageUri, converter: new HasTextToVisibleConverter()));

@@ -2,7 +2,7 @@ using System;
 using FFImageLoading.Forms;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Extensions;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Xamarin.Forms;
 

@@ -9,6 +9,7 @@ using FenroRio.Extensions;
 using FenroRio.Services.NativeApiAccess;
 using static FenroRio.Helpers.IconHelper;
 using static FenroRio.Helpers.FontHelper;
+using FontType = FenroRio.Helpers.FontHelper.FontType;
 
 namespace FenroRio.Controls.CustomCells
 {
@@ -48,7 +49,7 @@ namespace FenroRio.Controls.CustomCells
             lblSubTitle.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.Description.SubTitle));
             // Each optional text here is paired with HasTextToVisibleConverter so empty values
             // collapse the label and leave no blank line in the layout.
-            lblSubTitle.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.Description.SubTitle, converter: new HasTextToVisibleConverter()));
+            lblSubTitle.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.Description.SubTitle, converter: new HasTextToVisibleConverter()));
 
 
             var lblBody = new CustomLabel(new CustomLabelParameter()
@@ -62,7 +63,7 @@ namespace FenroRio.Controls.CustomCells
             };
 
             lblBody.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.Description.Body));
-            lblBody.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.Description.Body, converter: new HasTextToVisibleConverter()));
+            lblBody.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.Description.Body, converter: new HasTextToVisibleConverter()));
 
             var lblPrice = new CustomLabel(new CustomLabelParameter()
             {
@@ -77,7 +78,7 @@ namespace FenroRio.Controls.CustomCells
 
             
             lblPrice.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.PricePresentation));
-            lblPrice.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.PricePresentation, converter: new HasTextToVisibleConverter()));
+            lblPrice.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.PricePresentation, converter: new HasTextToVisibleConverter()));
 
             var lblStartAndFinishEvent = new CustomLabel(new CustomLabelParameter()
             {
@@ -91,7 +92,7 @@ namespace FenroRio.Controls.CustomCells
             lblStartAndFinishEvent.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.Event.StartAndFinishEventPresentation));
             // Event dates are shown according to IsEvent and not according to whether the date
             // text is empty, so an event whose dates are blank still keeps an empty line.
-            lblStartAndFinishEvent.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.IsEvent));
+            lblStartAndFinishEvent.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.IsEvent));
 
             var lblAddess = new CustomLabel(new CustomLabelParameter()
             {
@@ -103,7 +104,7 @@ namespace FenroRio.Controls.CustomCells
             };
 
             lblAddess.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.FirstAddressPresentation));
-            lblAddess.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.FirstAddressPresentation, converter: new HasTextToVisibleConverter()));
+            lblAddess.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.FirstAddressPresentation, converter: new HasTextToVisibleConverter()));
 
             var lblPhone = new CustomLabel(new CustomLabelParameter()
             {
@@ -115,7 +116,7 @@ namespace FenroRio.Controls.CustomCells
             };
 
             lblPhone.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.FirstPhonePresentation));
-            lblPhone.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.FirstPhonePresentation, converter: new HasTextToVisibleConverter()));
+            lblPhone.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.FirstPhonePresentation, converter: new HasTextToVisibleConverter()));
 
             var lblPersonCapacity = new CustomLabel(new CustomLabelParameter()
             {
@@ -129,7 +130,7 @@ namespace FenroRio.Controls.CustomCells
             // Every segment of the path, Property and Capacity, has to be set for a value to show;
             // otherwise the binding resolves to nothing and the converter hides the label.
             lblPersonCapacity.SetBinding(Label.TextProperty, Binding.Create<DataItem>(o => o.Property.Capacity.PersonCapacityPresentation));
-            lblPersonCapacity.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.Property.Capacity.PersonCapacityPresentation, converter: new HasTextToVisibleConverter()));
+            lblPersonCapacity.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.Property.Capacity.PersonCapacityPresentation, converter: new HasTextToVisibleConverter()));
 
             var lblDistanceFromActualLocation = new CustomLabel(new CustomLabelParameter()
             {
@@ -149,7 +150,7 @@ namespace FenroRio.Controls.CustomCells
 
             // Visibility is bound on the wrapper returned by WithLeftIconContent, not on the
             // label, so the map marker icon hides together with an empty distance.
-            stkDistanceFromActualLocation.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.DistanceFromActualLocation.Presentation, converter: new HasTextToVisibleConverter()));
+            stkDistanceFromActualLocation.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.DistanceFromActualLocation.Presentation, converter: new HasTextToVisibleConverter()));
 
             var lblInfoCompleteRegistration = new CustomLabel(new CustomLabelParameter()
             {
@@ -180,7 +181,7 @@ namespace FenroRio.Controls.CustomCells
                 }
             };
 
-            stktInfoCompleteRegistration.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.CompleteRegistrationVisible));
+            stktInfoCompleteRegistration.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.CompleteRegistrationVisible));
 
 
             // This binds the same image source as the thumbnail, so in card style one picture
@@ -205,7 +206,7 @@ namespace FenroRio.Controls.CustomCells
             stktRatingEvaluation.SetBinding(Syncfusion.SfRating.XForms.SfRating.ValueProperty, Binding.Create<DataItem>(x => x.Helper.Auxiliary.ActualRatting));
             // HasRating decides whether the stars appear at all, so an item with no rating does
             // not show zero stars.
-            stktRatingEvaluation.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(o => o.Helper.Auxiliary.HasRating));
+            stktRatingEvaluation.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(o => o.Helper.Auxiliary.HasRating));
 
 
             var stkContent = new StackLayout
@@ -281,7 +282,7 @@ namespace FenroRio.Controls.CustomCells
             };
 
             lblOperating.SetBinding(Label.TextProperty, Binding.Create<DataItem>(x => x.OperatingPresentation));
-            lblOperating.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(x => x.OperatingPresentation, converter: new HasTextToVisibleConverter()));
+            lblOperating.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(x => x.OperatingPresentation, converter: new HasTextToVisibleConverter()));
 
             // The 0.8 alpha dims the card behind while leaving it faintly visible; the white label
             // inside relies on this dark background for contrast.
@@ -306,7 +307,7 @@ namespace FenroRio.Controls.CustomCells
             // The overlay is the second child of a Grid with no rows or columns, so it lies over
             // the whole card; when visible it sits above stkContent in z-order and covers the
             // card, including the area that handles the tap.
-            stkNotOperating.SetBinding(IsVisibleProperty, Binding.Create<DataItem>(x => x.ShowMessageBlockIfNotOperating));
+            stkNotOperating.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<DataItem>(x => x.ShowMessageBlockIfNotOperating));
 
             View = new Grid
             {

@@ -33,9 +33,9 @@ namespace FenroRio.Controls.CustomCells
             });
 
             var image = new CustomImageWithLoading(
-                width: 60,
-                height: 60,
-                circle: true
+                widthRequest: 60,
+                heightRequest: 60,
+                isCircleTransformation: true
                 );
             image.CustomCachedImage.SetBinding(
                 CachedImage.SourceProperty,

@@ -66,7 +66,7 @@ namespace FenroRio.Controls.CustomCells
                     new CustomImageIcon(
                         Helpers.Icon.FontAwesomeSolid.Edit,
                         iconColor: IconColor.Accent,
-                        iconSize: NamedSize.Small
+                        size: NamedSize.Small
                         )
             );
             
@@ -95,7 +95,7 @@ namespace FenroRio.Controls.CustomCells
                     new CustomImageIcon(
                         Helpers.Icon.FontAwesomeSolid.TrashAlt,
                         iconColor: IconColor.Accent,
-                        iconSize: NamedSize.Small
+                        size: NamedSize.Small
                         )
             );
 

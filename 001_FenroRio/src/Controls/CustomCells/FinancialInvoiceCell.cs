@@ -5,7 +5,6 @@ using FenroRio.ViewModels;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.ViewModels.EntryForm;
 using System.Linq.Expressions;
-using Xamarin.Forms.Extended;
 using System.ComponentModel;
 using FenroRio.Services;
 using FenroRio.Core.Globalization;
@@ -17,6 +16,7 @@ using FenroRio.Helpers;
 using Naylah.Xamarin.Controls.Labels;
 using FenroRio.Converters;
 using static FenroRio.Helpers.FontHelper;
+using FontType = FenroRio.Helpers.FontHelper.FontType;
 using Syncfusion.Licensing;
 using Lottie.Forms;
 
@@ -48,7 +48,7 @@ namespace FenroRio.Controls.CustomCells
             // The row is hidden when the bound value has no text, so an instalment without a
             // number shows no empty "Número da Parcela" caption. The same rule applies to every
             // row below.
-            stackInstallmentNumber.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.InstallmentNumber, converter: new HasTextToVisibleConverter()));
+            stackInstallmentNumber.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.InstallmentNumber, converter: new HasTextToVisibleConverter()));
 
             var labelDescription = new CustomLabel(new CustomLabelParameter());
             labelDescription.SetBinding(CustomLabel.TextProperty, Binding.Create<FinancialInvoice>(o => o.Description));
@@ -63,7 +63,7 @@ namespace FenroRio.Controls.CustomCells
                 }
             };
 
-            stackDescription.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.Description, converter: new HasTextToVisibleConverter()));
+            stackDescription.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.Description, converter: new HasTextToVisibleConverter()));
 
             var labelInteractionsByExternalModel = new CustomLabel(new CustomLabelParameter());
             labelInteractionsByExternalModel.SetBinding(CustomLabel.TextProperty, Binding.Create<FinancialInvoice>(o => o.InteractionsByExternalModel));
@@ -78,7 +78,7 @@ namespace FenroRio.Controls.CustomCells
                 }
             };
 
-            stackInteractionsByExternalModel.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.InteractionsByExternalModel, converter: new HasTextToVisibleConverter()));
+            stackInteractionsByExternalModel.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.InteractionsByExternalModel, converter: new HasTextToVisibleConverter()));
 
             var labelDueDate = new CustomLabel(new CustomLabelParameter());
             // The due date, total, link and status come from the nested ExternalModel.Iugu.Invoice
@@ -98,7 +98,7 @@ namespace FenroRio.Controls.CustomCells
 
             // Visibility is bound to the same path as the text, so a row is shown only when the
             // label has something to display.
-            stackDueDate.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.DueDate, converter: new HasTextToVisibleConverter()));
+            stackDueDate.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.DueDate, converter: new HasTextToVisibleConverter()));
 
             var labelInvoiceTotal = new CustomLabel(new CustomLabelParameter());
             labelInvoiceTotal.SetBinding(CustomLabel.TextProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.Total));
@@ -113,7 +113,7 @@ namespace FenroRio.Controls.CustomCells
                 }
             };
 
-            stackInvoiceTotal.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.Total, converter: new HasTextToVisibleConverter()));
+            stackInvoiceTotal.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.Total, converter: new HasTextToVisibleConverter()));
 
             // The invoice link uses a HyperLinkLabel with tail truncation so a long URL stays on
             // one line within the horizontal row.
@@ -132,7 +132,7 @@ namespace FenroRio.Controls.CustomCells
                 }
             };
 
-            stackInvoiceSecureUrl.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.SecureUrl, converter: new HasTextToVisibleConverter()));
+            stackInvoiceSecureUrl.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.SecureUrl, converter: new HasTextToVisibleConverter()));
 
             // The variable names say due date, but this row shows the invoice Status.
             var labelInvoiceDueDate = new CustomLabel(new CustomLabelParameter());
@@ -148,7 +148,7 @@ namespace FenroRio.Controls.CustomCells
                 }
             };
 
-            stackInvoiceDueDate.SetBinding(IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.Status, converter: new HasTextToVisibleConverter()));
+            stackInvoiceDueDate.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<FinancialInvoice>(o => o.ExternalModel.Iugu.Invoice.Status, converter: new HasTextToVisibleConverter()));
 
 
             // Rows are added in display order: number, description, interactions, due date, total,

@@ -8,7 +8,6 @@ using FenroRio.ViewModels;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.ViewModels.EntryForm;
 using System.Linq.Expressions;
-using Xamarin.Forms.Extended;
 using FenroRio.Services;
 using FenroRio.Core.Globalization;
 using FenroRio.Models.EntryForm.Triggers.Parameters;
@@ -45,7 +44,7 @@ namespace FenroRio.Controls.CustomCells
             image.CustomCachedImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, Binding.Create<Group>(o => o.ImageUri));
             // The image is hidden when ImageUri is empty, so its Auto column collapses and the
             // title takes the freed width.
-            image.CustomCachedImage.SetBinding(IsVisibleProperty, Binding.Create<Group>(o => o.ImageUri, converter: new HasTextToVisibleConverter()));
+            image.CustomCachedImage.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<Group>(o => o.ImageUri, converter: new HasTextToVisibleConverter()));
             grid.Children.Add(image, 0,0);
 
             var label = new CustomLabel(new CustomLabelParameter()

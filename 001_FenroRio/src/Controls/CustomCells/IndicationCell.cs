@@ -1,6 +1,6 @@
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Xamarin.Forms;
 

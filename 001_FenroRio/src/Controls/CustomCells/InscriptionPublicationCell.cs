@@ -20,7 +20,7 @@ namespace FenroRio.Controls.CustomCells
 
             // The constructor sets Aspect.Fill, but the initializer runs afterwards and replaces
             // it with AspectFill, so the image crops to fill the 180-unit height.
-            var imageMedia = new CustomImage(Aspect.Fill, rounded: false, isWideImage: true)
+            var imageMedia = new CustomImage(Aspect.Fill, isCircleTransformation: false)
             {
                 Aspect = Aspect.AspectFill,
                 HeightRequest = 180

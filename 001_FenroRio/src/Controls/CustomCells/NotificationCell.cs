@@ -1,7 +1,7 @@
 using System;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using Naylah.Core.Entities;
 using Naylah.Xamarin.Converters;
@@ -45,7 +45,7 @@ namespace FenroRio.Controls.CustomCells
 
             CustomImageIcon readIcon = new CustomImageIcon(FontAwesomeSolid.Bell, IconColor.Accent) { VerticalOptions = LayoutOptions.Center, Margin = new Thickness(5, 0, 0, 0) };
             // The bell shows only while the notification is unread, as the converter inverts Read.
-            readIcon.SetBinding(IsVisibleProperty, Binding.Create<ApplicationUserNotification>(obj => obj.ReadData.Read, BindingMode.Default, new InversiveBooleanConverter()));
+            readIcon.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<ApplicationUserNotification>(obj => obj.ReadData.Read, BindingMode.Default, new InversiveBooleanConverter()));
 
             var readIndicatorLayout = new AbsoluteLayout()
             {

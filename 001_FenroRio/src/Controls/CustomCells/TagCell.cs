@@ -16,7 +16,7 @@ namespace FenroRio.Controls.CustomCells
         {
            
         // An AspectFit image inside a rounded 60x60 box shows the whole icon without cropping.
-        var imgPhoto = new CustomImageWithLoading(60, 60, rounded: true, aspet: Aspect.AspectFit);
+        var imgPhoto = new CustomImageWithLoading(60, 60, isCircleTransformation: true, aspect: Aspect.AspectFit);
             imgPhoto.CustomCachedImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, Binding.Create<Tag>(o => o.Presentation.ImageUri, mode: BindingMode.Default));
 
             imgPhoto.CustomCachedImage.SetBinding(VisualElement.IsVisibleProperty,

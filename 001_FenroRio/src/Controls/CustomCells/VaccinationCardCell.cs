@@ -38,7 +38,7 @@ namespace FenroRio.Controls.CustomCells
                     PageHelper.GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand
                     {
                         Description  = "Dose:",
-                        BindingValue = Binding.Create<VaccinationCard>(o => o.Dose,converter: new ExtraStringConverter(),extract:"mL"),
+                        BindingValue = Binding.Create<VaccinationCard>(o => o.Dose,converter: new ExtraStringConverter(),converterParameter:"mL"),
                         IconUnicode = "\uf492",
                         DefaultFontSize = FontHelper.GetSize(NamedSize.Small)
                     }),
@@ -52,7 +52,7 @@ namespace FenroRio.Controls.CustomCells
                     PageHelper.GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand
                     {
                         Description  = "Peso:",
-                        BindingValue = Binding.Create<VaccinationCard>(o => o.AnimalWeight,converter: new ExtraStringConverter(),extract:"kg"),
+                        BindingValue = Binding.Create<VaccinationCard>(o => o.AnimalWeight,converter: new ExtraStringConverter(),converterParameter:"kg"),
                         IconUnicode = "\uf1b0",
                         DefaultFontSize = FontHelper.GetSize(NamedSize.Small)
                     }),

@@ -20,7 +20,7 @@ namespace FenroRio.Controls.CustomCells
             label.SetBinding(CustomLabel.TextProperty, Binding.Create<VariationOption>(x => x.Title));
             // PreferenceService.IsDarkMode is read once when the cell is built; a theme change
             // later does not recolour cells already created.
-            label.SetBinding(CustomLabel.TextColorProperty,Binding.Create<VariationOption>(x => x.Available,converter:new BoolToColorConverter(),extract:new BoolToColorParameter{
+            label.SetBinding(CustomLabel.TextColorProperty,Binding.Create<VariationOption>(x => x.Available,converter:new BoolToColorConverter(),converterParameter:new BoolToColorParameter{
                 TrueColor = App.Current.StyleKit.PrimaryTextColorWithDarkSupport,
                 FalseColor = PreferenceService.IsDarkMode ? Color.Gray : App.Current.StyleKit.DisabledTextColor
             }));

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace FenroRio.Helpers.Icon
+namespace FenroRio.Helpers
+{
+public static partial class Icon
 {
     /// <summary>
     /// Static table that maps readable names to icon glyphs. Each property returns a one-character
@@ -10,7 +12,7 @@ namespace FenroRio.Helpers.Icon
     /// icon font that defines these code points. With any other font the text renders as an empty
     /// box or as nothing at all.
     /// </summary>
-    public class FontAwesomeSolid
+    public static class FontAwesomeSolid
     {
         /// <summary>
         /// Each getter returns a string literal. C# interns literals, so every call returns the
@@ -3807,4 +3809,5 @@ namespace FenroRio.Helpers.Icon
             get { return "\uF83E"; }
         }
     }
+}
 }

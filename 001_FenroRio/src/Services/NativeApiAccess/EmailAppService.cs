@@ -22,7 +22,7 @@ namespace FenroRio.Services.NativeApiAccess
 					Body = body
 				};
 
-				await Email.ComposeAsync(message);
+				await Xamarin.Essentials.Email.ComposeAsync(message);
 			}
 			catch (Exception ex)
 			{
@@ -41,7 +41,7 @@ namespace FenroRio.Services.NativeApiAccess
 					To = recipients
 				};
 
-				await Email.ComposeAsync(message);
+				await Xamarin.Essentials.Email.ComposeAsync(message);
 			}
 			catch (Exception ex)
 			{

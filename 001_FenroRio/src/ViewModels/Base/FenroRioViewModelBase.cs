@@ -9,7 +9,6 @@ using FenroRio.Mvvm;
 using FenroRio.Services.Application;
 using FenroRio.Services.NativeApiAccess;
 using FenroRio.Views;
-using FenroRioInfo;
 
 namespace FenroRio.ViewModels.Base
 {

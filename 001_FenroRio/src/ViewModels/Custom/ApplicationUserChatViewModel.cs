@@ -6,6 +6,7 @@ using FenroRio.Views.Custom;
 using Naylah.Core.Entities;
 using Naylah.Core.Extensions;
 using Naylah.Xamarin.Services.NavigationService;
+using NavigationMode = Naylah.Xamarin.Services.NavigationService.NavigationMode;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

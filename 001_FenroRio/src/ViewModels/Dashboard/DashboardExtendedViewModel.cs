@@ -14,6 +14,7 @@ using FenroRio.ViewModels.CartPayment.Helper;
 using FenroRio.Views;
 using FenroRio.ViewsModels.Contacts;
 using Naylah.Core.Entities;
+using Naylah.Xamarin.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

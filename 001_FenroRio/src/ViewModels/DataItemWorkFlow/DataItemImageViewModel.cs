@@ -67,7 +67,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
 
         }
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             // A null parameter yields an empty workflow parameter, so CurrentNewDataItem is
             // whatever that default holds.

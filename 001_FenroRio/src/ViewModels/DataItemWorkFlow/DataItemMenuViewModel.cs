@@ -7,7 +7,7 @@ using FenroRio.Constants;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.Core.Data.Enums;
 using FenroRio.Core.Extensions;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using Naylah.Xamarin.Services.NavigationService;
 using Xamarin.Forms;
 using GalaSoft.MvvmLight.Command;
@@ -48,7 +48,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
             DataItemService = _dataItemService;
         }
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             try
             {

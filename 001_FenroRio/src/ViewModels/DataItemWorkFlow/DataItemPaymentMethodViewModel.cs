@@ -28,7 +28,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
         }
 
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             try
             {

@@ -58,7 +58,7 @@ namespace FenroRio.Views.ContentViews
                                     HeightRequest = 25
                                 },
                                 new CustomLabel(new CustomLabelParameter{ FontColor = CustomLabelColor.OnAccentColor, FontType = FontHelper.FontType.Bold })
-                                .SetBinding(Label.TextProperty, Binding.Create<ShoppingCartViewModel>(x => x.ShoppingCart.TotalItems))
+                                .Assign(v => v.SetBinding(Label.TextProperty, Binding.Create<ShoppingCartViewModel>(x => x.ShoppingCart.TotalItems)))
                             }
                         }, 0,0
                     },{
@@ -66,7 +66,7 @@ namespace FenroRio.Views.ContentViews
                         , 1,0
                     },{
                         new CustomLabel(new CustomLabelParameter{  FontType = FontHelper.FontType.Bold, FontColor = CustomLabelColor.OnAccentColor, HorizontalTextAlignment = TextAlignment.End })
-                        .SetBinding(Label.TextProperty, Binding.Create<ShoppingCartViewModel>(x => x.ShoppingCart.TotalPrice, converter: new ValueFormatAsCurrencyConverter(), converterParameter: "C"))
+                        .Assign(v => v.SetBinding(Label.TextProperty, Binding.Create<ShoppingCartViewModel>(x => x.ShoppingCart.TotalPrice, converter: new ValueFormatAsCurrencyConverter(), converterParameter: "C")))
                         , 2,0
                     }
                 },
@@ -93,7 +93,7 @@ namespace FenroRio.Views.ContentViews
                             {
                                 new CustomLabel(new CustomLabelParameter{ Text = "Atualizando carrinho...", FontColor = CustomLabelColor.OnAccentColor, FontType = FontHelper.FontType.Bold,HorizontalTextAlignment = TextAlignment.Center }) { VerticalOptions = LayoutOptions.CenterAndExpand }
                             }
-                        }.SetBinding(StackLayout.IsVisibleProperty, Binding.Create<ShoppingCartViewModel>(x => x.ShowMessageBlock))
+                        }.Assign(v => v.SetBinding(StackLayout.IsVisibleProperty, Binding.Create<ShoppingCartViewModel>(x => x.ShowMessageBlock)))
                     }
                 }
             };

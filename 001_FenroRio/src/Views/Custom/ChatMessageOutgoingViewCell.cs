@@ -1,5 +1,6 @@
 using FenroRio.Converters;
 using FenroRio.Controls;
+using FenroRio.Helpers;
 using Naylah.Xamarin.Controls.Customizations;
 using Xamarin.Forms;
 
@@ -19,14 +20,14 @@ namespace FenroRio.Views.Custom
                 {
                     TextColor = App.Current.StyleKit.TextColorOfPrimaryColor,
                     HorizontalTextAlignment = TextAlignment.End,
-                }.Apply(view => view.SetBinding(Label.TextProperty, "Text"))
-            }.AsCardView().Apply(view => {
+                }.Assign(view => view.SetBinding(Label.TextProperty, "Text"))
+            }.AsCardView().Assign(view => {
                 view.Padding = 12;
                 view.CornerRadius = 8;
                 // Colour and alignment both come from SentBySelfUser, so one flag decides whether
                 // the bubble looks like the user's own message.
-                view.SetBinding(BackgroundColorProperty, "SentBySelfUser", converter: new ChatMessageColorConverter());
-                view.SetBinding(HorizontalOptionsProperty, "SentBySelfUser", converter: new ChatMessageHorizontalOptionsConverter());
+                view.SetBinding(VisualElement.BackgroundColorProperty, new Binding("SentBySelfUser", converter: new BoolToColorConverter(), converterParameter: new BoolToColorParameter { TrueColor = App.Current.StyleKit.PrimaryColor, FalseColor = App.Current.StyleKit.AccentColor }));
+                view.SetBinding(View.HorizontalOptionsProperty, "SentBySelfUser", converter: new ChatMessageHorizontalOptionsConverter());
             });
 
             var messageDate = new Label
@@ -34,12 +35,12 @@ namespace FenroRio.Views.Custom
                 TextColor = Xamarin.Forms.Color.Gray,
                 FontSize = 10,
                 Margin = new Thickness(4, 0)
-            }.Apply(view =>
+            }.Assign(view =>
             {
                 view.SetBinding(Label.TextProperty, "Date");
                 // Uses the same converter as the bubble so the date line stays on the same side as
                 // its message.
-                view.SetBinding(HorizontalOptionsProperty, "SentBySelfUser", converter: new ChatMessageHorizontalOptionsConverter());
+                view.SetBinding(View.HorizontalOptionsProperty, "SentBySelfUser", converter: new ChatMessageHorizontalOptionsConverter());
             });
 
             var content = new StackLayout

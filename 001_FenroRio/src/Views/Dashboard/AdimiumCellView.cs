@@ -121,7 +121,7 @@ namespace FenroRio.Views.Dashboard
             // title to resolve.
             label.SetBinding(Label.TextProperty, Binding.Create<Group>(o => o.Title));
     
-            var image = new Controls.CustomImageWithLoading(width: 110, height: 50, aspect: Aspect.Fill);
+            var image = new Controls.CustomImageWithLoading(widthRequest: 110, heightRequest: 50, aspect: Aspect.Fill);
             image.CustomCachedImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, Binding.Create<Group>(o => o.ImageUri));
             // The image is hidden when ImageUri has no text, so the label then takes the row by
             // itself.
@@ -162,7 +162,7 @@ namespace FenroRio.Views.Dashboard
             // present on the item for a title to show.
             label.SetBinding(Label.TextProperty, Binding.Create<DataItemRatingPresentation>(o => o.DataItem.Description.Title));
 
-            var image = new Controls.CustomImageWithLoading(width: 120 , height: 50, aspect: Aspect.Fill);
+            var image = new Controls.CustomImageWithLoading(widthRequest: 120 , heightRequest: 50, aspect: Aspect.Fill);
             image.CustomCachedImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty,
                 Binding.Create<DataItemRatingPresentation>(o => o.DataItem.MediaImageData.WideImageUri));
             image.CustomCachedImage.SetBinding(VisualElement.IsVisibleProperty,
@@ -183,8 +183,8 @@ namespace FenroRio.Views.Dashboard
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    new Controls.CustomImageIcon(icon: Icon.FontAwesomeSolid.Star,
-                        color: Controls.IconColor.Accent, size: NamedSize.Micro),
+                    new Controls.CustomImageIcon(glyph: Icon.FontAwesomeSolid.Star,
+                        iconColor: Controls.IconColor.Accent, size: NamedSize.Micro),
                    labelRating
                 }
             };
@@ -243,7 +243,7 @@ namespace FenroRio.Views.Dashboard
 
             label.SetBinding(Label.TextProperty, Binding.Create<Tag>(o => o.Presentation.Title));
 
-            var image = new Controls.CustomImageWithLoading(width: 140, height: 50, aspect: Aspect.Fill);
+            var image = new Controls.CustomImageWithLoading(widthRequest: 140, heightRequest: 50, aspect: Aspect.Fill);
             image.CustomCachedImage.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, Binding.Create<Tag>(o => o.Presentation.ImageUri));
             image.CustomCachedImage.SetBinding(VisualElement.IsVisibleProperty, Binding.Create<Tag>(o => o.Presentation.ImageUri, converter: new Converters.HasTextToVisibleConverter()));
 

@@ -4,6 +4,7 @@ using FenroRio.ViewModels.Dashboard;
 using FenroRio.Core.Data.DataModels;
 using FenroRio.ViewModels;
 using Syncfusion.ListView.XForms;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 using System.Linq;
 using Naylah.Xamarin.Extensions;
 using System.Linq.Expressions;
@@ -40,7 +41,7 @@ namespace FenroRio.Views.Dashboard
         /// </summary>
         public SfListView GetDefaultHorizontalListView =>
             CustomSfListView.GetHorizontalListView(DefaultListSize).
-            Apply(x => x.BackgroundColor = App.Current.StyleKit.BackgroundSecondary);
+            Assign(x => x.BackgroundColor = App.Current.StyleKit.BackgroundSecondary);
         /// <summary>
         /// The cast throws if BindingContext is later replaced with anything other than a
         /// DashboardExtendedViewModel.
@@ -67,7 +68,7 @@ namespace FenroRio.Views.Dashboard
             {
                 VerticalOptions = LayoutOptions.Start,
                 Spacing = 0
-            }.Apply(x =>
+            }.Assign(x =>
             {
                 // MenuDashboardItens is only read after SetHorizontalMenu has run, so this call
                 // has to stay before the loop.
@@ -161,8 +162,8 @@ namespace FenroRio.Views.Dashboard
 
             // The rows are wrapped in a vertical scroll so that any number of menu entries fits on
             // screen.
-            var scrollView = new StackLayout().Apply(x => x.VerticalOptions = LayoutOptions.Start)
-               .Apply(x => x.Children.Add(content))
+            var scrollView = new StackLayout().Assign(x => x.VerticalOptions = LayoutOptions.Start)
+               .Assign(x => x.Children.Add(content))
                .ToScrollView(ScrollOrientation.Vertical);
 
             Content = scrollView;
@@ -170,7 +171,7 @@ namespace FenroRio.Views.Dashboard
 
         private View GenerateNearList(int index)
         {
-            var nearListView = GetDefaultHorizontalListView.Apply(x =>
+            var nearListView = GetDefaultHorizontalListView.Assign(x =>
             {
                 x.LoadMoreCommand = Vm.LoadMoreLocationNearCommand;
                 x.LoadMoreCommandParameter = index;
@@ -218,7 +219,7 @@ namespace FenroRio.Views.Dashboard
             // plus the source for tag rows.
             int index = loadMoreDataItemParameter.Index;
 
-            var listView = GetDefaultHorizontalListView.Apply(x =>
+            var listView = GetDefaultHorizontalListView.Assign(x =>
             {
                 x.LoadMoreCommand = Vm.LoadMoreItensCommand;
                 x.LoadMoreCommandParameter = loadMoreDataItemParameter;
@@ -274,7 +275,7 @@ namespace FenroRio.Views.Dashboard
         private View GenerateBestRatingList(int index)
         {
 
-            var listView = GetDefaultHorizontalListView.Apply(x =>
+            var listView = GetDefaultHorizontalListView.Assign(x =>
             {
                 x.LoadMoreCommand = Vm.LoadMoreBestRatingCommand;
                 x.LoadMoreCommandParameter = index;
@@ -309,7 +310,7 @@ namespace FenroRio.Views.Dashboard
 
         private View GenerateGroupList(int index)
         {
-            var listView = CustomSfListView.GetHorizontalListView(120, 140).Apply(x =>
+            var listView = CustomSfListView.GetHorizontalListView(120, 140).Assign(x =>
             {
                 x.BackgroundColor = App.Current.StyleKit.BackgroundSecondary;
                 x.LoadMoreCommand = Vm.LoadMoreGroupsCommand;
@@ -348,7 +349,7 @@ namespace FenroRio.Views.Dashboard
                 BackgroundColor = App.Current.StyleKit.BackgroundSecondary
             }
 
-            .Apply(x =>
+            .Assign(x =>
             {
                 x.SetBinding(SfListView.ItemsSourceProperty, CreateBinding(x => x.MenuDashboardItens, converter: new DashboardItensConverter(), converterParameter: new DashboardItensConverterParameter { Index = index, Type = DashboardItemType.Tag }));
                 x.SetBinding(SfListView.IsBusyProperty, CreateBinding(x => x.MenuDashboardItens, converter: new DashboardItensBusyConverter(), converterParameter: new DashboardItensConverterParameter { Index = index, Type = DashboardItemType.Tag }));
@@ -364,7 +365,7 @@ namespace FenroRio.Views.Dashboard
 
         private View GenerateFeedList(int index)
         {
-            var listView = CustomSfListView.GetHorizontalListView(210, 180).Apply(x =>
+            var listView = CustomSfListView.GetHorizontalListView(210, 180).Assign(x =>
             {
                 x.BackgroundColor = App.Current.StyleKit.BackgroundSecondary;
                 x.LoadMoreCommand = Vm.LoadMoreHorizontalFeedCommand;
@@ -387,7 +388,7 @@ namespace FenroRio.Views.Dashboard
 
         private View GenerateFavoriteList(int index)
         {
-            var listView = GetDefaultHorizontalListView.Apply(x =>
+            var listView = GetDefaultHorizontalListView.Assign(x =>
             {
                 x.LoadMoreCommand = Vm.LoadMoreUserFavoriteCommand;
                 x.ItemTemplate = new DataTemplate(typeof(TitleCell));
@@ -413,7 +414,7 @@ namespace FenroRio.Views.Dashboard
 
         private View GenerateRecenteRequestList(int index)
         {
-            var listView = GetDefaultHorizontalListView.Apply(x =>
+            var listView = GetDefaultHorizontalListView.Assign(x =>
             {
                 x.LoadMoreCommand = Vm.LoadMoreUserRecentOrderCommand;
                 x.LoadMoreCommandParameter = index;

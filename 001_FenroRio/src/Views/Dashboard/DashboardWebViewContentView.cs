@@ -113,8 +113,8 @@ namespace FenroRio.Views.Dashboard
             labelTitle.SetBinding(Label.TextProperty, Binding.Create<DashboardExtendedViewModel>(x => x.WebViewTitle));
 
 
-            topBarGrid.Children.Add(labelBack, column: 0, row: 0);
-            topBarGrid.Children.Add(labelTitle, column: 1, row: 0);
+            topBarGrid.Children.Add(labelBack, left: 0, top: 0);
+            topBarGrid.Children.Add(labelTitle, left: 1, top: 0);
 
             var rootVerStack = new Grid
             {

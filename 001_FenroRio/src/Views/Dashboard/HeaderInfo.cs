@@ -4,13 +4,45 @@ using FenroRio.Extensions;
 using FenroRio.Helpers;
 using FenroRio.Services.NativeApiAccess;
 using Syncfusion.ListView.XForms;
-using Truckmanagement.Helper;
 using Xamarin.Forms;
 
 namespace FenroRio.Views.Dashboard
 {
     public static class HeaderInfo
     {
+        /// <summary>
+        /// Returns a stack of title row, divider and list in that order; the list passed in becomes
+        /// a child of the new stack.
+        /// </summary>
+        public static StackLayout SetHearder(this SfListView list, string glyph, string title, bool iconIsBrand = false) {
+            var headerGrid = new Grid {
+                Margin = new Thickness(5d),
+                Children =
+                {
+                    new CustomLabel(new CustomLabelParameter {
+                        FontType = FontHelper.FontType.Bold,
+                        Text = title,
+                        FontColor = CustomLabelColor.Accent,
+                        FontSize = CustomLabelFontSize.Small,
+                    })
+                    {
+                        Margin = new Thickness(0,8)
+                    }
+                    .WithLeftIconContent(new CustomImageIcon(glyph, new CustomLabelIconParameter{
+                        Color = IconColor.OnAccentColor,
+                        IsBrand = iconIsBrand,
+                        Size = NamedSize.Micro
+                    })).Assign(l => l.HorizontalOptions = LayoutOptions.Center)
+                }
+            };
+
+            var stack = new StackLayout {
+                Spacing = 0,
+                Children = { headerGrid, new Naylah.Xamarin.Controls.Customizations.HeaderDivider(), list }
+            };
+            return stack;
+        }
+
 
         /// <summary>
         /// Extension method that wraps the list in a header: the title with its icon, a divider,
@@ -33,7 +65,7 @@ namespace FenroRio.Views.Dashboard
                     FontSize = CustomLabelFontSize.Small,
                     LineBreakMode = LineBreakMode.TailTruncation,
                     
-                }) { Margin = new Thickness(0,8)}.WithLeftIconContent(new CustomImageIcon(icon: IconHelper.ConvertToUnicode(icon.Source),
+                }) { Margin = new Thickness(0,8)}.WithLeftIconContent(new CustomImageIcon(IconHelper.ConvertToUnicode(icon.Source),
                     new CustomLabelIconParameter
                     {
                         Color = IconColor.OnAccentColor,
@@ -57,7 +89,7 @@ namespace FenroRio.Views.Dashboard
                          FontSize = CustomLabelFontSize.Small,
                          VerticalTextAlign = TextAlignment.Center
                     }),
-                    new CustomImageIcon(icon: Icon.FontAwesomeSolid.ArrowCircleRight, color: Controls.IconColor.Accent, size: NamedSize.Medium)
+                    new CustomImageIcon(glyph: Icon.FontAwesomeSolid.ArrowCircleRight, iconColor: Controls.IconColor.Accent, size: NamedSize.Medium)
                 }
             };
 

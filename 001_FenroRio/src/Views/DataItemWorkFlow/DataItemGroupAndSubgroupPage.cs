@@ -4,7 +4,7 @@ using FenroRio.Controls.CustomCells;
 using FenroRio.Controls.Extras;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Models;
 using FenroRio.Services.Navigation;
 using FenroRio.ViewModels.DataItemWorkFlow;
@@ -53,14 +53,14 @@ namespace FenroRio.Views.DataItemWorkFlow
                 var parameterGroup = new CustomLabelParameter { FontColor = CustomLabelColor.OnAccentColor, LineBreakMode = LineBreakMode.TailTruncation };
                 // The binding path walks through SelectedGroupParameter.SelectedGroup, so the
                 // label stays empty until a group is selected.
-                return new CustomLabel(parameterGroup) { HorizontalOptions = LayoutOptions.Center }.SetBinding(x => x.Text, x => x.SelectedGroupParameter.SelectedGroup.Title);
+                var title = new CustomLabel(parameterGroup) { HorizontalOptions = LayoutOptions.Center }; title.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectedGroupParameter.SelectedGroup.Title)); return title;
             }
 
             StackLayout SelectedGroupStackLayout()
             {
                // The panel is hidden while GroupList has no items, which also removes the tap
                // target for SelectedGroupCommand.
-               return new StackLayout
+               var panel = new StackLayout
                 {
                     Padding = 15,
                     BackgroundColor = App.Current.StyleKit.AccentColor,
@@ -80,20 +80,20 @@ namespace FenroRio.Views.DataItemWorkFlow
                             }
                         }
                     }
-                }.SetBinding(x => x.IsVisible, x => x.SelectedGroupParameter.GroupList, converter: new HasItemOnListToVisibleConverter()).AddTapBehavior(Vm.SelectedGroupCommand);
+                }; panel.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectedGroupParameter.GroupList, converter: new HasItemOnListToVisibleConverter())); return panel.AddTapBehavior(Vm.SelectedGroupCommand);
             }
 
             CustomLabel TitleSubGroup()
             {
                 var parameterGroup = new CustomLabelParameter { FontColor = CustomLabelColor.OnAccentColor, LineBreakMode = LineBreakMode.TailTruncation };
-                return new CustomLabel(parameterGroup) {HorizontalOptions = LayoutOptions.Center}.SetBinding(x => x.Text, x => x.SelectedSubGroupParameter.SelectedSubGroup.Title);
+                var title = new CustomLabel(parameterGroup) {HorizontalOptions = LayoutOptions.Center}; title.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectedSubGroupParameter.SelectedSubGroup.Title)); return title;
             }
 
             StackLayout SelectedSubGroupStackLayout()
             {
                 // Same panel as the group one, driven by SubGroupList and SelectedSubGroupCommand,
                 // so each can be shown or hidden on its own.
-                return new StackLayout
+                var panel = new StackLayout
                 {
                     Padding = 15,
                     BackgroundColor = App.Current.StyleKit.AccentColor,
@@ -113,7 +113,7 @@ namespace FenroRio.Views.DataItemWorkFlow
                             }
                         }
                     }
-                }.SetBinding(x => x.IsVisible, x => x.SelectedSubGroupParameter.SubGroupList, converter: new HasItemOnListToVisibleConverter()).AddTapBehavior(Vm.SelectedSubGroupCommand);
+                }; panel.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectedSubGroupParameter.SubGroupList, converter: new HasItemOnListToVisibleConverter())); return panel.AddTapBehavior(Vm.SelectedSubGroupCommand);
             }
 
             StackLayout stackLayout = new StackLayout()
@@ -169,7 +169,7 @@ namespace FenroRio.Views.DataItemWorkFlow
 
         private View ButtonNext()
         {
-            StackLayout stackLayout = new ButtonStackLayout
+            var stackLayout = new ButtonStackLayout
             {
                 LabelButton =
                 {

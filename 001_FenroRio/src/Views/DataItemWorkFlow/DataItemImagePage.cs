@@ -2,7 +2,7 @@ using FFImageLoading.Forms;
 using FenroRio.Controls;
 using FenroRio.Extensions;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels.DataItemWorkFlow;
 using Naylah;
 using Naylah.Text;
@@ -36,7 +36,7 @@ namespace FenroRio.Views.DataItemWorkFlow
         private View ContentPage()
         {
             // If WideImageSelected is empty, the camera icon placeholder is shown instead.
-            var image = new CustomImage(true) { HeightRequest = 120 }.SetBinding(x => x.Source, vm => vm.WideImageSelected);
+            var image = new CustomImage(true) { HeightRequest = 120 }; image.SetBinding(CustomImage.SourceProperty, CreateBinding(vm => vm.WideImageSelected));
 
             var imageIcon =  image.WithPlaceholderIconContent(FontAwesomeSolid.Camera, IconColor.OnPrimaryColor);
 

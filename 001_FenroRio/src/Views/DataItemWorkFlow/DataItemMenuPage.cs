@@ -43,7 +43,7 @@ namespace FenroRio.Views.DataItemWorkFlow
             var imm = new CustomImage(true) { HeightRequest = 80, HorizontalOptions = LayoutOptions.Center };
             // The path goes through CurrentNewDataItem.MediaImageData. The "WithPlaceholder" URI
             // is used so something is shown before an image is chosen.
-            imm.SetBinding(x => x.Source, vm => vm.CurrentNewDataItem.MediaImageData.WideImageUriWithPlaceholder);
+            imm.SetBinding(CustomImage.SourceProperty, CreateBinding(vm => vm.CurrentNewDataItem.MediaImageData.WideImageUriWithPlaceholder));
 
 
             StackLayout stackLayoutImage = new StackLayout
@@ -71,7 +71,7 @@ namespace FenroRio.Views.DataItemWorkFlow
             // The items source is ProfileList, and each entry is rendered with MenuCell. The list
             // stacks under the image inside a scroll view, so it is nested scrolling.
             list.SetBinding(ItemsView<Cell>.ItemsSourceProperty, 
-                            vm => vm.ProfileList);
+                            CreateBinding(vm => vm.ProfileList));
 
             return list;
         }

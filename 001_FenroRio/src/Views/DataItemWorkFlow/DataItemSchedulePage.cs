@@ -1,7 +1,7 @@
 using System;
 using FenroRio.Controls;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Views.DataItemWorkFlow;
 using Naylah.Xamarin.Extensions;
 using Xamarin.Forms;

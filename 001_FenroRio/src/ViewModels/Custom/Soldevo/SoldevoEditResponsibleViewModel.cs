@@ -319,7 +319,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 
                     // Only pets not marked Deleted are kept, so deleted pets are left out of the
                     // request.
-                    CurrentUser.Pets = Pets.Where(x => !x.Deleted).ToList();
+                    CurrentUser.Pets = Pets.Where(x => !x.Deleted).ToObservableCollection();
 
                     foreach (var item in CurrentUser.Pets)
                     {

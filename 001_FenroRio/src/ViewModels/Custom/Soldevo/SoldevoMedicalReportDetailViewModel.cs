@@ -152,7 +152,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
                         MemoryStream stream = new MemoryStream(file);
                         string fileName = $"Soldevo - {CurrentMedicalReport.Header.Protocol}.pdf";
 
-                        await FileHelper.SaveFile(stream, fileName, FileHelper.DirectoryType.Downloads, supervised: true);
+                        await FileHelper.SaveFile(stream, fileName, FileHelper.DirectoryType.Downloads);
                     }
                     else
                     {

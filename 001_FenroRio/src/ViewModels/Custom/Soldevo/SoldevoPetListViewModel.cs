@@ -29,9 +29,9 @@ namespace FenroRio.ViewModels.Custom.Soldevo
         {
             this.soldevoService = _soldevoService;
         }
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
-            if (mode == NavigationService.NavigationMode.New)
+            if (mode == Naylah.Xamarin.Services.NavigationService.NavigationMode.New)
             {
                 // On first navigation the parameter must be the page title string, or this cast
                 // throws.

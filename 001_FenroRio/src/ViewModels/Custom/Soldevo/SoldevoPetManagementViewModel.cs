@@ -36,12 +36,12 @@ namespace FenroRio.ViewModels.Custom.Soldevo
         private DateTime _selectedDateOfBirth;
         private bool _petStatus;
 
-        public override async Task OnNavigatedToAsync(object parameter, NavigationService.NavigationMode mode)
+        public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
             SoldevoPetFull pet = parameter as SoldevoPetFull;
             // Loads only on a new navigation, so returning to this page from another keeps the
             // user's edits.
-            if (mode == NavigationService.NavigationMode.New)
+            if (mode == Naylah.Xamarin.Services.NavigationService.NavigationMode.New)
             {
                 await LoadData(pet);
             }

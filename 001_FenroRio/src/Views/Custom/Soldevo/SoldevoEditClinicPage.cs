@@ -4,7 +4,7 @@ using FenroRio.Controls.CustomCells;
 using FenroRio.Controls.CustomCells.Custom.Soldevo;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels;
 using FenroRio.ViewModels.Custom.Soldevo;
 using Xamarin.Forms;
@@ -134,44 +134,44 @@ namespace FenroRio.Views.Custom.Soldevo
         {
             #region ENTRIES
             var cEntryName = new CustomEntry();
-            cEntryName.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.FantasyName, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryName.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.FantasyName, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryReason = new CustomEntry();
-            cEntryReason.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.SocialName, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryReason.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.SocialName, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryCNPJ = new CustomEntry() { Keyboard = Keyboard.Numeric };
-            cEntryCNPJ.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.CNPJ, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryCNPJ.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.CNPJ, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryInscricaoEstadual = new CustomEntry();
-            cEntryInscricaoEstadual.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.StateRegistration, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryInscricaoEstadual.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.StateRegistration, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryInscricaoMunicipal = new CustomEntry();
-            cEntryInscricaoMunicipal.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.MunicipalRegistration, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryInscricaoMunicipal.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.MunicipalRegistration, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryWebsite = new CustomEntry();
-            cEntryWebsite.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Website, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryWebsite.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Website, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryContactName = new CustomEntry();
-            cEntryContactName.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.ContactName, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryContactName.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.ContactName, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryContactPlace = new CustomEntry();
-            cEntryContactPlace.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.ContactPlace, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryContactPlace.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.ContactPlace, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryPhone = new CustomEntry() { Keyboard = Keyboard.Telephone };
-            cEntryPhone.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.PrimaryPhone, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryPhone.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.PrimaryPhone, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryPhone2 = new CustomEntry() { Keyboard = Keyboard.Telephone };
-            cEntryPhone2.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.SecundaryPhone, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryPhone2.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.SecundaryPhone, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryEmail = new CustomEntry() { Keyboard = Keyboard.Email };
-            cEntryEmail.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Email, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryEmail.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Email, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryFax = new CustomEntry() { Keyboard = Keyboard.Numeric };
-            cEntryFax.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Fax, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryFax.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Fax, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var cEntryCep = new CustomEntry() { Keyboard = Keyboard.Numeric };
             // This is the only field bound to the view model itself instead of CurrentClinic.
-            cEntryCep.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.PostalCode, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryCep.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.PostalCode, mode: Xamarin.Forms.BindingMode.TwoWay));
 
             var lblEstado = new Label() { Text = "Estado" };
             var pickerState = new Picker()
@@ -183,21 +183,21 @@ namespace FenroRio.Views.Custom.Soldevo
             // is bound before SelectedItem, so the list is already in place when the selection is
             // applied.
             pickerState.SetBinding(Picker.ItemsSourceProperty, CreateBinding(s => s.StateProvinceList));
-            pickerState.SetBinding(Picker.SelectedItemProperty, CreateBinding(s => s.SelectedStateProvince, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            pickerState.SetBinding(Picker.SelectedItemProperty, CreateBinding(s => s.SelectedStateProvince, mode: Xamarin.Forms.BindingMode.TwoWay));
             // The state picker, city and neighborhood all take their enabled state from
             // PostalCodeVerified through the same converter. The street address entry is left
             // editable regardless.
             pickerState.SetBinding(Xamarin.Forms.VisualElement.IsEnabledProperty, CreateBinding(s => s.PostalCodeVerified, converter: new InverseBoolToVisibilityConverter()));
             var cEntryCity = new CustomEntry();
-            cEntryCity.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.City, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryCity.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.City, mode: Xamarin.Forms.BindingMode.TwoWay));
             cEntryCity.SetBinding(Xamarin.Forms.VisualElement.IsEnabledProperty, CreateBinding(s => s.PostalCodeVerified, converter: new InverseBoolToVisibilityConverter()));
 
             var cEntryNeighborhood = new CustomEntry();
-            cEntryNeighborhood.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.District, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryNeighborhood.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.District, mode: Xamarin.Forms.BindingMode.TwoWay));
             cEntryNeighborhood.SetBinding(Xamarin.Forms.VisualElement.IsEnabledProperty, CreateBinding(s => s.PostalCodeVerified, converter: new InverseBoolToVisibilityConverter()));
 
             var cEntryAddress = new CustomEntry();
-            cEntryAddress.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Adress, bindingMode: Xamarin.Forms.BindingMode.TwoWay));
+            cEntryAddress.SetBinding(Xamarin.Forms.Entry.TextProperty, CreateBinding(s => s.CurrentClinic.Adress, mode: Xamarin.Forms.BindingMode.TwoWay));
             #endregion
 
             var layout = new StackLayout()

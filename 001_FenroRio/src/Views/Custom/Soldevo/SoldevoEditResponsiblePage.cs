@@ -2,7 +2,7 @@ using FenroRio.Controls;
 using FenroRio.Controls.CustomCells.Custom.Soldevo;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.ViewModels.Custom.Soldevo;
 using Xamarin.Forms;
 

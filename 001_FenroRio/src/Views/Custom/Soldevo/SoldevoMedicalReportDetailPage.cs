@@ -1,7 +1,7 @@
 using FenroRio.Controls;
 using FenroRio.Converters;
 using FenroRio.Helpers;
-using FenroRio.Helpers.Icon;
+using static FenroRio.Helpers.Icon;
 using FenroRio.Extensions;
 using Syncfusion.ListView.XForms;
 using System;
@@ -83,9 +83,8 @@ namespace FenroRio.Views.Custom.Soldevo
                             }),
                         }
                     }, 
-                    title: "Laudo", 
-                    isExpanded: true, 
-                    iconFont: FontAwesomeSolid.FileMedical),
+                    headerText: "Laudo", 
+                    iconLeft: FontAwesomeSolid.FileMedical),
                     new CustomFrame(new StackLayout()
                     {
                         Children =
@@ -140,9 +139,8 @@ namespace FenroRio.Views.Custom.Soldevo
                             }),
                         }
                     },
-                    title: "Paciente",
-                    isExpanded: true,
-                    iconFont: FontAwesomeSolid.Cat),
+                    headerText: "Paciente",
+                    iconLeft: FontAwesomeSolid.Cat),
                     new CustomFrame(new StackLayout()
                     {
                         Children =
@@ -173,9 +171,8 @@ namespace FenroRio.Views.Custom.Soldevo
                             }),
                         }
                     },
-                    title: "Médico Veterinário",
-                    isExpanded: true,
-                    iconFont: FontAwesomeSolid.UserMd),
+                    headerText: "Médico Veterinário",
+                    iconLeft: FontAwesomeSolid.UserMd),
                     new CustomFrame(new StackLayout()
                     {
                         Children =
@@ -195,7 +192,7 @@ namespace FenroRio.Views.Custom.Soldevo
                                 DescriptionColor = Color.Black,
                                 ValueColor = Color.Black,
                                 DefaultFontSize = FontHelper.GetSize(NamedSize.Medium),
-                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicAdress, converter: new NullOrEmptyVisibilityConverter()),
+                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicAdress, converter: new HasTextToVisibleConverter()),
                             }),
                             GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand()
                             {
@@ -204,7 +201,7 @@ namespace FenroRio.Views.Custom.Soldevo
                                 DescriptionColor = Color.Black,
                                 ValueColor = Color.Black,
                                 DefaultFontSize = FontHelper.GetSize(NamedSize.Medium),
-                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicCity, converter: new NullOrEmptyVisibilityConverter()),
+                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicCity, converter: new HasTextToVisibleConverter()),
                             }),
                             GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand()
                             {
@@ -213,7 +210,7 @@ namespace FenroRio.Views.Custom.Soldevo
                                 DescriptionColor = Color.Black,
                                 ValueColor = Color.Black,
                                 DefaultFontSize = FontHelper.GetSize(NamedSize.Medium),
-                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicStateProvince, converter: new NullOrEmptyVisibilityConverter()),
+                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicStateProvince, converter: new HasTextToVisibleConverter()),
                             }),
                             GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand()
                             {
@@ -222,7 +219,7 @@ namespace FenroRio.Views.Custom.Soldevo
                                 DescriptionColor = Color.Black,
                                 ValueColor = Color.Black,
                                 DefaultFontSize = FontHelper.GetSize(NamedSize.Medium),
-                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicDistrict, converter: new NullOrEmptyVisibilityConverter()),
+                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicDistrict, converter: new HasTextToVisibleConverter()),
                             }),
                             GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand()
                             {
@@ -239,13 +236,12 @@ namespace FenroRio.Views.Custom.Soldevo
                                 DescriptionColor = Color.Black,
                                 ValueColor = Color.Black,
                                 DefaultFontSize = FontHelper.GetSize(NamedSize.Medium),
-                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicFax, converter: new NullOrEmptyVisibilityConverter()),
+                                VisibilityBinding = CreateBinding((SoldevoMedicalReportDetailViewModel x) => x.CurrentMedicalReport.Header.ClinicFax, converter: new HasTextToVisibleConverter()),
                             }),
                         }
                     },
-                    title: "Clínica",
-                    isExpanded: true,
-                    iconFont: FontAwesomeSolid.ClinicMedical),
+                    headerText: "Clínica",
+                    iconLeft: FontAwesomeSolid.ClinicMedical),
                 }
             };
 

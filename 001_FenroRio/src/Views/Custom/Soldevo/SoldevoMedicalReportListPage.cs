@@ -31,7 +31,7 @@ namespace FenroRio.Views.Custom.Soldevo
             // field runs edge to edge. The 10 at the bottom keeps a gap before the next field.
             searchProtocol.Margin = new Thickness(-15, -15, -15, 10);
             searchProtocol.Keyboard = Keyboard.Numeric;
-            searchProtocol.SetBinding(Entry.TextProperty, CreateTwoWayBinding(x => x.ProtocolNumberFilter));
+            searchProtocol.SetBinding(Entry.TextProperty, CreateBinding(x => x.ProtocolNumberFilter, BindingMode.TwoWay));
             // All three fields bind to the same FilterVisible, so the toolbar item shows or hides
             // them as one.
             searchProtocol.SetBinding(IsVisibleProperty, CreateBinding(x => x.FilterVisible));
@@ -44,7 +44,7 @@ namespace FenroRio.Views.Custom.Soldevo
                 Placeholder = "Nome do paciente"
             };
             searchPetName.Margin = new Thickness(-15, -15, -15, 10);
-            searchPetName.SetBinding(Entry.TextProperty, CreateTwoWayBinding(x => x.PetNameFilter));
+            searchPetName.SetBinding(Entry.TextProperty, CreateBinding(x => x.PetNameFilter, BindingMode.TwoWay));
             searchPetName.SetBinding(IsVisibleProperty, CreateBinding(x => x.FilterVisible));
             searchPetName.Completed += Search_Completed;
 
@@ -53,14 +53,14 @@ namespace FenroRio.Views.Custom.Soldevo
                 Placeholder = "Nome do responsável"
             };
             searchResponsibleName.Margin = new Thickness(-15, -15, -15, 10);
-            searchResponsibleName.SetBinding(Entry.TextProperty, CreateTwoWayBinding(x => x.ResponsibleNameFilter));
+            searchResponsibleName.SetBinding(Entry.TextProperty, CreateBinding(x => x.ResponsibleNameFilter, BindingMode.TwoWay));
             searchResponsibleName.SetBinding(IsVisibleProperty, CreateBinding(x => x.FilterVisible));
             searchResponsibleName.Completed += Search_Completed;
 
             var toolbarSearch = new ToolbarItem() { Text = "Pesquisar" };
 
             toolbarSearch.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.ChangeFilterVisibilityCommand));
-            toolbarSearch.SetBinding(MenuItem.IconProperty, CreateBinding(x => x.FilterVisible, new VisibilityToIconConverter()));
+            toolbarSearch.SetBinding(MenuItem.IconProperty, CreateBinding(x => x.FilterVisible, converter: new VisibilityToIconConverter()));
 
             // The field gets focus only when FilterVisible is true at the moment this handler
             // runs.
@@ -87,7 +87,7 @@ namespace FenroRio.Views.Custom.Soldevo
             };
 
             timeline.SetBinding(ListView.ItemsSourceProperty, CreateBinding(o => o.MedicalReportList));
-            timeline.SetBinding(ListView.SelectedItemProperty, CreateTwoWayBinding(o => o.SelectedMedicalReportList));
+            timeline.SetBinding(ListView.SelectedItemProperty, CreateBinding(o => o.SelectedMedicalReportList, BindingMode.TwoWay));
             // Pull-to-refresh is off, but binding IsRefreshing to IsBusy still shows the refresh
             // indicator while the view model is busy.
             timeline.SetBinding(ListView.IsRefreshingProperty, CreateBinding(o => o.IsBusy));

@@ -91,7 +91,7 @@ namespace FenroRio.Views.Custom.Soldevo
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Nº Carteirinha: ",
-                        BindingValue = this.CreateBinding(x => x.SelectedPet.Id),
+                        BindingValue = CreateBinding(x => x.SelectedPet.Id),
                         IconUnicode = "\uf53c",
                         IconColor = infoColor,
                         DescriptionColor = infoColor,
@@ -101,7 +101,7 @@ namespace FenroRio.Views.Custom.Soldevo
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Especie: ",
-                        BindingValue = this.CreateBinding(x => x.SelectedPet.SpecieName),
+                        BindingValue = CreateBinding(x => x.SelectedPet.SpecieName),
                         IconUnicode = "\uf6be",
                         IconColor = infoColor,
                         DescriptionColor = infoColor,
@@ -111,7 +111,7 @@ namespace FenroRio.Views.Custom.Soldevo
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Raça: ",
-                        BindingValue = this.CreateBinding(x => x.SelectedPet.RaceName),
+                        BindingValue = CreateBinding(x => x.SelectedPet.RaceName),
                         IconUnicode = "\uf6d3",
                         IconColor = infoColor,
                         DescriptionColor = infoColor,
@@ -121,7 +121,7 @@ namespace FenroRio.Views.Custom.Soldevo
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Sexo: ",
-                        BindingValue = this.CreateBinding(x => x.SelectedPet.Sex),
+                        BindingValue = CreateBinding(x => x.SelectedPet.Sex),
                         IconUnicode = "\uf228",
                         IconColor = infoColor,
                         DescriptionColor = infoColor,
@@ -131,9 +131,9 @@ namespace FenroRio.Views.Custom.Soldevo
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Pelagem: ",
-                        BindingValue = this.CreateBinding(x => x.SelectedPet.Pelage),
+                        BindingValue = CreateBinding(x => x.SelectedPet.Pelage),
                         IconUnicode = "\uf6f0",
-                        VisibilityBinding = CreateBinding(x => x.SelectedPet.Pelage, new NullOrEmptyVisibilityConverter(false)),
+                        VisibilityBinding = CreateBinding(x => x.SelectedPet.Pelage, converter: new HasTextToVisibleConverter(false)),
                         IconColor = infoColor,
                         DescriptionColor = infoColor,
                         ValueColor = infoColor,
@@ -142,7 +142,7 @@ namespace FenroRio.Views.Custom.Soldevo
                     GenerateLabelWithDescription(new LabelWithDescriptionCommand()
                     {
                         Description = "Data de Nascimento: ",
-                        BindingValue = this.CreateBinding(x => x.SelectedPet.DateOfBirth),
+                        BindingValue = CreateBinding(x => x.SelectedPet.DateOfBirth),
                         IconUnicode = "\uf073",
                         IconColor = infoColor,
                         DescriptionColor = infoColor,

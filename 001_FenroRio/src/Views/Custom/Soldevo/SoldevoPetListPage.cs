@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using FenroRio;
 using FenroRio.ViewModels;
 
-using Syncfusion.SfListView.XForms;
 
 using FenroRio.Converters;
 using FenroRio.Controls.CustomCells.Custom.Soldevo;

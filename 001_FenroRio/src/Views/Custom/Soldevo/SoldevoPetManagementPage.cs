@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Syncfusion.SfListView.XForms;
 using FenroRio.ViewModels;
 using FenroRio.Helpers;
 using FenroRio.Controls.CustomCells.Custom.Soldevo;

@@ -25,7 +25,7 @@ namespace FenroRio.Controls.CustomCells.Custom.Soldevo
                     PageHelper.GenerateLabelWithDescription(new PageHelper.LabelWithDescriptionCommand
                     {
                         Description  = "Solicitante: ",
-                        BindingValue = Binding.Create<SoldevoCollect>(x => x.RequesterName,converter:new StringEmptyToPresentationConverter(),extract:"N/A"),
+                        BindingValue = Binding.Create<SoldevoCollect>(x => x.RequesterName,converter:new StringEmptyToPresentationConverter(),converterParameter:"N/A"),
                         IconUnicode = "\uf007",
                         DefaultFontSize = FontHelper.GetSize(NamedSize.Small)
                     }),
@@ -41,7 +41,7 @@ namespace FenroRio.Controls.CustomCells.Custom.Soldevo
                     {
                         Description  = "Data Agendada: ",
                         BindingValue = Binding.Create<SoldevoCollect>(o => o.SolicitationDate,converter: new DateTimeToDateConverter()),
-                        VisibilityBinding = Binding.Create<SoldevoCollect>(o => o.SolicitationScheduledDate,converter:new NullToVisibleConverter(isGone: false)),
+                        VisibilityBinding = Binding.Create<SoldevoCollect>(o => o.SolicitationScheduledDate,converter:new NullToVisibleConverter(isInverse: false)),
                         IconUnicode = "\uf274",
                         DefaultFontSize = FontHelper.GetSize(NamedSize.Small)
                     }),

@@ -1,0 +1,7 @@
+namespace FenroRio.Services.Notification
+{
+    public interface IMyFirebaseIIDService
+    {
+        void SendRegistrationToServer(string token);
+    }
+}

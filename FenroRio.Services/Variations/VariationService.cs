@@ -1,0 +1,9 @@
+namespace FenroRio.Services.Variations
+{
+    public class VariationService : ServiceBase
+    {
+        public VariationService(FenroRioServiceClient client) : base(client)
+        {
+        }
+    }
+}

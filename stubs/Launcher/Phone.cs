@@ -1,0 +1,117 @@
+// Stand-in for the phone: starts the Android application and its launcher activity, pumps the main loop, and acts as the user.
+using System;
+using System.Linq;
+using System.Reflection;
+using Acr.UserDialogs;
+using Android.App;
+using Android.Runtime;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace FenroRio.Launcher
+{
+	public class Phone
+	{
+		public Activity Activity;
+		Page shown;
+
+		public void Start()
+		{
+			var droid = typeof(FenroRio.Droid.MainActivity).Assembly;
+			var appType = droid.GetTypes().First(t => t.IsSubclassOf(typeof(Android.App.Application)));
+			var app = (Android.App.Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+			app.OnCreate();
+			var main = droid.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+			Activity = Activity.Launch(main);
+			Settle();
+		}
+
+		public bool Finished => Activity == null || Activity.IsFinishing;
+
+		// Runs the main loop until it has had nothing to do for quietMs, and keeps page appearance as a platform does.
+		public void Settle(int quietMs = 1200)
+		{
+			MainLoop.RunUntilIdle(quietMs, 60000);
+			Appear();
+		}
+
+		void Appear()
+		{
+			var page = Screen.VisiblePage();
+			if (page == shown)
+				return;
+			if (shown != null)
+				((IPageController)shown).SendDisappearing();
+			shown = page;
+			if (page != null)
+			{
+				((IPageController)page).SendAppearing();
+				MainLoop.RunUntilIdle(300, 60000);
+			}
+		}
+
+		public Screen Read()
+		{
+			var s = Screen.Read();
+			foreach (var n in NotificationManager.Posted)
+			{
+				var note = n;
+				s.Targets.Add(new Target { Kind = "notification", Text = n.Title, Tap = () => NotificationManager.Tap(note) });
+				s.Text.AppendLine($"[Notification {n.Title}: {n.Text}]");
+			}
+			return s;
+		}
+
+		// Waits until the screen shows the text (or the time runs out); returns the last screen.
+		public Screen WaitFor(string text, int timeoutMs = 20000)
+		{
+			var end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
+			while (true)
+			{
+				MainLoop.RunUntilIdle(100, 5000);
+				Appear();
+				var s = Read();
+				if (s.Text.ToString().IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0 || DateTime.UtcNow > end)
+					return s;
+				MainLoop.WaitForWork(100);
+			}
+		}
+
+		public bool Tap(string text)
+		{
+			var targets = Read().Targets.Where(t => t.Tap != null).ToList();
+			bool Eq(string a) => string.Equals(a?.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase);
+			var target = targets.FirstOrDefault(t => Eq(t.Text))
+				?? targets.FirstOrDefault(t => t.Text != null && t.Text.Split(" | ").Any(Eq))
+				?? targets.FirstOrDefault(t => t.Text != null && t.Text.IndexOf(text.Trim(), StringComparison.OrdinalIgnoreCase) >= 0);
+			if (target == null)
+				return false;
+			MainLoop.Post(target.Tap);
+			return true;
+		}
+
+		// "type FIELD TEXT": the field is the longest entry name (placeholder or label) that the line starts with.
+		public bool Type(string fieldAndText)
+		{
+			var target = Read().Targets.Where(t => t.Type != null && t.Text.Length > 0 && fieldAndText.StartsWith(t.Text + " ", StringComparison.OrdinalIgnoreCase))
+				.OrderByDescending(t => t.Text.Length).FirstOrDefault()
+				?? Read().Targets.FirstOrDefault(t => t.Type != null && t.Kind == "dialog");
+			if (target == null)
+				return false;
+			var text = fieldAndText.StartsWith(target.Text + " ", StringComparison.OrdinalIgnoreCase) ? fieldAndText.Substring(target.Text.Length + 1) : fieldAndText;
+			MainLoop.Post(() => target.Type(text));
+			return true;
+		}
+
+		public void Back() => MainLoop.Post(() => Activity.Current?.OnBackPressed());
+
+		public void Menu() => MainLoop.Post(() =>
+		{
+			if (Xamarin.Forms.Application.Current?.MainPage is MasterDetailPage md)
+				md.IsPresented = true;
+		});
+
+		public void Network(bool on) => MainLoop.Post(() => DeviceHost.NetworkAccess = on ? NetworkAccess.Internet : NetworkAccess.None);
+	}
+}
