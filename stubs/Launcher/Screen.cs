@@ -22,6 +22,7 @@ namespace FenroRio.Launcher
 		public readonly List<Target> Targets = new List<Target>();
 		public Page Page;
 		int depth;
+		static int icons;
 
 		public static Page VisiblePage()
 		{
@@ -47,6 +48,7 @@ namespace FenroRio.Launcher
 
 		public static Screen Read()
 		{
+			icons = 0;
 			var s = new Screen { Page = VisiblePage() };
 			if (s.Page != null)
 				s.ReadPage();
@@ -100,8 +102,14 @@ namespace FenroRio.Launcher
 
 		void Line(string s) => Text.Append(new string(' ', depth * 2)).AppendLine(s);
 
+		// A tappable with no text (an icon) is named by its number on the screen: "tap #2".
 		void Add(string kind, string text, Action tap, string shown)
 		{
+			if (string.IsNullOrWhiteSpace(text))
+			{
+				text = "#" + ++icons;
+				shown = shown.Replace("<>", $"<{text}>");
+			}
 			Targets.Add(new Target { Kind = kind, Text = text, Tap = tap });
 			Line(shown);
 		}

@@ -108,7 +108,7 @@ namespace FenroRio.Core.Data.DataModels
 	{
 		public enum TimelineType
 		{
-			Commom, Feed, LandscapeBlackBackgroundWithCurvedEdges, horizontal, vertical
+			Commom, Feed, LandscapeBlackBackgroundWithCurvedEdges, horizontal = Commom, vertical = Feed
 		}
 		ApplicationTimelineCustomization.TimelineType _type; public ApplicationTimelineCustomization.TimelineType Type { get => _type; set => Set(ref _type, value); }
 	}

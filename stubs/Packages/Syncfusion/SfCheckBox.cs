@@ -1,4 +1,4 @@
-// Stand-in for Syncfusion.XForms.Buttons (SfCheckBox): a check box with its text; IsChecked is bindable and tapping the text toggles it.
+// Stand-in for Syncfusion.XForms.Buttons (SfCheckBox): its text, then a check box bound to IsChecked.
 using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Buttons
@@ -13,8 +13,7 @@ namespace Syncfusion.XForms.Buttons
         {
             var box = new CheckBox();
             box.SetBinding(CheckBox.IsCheckedProperty, new Binding(nameof(IsChecked), BindingMode.TwoWay, source: this));
-            label.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => IsChecked = !IsChecked) });
-            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { box, label } };
+            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { label, box } };
         }
 
         public bool IsChecked { get => (bool)GetValue(IsCheckedProperty); set => SetValue(IsCheckedProperty, value); }

@@ -13,6 +13,7 @@ namespace FenroRio.Services.Dialog
         {
             try
             {
+                Console.Error.WriteLine(ex);
                 var message = ex?.GetBaseException().Message;
                 await Xamarin.Forms.Device.InvokeOnMainThreadAsync(() => UserDialogs.Instance.AlertAsync(string.IsNullOrWhiteSpace(message) ? "Ocorreu um erro inesperado." : message, "Ops!"));
             }
