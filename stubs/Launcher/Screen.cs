@@ -183,6 +183,9 @@ namespace FenroRio.Launcher
 				case ListView lv:
 					WalkList(lv);
 					return;
+				case WebView wv:
+					Browser.Of(wv).Show(Line, (name, type) => Field(name, "", type, "Web"), (text, tap) => Add("web", text, tap, $"[Web {text}]"));
+					return;
 				case ItemsView iv:
 					WalkItems(iv);
 					return;

@@ -79,6 +79,30 @@ namespace FenroRio.Tests
 			return this;
 		}
 
+		// From a page that asks for the login: creates an account on the identity stand-in's web pages.
+		public Device CreateAccount(string name, string email)
+		{
+			WaitFor("Criar conta");
+			Do("tap Criar conta");
+			WaitFor("Sobrenome");
+			Do($"type Nome {name}");
+			Do("type Sobrenome Teste");
+			Do($"type E-mail {email}");
+			Do("type Senha segredo1");
+			Do("tap Criar conta");
+			return this;
+		}
+
+		// First launch, then signed in with a new account through the bottom menu's "Conta" (it asks for the login).
+		public Device SignedIn(string name, string email)
+		{
+			PastIntroduction();
+			Do("tap Conta");
+			Do("tap Ok");
+			CreateAccount(name, email).WaitFor(email);
+			return this;
+		}
+
 		sealed class Isolated : AssemblyLoadContext
 		{
 			readonly string dir;

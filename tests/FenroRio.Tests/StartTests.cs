@@ -12,5 +12,13 @@ namespace FenroRio.Tests
 			Assert.Contains("ZENROFEN", phone.Screen);
 			Assert.Contains("Início", phone.Screen);
 		}
+
+		// J3: a gated action asks for the login; the account made on the identity pages comes back signed in.
+		[Fact]
+		public void SignUpThroughIdentityPagesSignsIn()
+		{
+			var phone = new Device().SignedIn("Ana", "ana.start@example.com");
+			Assert.Contains("ApplicationUserPage", phone.Screen);
+		}
 	}
 }

@@ -5,6 +5,8 @@ using Plugin.CurrentActivity;
 using System;
 using System.Threading.Tasks;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenroRio.Droid.Services.Environment_Android))]
+
 namespace FenroRio.Droid.Services
 {
     public class Environment_Android : IEnvironment
