@@ -19,8 +19,8 @@ namespace Firebase
 		static string lastError;
 		static readonly HttpClient http = new HttpClient();
 
-		// Where the push server keeps this device's messages: GET {MessagesUri}?token=TOKEN answers (and hands over)
-		// a JSON array of {"notification":{"title","body"},"data":{...}}. Off when not set.
+		// Where the push server keeps this device's messages: GET MessagesUri with "{token}" replaced by the device's token
+		// answers (and hands over) a JSON array of {"notification":{"title","body"},"data":{...}}. Off when not set.
 		public static string MessagesUri { get; set; } = System.Environment.GetEnvironmentVariable("FENRORIO_PUSH_URI");
 
 		public static FirebaseApp InitializeApp(Context context)
@@ -36,7 +36,7 @@ namespace Firebase
 		{
 			try
 			{
-				var url = MessagesUri + (MessagesUri.Contains('?') ? "&" : "?") + "token=" + Uri.EscapeDataString(Iid.FirebaseInstanceId.Instance.Token);
+				var url = MessagesUri.Replace("{token}", Uri.EscapeDataString(Iid.FirebaseInstanceId.Instance.Token));
 				using var doc = JsonDocument.Parse(http.GetStringAsync(url).GetAwaiter().GetResult());
 				foreach (var m in doc.RootElement.EnumerateArray())
 				{

@@ -18,11 +18,17 @@ namespace FenroRio.Launcher
 
 		public void Start()
 		{
+			// As on Android, the personal folder (where the app keeps its SQLite database) is the app's files folder.
+			System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", FileSystem.AppDataDirectory);
 			var droid = typeof(FenroRio.Droid.MainActivity).Assembly;
 			var appType = droid.GetTypes().First(t => t.IsSubclassOf(typeof(Android.App.Application)));
 			var app = (Android.App.Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 			app.OnCreate();
+			Plugin.PushNotification.CrossPushNotification.Platform = () => { Firebase.Iid.FirebaseInstanceId.RefreshToken(); return Firebase.Iid.FirebaseInstanceId.Instance.Token; };
 			var main = droid.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+			// The host shows a page's DisplayAlert as a dialog, as the platform's activity does.
+			MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, async (p, a) =>
+				a.SetResult(a.Accept == null ? await UserDialogs.Instance.AlertAsync(a.Message, a.Title, a.Cancel).ContinueWith(_ => false) : await UserDialogs.Instance.ConfirmAsync(a.Message, a.Title, a.Accept, a.Cancel)));
 			Activity = Activity.Launch(main);
 			Settle();
 		}
@@ -47,6 +53,8 @@ namespace FenroRio.Launcher
 			if (page != null)
 			{
 				((IPageController)page).SendAppearing();
+				// A shown page has its platform: alerts it queued until then are shown now.
+				typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(page, true);
 				MainLoop.RunUntilIdle(300, 60000);
 			}
 		}
@@ -102,6 +110,15 @@ namespace FenroRio.Launcher
 			var text = fieldAndText.StartsWith(target.Text + " ", StringComparison.OrdinalIgnoreCase) ? fieldAndText.Substring(target.Text.Length + 1) : fieldAndText;
 			MainLoop.Post(() => target.Type(text));
 			return true;
+		}
+
+		// "enter FIELD": the keyboard's return key in that entry.
+		public bool Enter(string field)
+		{
+			var target = Read().Targets.FirstOrDefault(t => t.Enter != null && string.Equals(t.Text, field.Trim(), StringComparison.OrdinalIgnoreCase));
+			if (target != null)
+				MainLoop.Post(target.Enter);
+			return target != null;
 		}
 
 		public void Back() => MainLoop.Post(() => Activity.Current?.OnBackPressed());

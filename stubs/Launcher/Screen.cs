@@ -14,6 +14,7 @@ namespace FenroRio.Launcher
 		public string Kind, Text;
 		public Action Tap;
 		public Action<string> Type;
+		public Action Enter;
 	}
 
 	public class Screen
@@ -22,7 +23,7 @@ namespace FenroRio.Launcher
 		public readonly List<Target> Targets = new List<Target>();
 		public Page Page;
 		int depth;
-		static int icons;
+		static int icons, fields;
 
 		public static Page VisiblePage()
 		{
@@ -48,7 +49,7 @@ namespace FenroRio.Launcher
 
 		public static Screen Read()
 		{
-			icons = 0;
+			icons = fields = 0;
 			var s = new Screen { Page = VisiblePage() };
 			if (s.Page != null)
 				s.ReadPage();
@@ -65,11 +66,15 @@ namespace FenroRio.Launcher
 					Add("tab", child.Title, () => tabs.CurrentPage = child, $"[Tab {child.Title}]");
 			foreach (var item in ToolbarOf(Page).Where(x => !string.IsNullOrEmpty(x.Text)))
 				Add("toolbar", item.Text, () => ((IMenuItemController)item).Activate(), $"[Toolbar {item.Text}]");
+			if (NavigationPage.GetHasNavigationBar(Page))
+				Walk(NavigationPage.GetTitleView(Page), null);
 			switch (Page)
 			{
 				case ContentPage cp: Walk(cp.Content, null); break;
 				case TemplatedPage tp: foreach (var c in ((IElementController)tp).LogicalChildren) Walk(c, null); break;
 			}
+			foreach (var item in ToolbarOf(Page).Where(x => string.IsNullOrEmpty(x.Text)))
+				Add("toolbar", null, () => ((IMenuItemController)item).Activate(), "[Toolbar <>]");
 		}
 
 		static IEnumerable<ToolbarItem> ToolbarOf(Page p)
@@ -158,10 +163,11 @@ namespace FenroRio.Launcher
 					Line($"[Search {sb.Placeholder ?? hint}: {sb.Text}]");
 					return;
 				case Entry en:
-					Field(en.Placeholder ?? hint, en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text, t => en.Text = t, "Entry");
+					Field(string.IsNullOrEmpty(en.Placeholder) ? hint : en.Placeholder, en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text, t => en.Text = t, "Entry");
+					Targets[^1].Enter = en.SendCompleted;
 					return;
 				case Editor ed:
-					Field(ed.Placeholder ?? hint, ed.Text, t => ed.Text = t, "Editor");
+					Field(string.IsNullOrEmpty(ed.Placeholder) ? hint : ed.Placeholder, ed.Text, t => ed.Text = t, "Editor");
 					return;
 				case Picker p:
 					Field(p.Title ?? hint, p.SelectedItem == null ? "" : p.ItemDisplayBinding == null ? p.SelectedItem.ToString() : p.Items.ElementAtOrDefault(p.SelectedIndex), t => p.SelectedIndex = p.Items.IndexOf(p.Items.FirstOrDefault(x => string.Equals(x, t, StringComparison.OrdinalIgnoreCase))), "Picker");
@@ -182,6 +188,14 @@ namespace FenroRio.Launcher
 					return;
 				case ListView lv:
 					WalkList(lv);
+					return;
+				case TableView tv:
+					foreach (var section in tv.Root)
+					{
+						Line($"# {section.Title}");
+						foreach (var cell in section)
+							Row(cell, null);
+					}
 					return;
 				case WebView wv:
 					Browser.Of(wv).Show(Line, (name, type) => Field(name, "", type, "Web"), (text, tap) => Add("web", text, tap, $"[Web {text}]"));
@@ -204,8 +218,11 @@ namespace FenroRio.Launcher
 				Walk(c, hint);
 		}
 
+		// A field with no name is named by its number on the screen: "type campo2 TEXT".
 		void Field(string name, string value, Action<string> type, string kind)
 		{
+			if (string.IsNullOrEmpty(name))
+				name = "campo" + ++fields;
 			Targets.Add(new Target { Kind = "entry", Text = name ?? "", Type = type });
 			Line($"[{kind} {name}: {value}]");
 		}
@@ -246,7 +263,8 @@ namespace FenroRio.Launcher
 				case TextCell tc: inner.Line(tc.Text); if (!string.IsNullOrEmpty(tc.Detail)) inner.Line(tc.Detail); break;
 				case ViewCell vc: inner.Walk(vc.View, null); break;
 			}
-			RowOf(inner, tap);
+			// A cell whose whole content takes a tap gets that tap, as on a phone.
+			RowOf(inner, inner.Targets.FirstOrDefault(t => t.Kind == "tap" && inner.Text.ToString().Trim() == $"<{t.Text}>")?.Tap ?? tap);
 		}
 
 		void RowOf(Screen inner, Action tap)

@@ -1,5 +1,6 @@
 // Stand-in for the phone's user: runs one command a line against the phone and answers with what the screen shows.
 using System;
+using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -31,6 +32,9 @@ namespace FenroRio.Launcher
 		{
 			DeviceHost.Opened += what => { lock (events) events.AppendLine("[opens] " + what); };
 			Android.Content.Context.ExternalActivityStarted += intent => { lock (events) events.AppendLine("[opens] " + (intent.Data?.ToString() ?? intent.Action)); };
+			// The phone's own storage: the app's home (SpecialFolder.Personal is its Documents folder) lies in the device folder.
+			Directory.CreateDirectory(Path.Combine(DeviceHost.DataDirectory, "Documents"));
+			Environment.SetEnvironmentVariable("HOME", DeviceHost.DataDirectory);
 			Phone.Start();
 			return Show(true);
 		}
@@ -55,6 +59,7 @@ namespace FenroRio.Launcher
 			{
 				case "tap": ok = Phone.Tap(arg); break;
 				case "type": ok = Phone.Type(arg); break;
+				case "enter": ok = Phone.Enter(arg); break;
 				case "back": Phone.Back(); break;
 				case "menu": Phone.Menu(); break;
 				case "network": Phone.Network(arg != "off"); break;

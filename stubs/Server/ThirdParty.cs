@@ -28,6 +28,11 @@ public static class ThirdParty
 			var body = Store.Parse(await new StreamReader(h.Request.Body).ReadToEndAsync());
 			lock (db.Lock) return Results.Text(Store.Json(Register(db, device, Store.Str(body, "Platform"), body?["Tags"], Store.Str(body, "ApplicationUserId"))), "application/json");
 		});
+		app.MapPost("/hub/{hub}/registrations", async (HttpContext h, Store db) =>
+		{
+			var body = Store.Parse(await new StreamReader(h.Request.Body).ReadToEndAsync());
+			lock (db.Lock) return Results.Json(new { registrationId = (string)Register(db, Store.Str(body, "pnsHandle"), null, body?["tags"], null)["Id"] });
+		});
 		app.MapDelete("/hub/{device}", (Store db, string device) => { lock (db.Lock) return db.Delete("HubRegistrations", device) ? Results.NoContent() : Results.NotFound(); });
 		app.MapGet("/hub/{device}/messages", (Store db, string device) =>
 		{
@@ -45,6 +50,8 @@ public static class ThirdParty
 			{
 				if (db.Find("IuguInvoices", id) is not JObject inv) return PayPage(null);
 				inv = db.Save("IuguInvoices", new JObject { ["Status"] = "paid", ["PaidAt"] = DateTimeOffset.UtcNow.ToString("o") }, inv);
+				foreach (var doc in db.Set("FinancialDocuments").Where(x => x["FinancialInvoices"] is JArray a && a.Any(i => (string)i["Id"] == id)).ToList())
+					db.Save("FinancialDocuments", new JObject { ["FinancialInvoices"] = new JArray(((JArray)doc["FinancialInvoices"]).Select(i => (string)i["Id"] == id ? Installment(inv) : i)) }, doc);
 				if (db.Find("FinancialRequests", Store.Str(inv, "FinancialRequestId")) is JObject fr)
 					db.Save("FinancialRequests", new JObject { ["FinancialStatusPresentation"] = new JObject { ["IsPaid"] = true, ["Presentation"] = "Pago", ["PresentationSimple"] = "Pago" } }, fr);
 				return PayPage(inv);
@@ -59,7 +66,7 @@ public static class ThirdParty
 			var digits = new string((c.Q("ToNumber") ?? "").Where(char.IsDigit).ToArray());
 			if (digits.Length < 10) throw new ApiError(400, "Número de telefone inválido");
 			var number = "+" + (digits.Length <= 11 ? "55" : "") + digits;
-			var code = RandomNumberGenerator.GetInt32(0, 1000000).ToString("D6");
+			var code = RandomNumberGenerator.GetInt32(0, 100000).ToString("D5");
 			Console.WriteLine($"[SMS] para {number}: {c.Q("IdentityCompany")}: seu código de verificação é {code}");
 			c.Db.Save("SentSms", new JObject { ["To"] = number, ["Code"] = code });
 			return code;
@@ -97,7 +104,7 @@ public static class ThirdParty
 				: new JObject { ["Authenticated"] = 1, ["Url"] = user["Url"], ["ListMenu"] = user["ListMenu"] ?? new JArray() };
 		});
 		on("*", "Evrodex/Logoff", c => new Res(204));
-		on("GET", "Soldevo/{id}", c => Partner(c, c.Seg[1], null));
+		on("*", "Soldevo/{id}", c => Partner(c, c.Seg[1], null));
 		on("*", "Soldevo/{id}/{id}", c => Partner(c, c.Seg[1], c.Seg[2]));
 		on("GET", "Soldevo/{id}/{id}/{id}", Children);
 	}
@@ -118,14 +125,14 @@ public static class ThirdParty
 	static object Children(Ctx c)
 	{
 		var set = "Soldevo" + c.Seg[3];
-		var list = (List<JObject>)Api.List(c, set, c.Db.Set(set).Where(x => x.Properties().Any(p => p.Name.EndsWith("Id") && p.Value is JValue v && v.Value?.ToString() == c.Seg[2])));
+		var list = (List<JObject>)Api.List(c, set, c.Db.Set(set).Where(x => x.Properties().Any(p => p.Name.EndsWith("Id") && p.Value is JValue v && v.Value?.ToString() == c.Seg[2])).OrderByDescending(x => Store.Str(x, "CreatedAt")));
 		return int.TryParse(c.Q("start"), out var s) ? list.Skip(s).Take((int)c.Num("amount", int.MaxValue)).ToList() : list;
 	}
 
 	static object Reports(Ctx c)
 	{
 		bool Has(JObject r, string field, string key) => c.Q(key) is not string v || v == "" || (Store.Str(r, field) ?? "").Contains(v, IC);
-		return c.Db.Set("SoldevoMedicalReports").Where(r => (c.Q("TargetId") is not string t || Store.Str(r, "ClinicId") == t || Store.Str(r, "Responsible.Id") == t)
+		return c.Db.Set("SoldevoMedicalReports").Where(r => (c.Q("TargetId") is not string t || Store.Str(r, "ClinicId") == t || Store.Str(r, "Responsible.Id") == t || Store.Str(r, "Pet.Id") == t)
 				&& Has(r, "Pet.Name", "PetName") && Has(r, "Responsible.Name", "ResponsibleName"))
 			.OrderByDescending(r => Store.Str(r, "MedicalReportDate")).Skip((int)c.Num("Start")).Take((int)c.Num("Amount", int.MaxValue)).ToList();
 	}
@@ -172,8 +179,16 @@ public static class ThirdParty
 			["Total"] = total.ToString("C", new CultureInfo("pt-BR")), ["TotalCents"] = (long)(total * 100), ["DueDate"] = due.ToString("yyyy-MM-dd"), ["Status"] = "pending"
 		});
 		inv["SecureUrl"] = $"{c.Base}/iugu/invoices/{inv["Id"]}";
-		return c.Db.Save("IuguInvoices", inv, inv);
+		inv = c.Db.Save("IuguInvoices", inv, inv);
+		if (c.Db.Find("FinancialRequests", c.Q("FinancialRequestId")) is JObject order)
+		{
+			c.Db.Save("FinancialRequests", new JObject { ["ExternalReference"] = new JObject { ["ReferenceId"] = inv["Id"] } }, order);
+			c.Db.Save("FinancialDocuments", new JObject { ["FinancialRequestId"] = order["Id"], ["DocumentNumber"] = new JObject { ["NumberAndSeriePresentation"] = $"{c.Db.Set("FinancialDocuments").Count + 1}-1" }, ["FinancialInvoices"] = new JArray { Installment(inv) } });
+		}
+		return inv;
 	}
+
+	static JObject Installment(JObject inv) => new() { ["Id"] = inv["Id"], ["InstallmentNumber"] = "1", ["Description"] = $"{inv["Total"]} - vencimento {inv["DueDate"]}", ["ExternalModel"] = new JObject { ["Iugu"] = new JObject { ["Invoice"] = inv.DeepClone() } } };
 
 	static IResult PayPage(JObject inv) => inv == null ? Results.NotFound() : Results.Content(
 		$"<html><head><meta charset=\"utf-8\"/><title>Fatura</title></head><body><h1>Fatura {inv["Id"]}</h1><p>Total: {inv["Total"]}</p><p>Vencimento: {inv["DueDate"]}</p><p>Situação: {((string)inv["Status"] == "paid" ? "Paga" : "Pendente")}</p>"
@@ -218,11 +233,11 @@ public static class ThirdParty
 
 	public static void Push(Store db, string userId, JObject note)
 	{
-		foreach (var r in db.Set("HubRegistrations").Where(r => (string)r["ApplicationUserId"] == userId || Api.Strings(r["Tags"]).Contains(userId)).ToList())
+		foreach (var r in db.Set("HubRegistrations").Where(r => (string)r["ApplicationUserId"] == userId || Api.Strings(r["Tags"]).Contains("userId:" + userId)).ToList())
 			db.Save("HubMessages", new JObject
 			{
-				["DeviceToken"] = r["Id"], ["Title"] = note["Title"], ["Body"] = note["Description"],
-				["Data"] = new JObject { ["NotificationId"] = note["Id"], ["Type"] = note["Type"], ["ParameterId"] = note["ParameterId"], ["ApplicationUserId"] = userId }
+				["DeviceToken"] = r["Id"], ["notification"] = new JObject { ["title"] = note["Title"], ["body"] = note["Description"] },
+				["data"] = new JObject { ["NotificationId"] = note["Id"], ["Type"] = note["Type"], ["ParameterId"] = note["ParameterId"], ["ApplicationUserId"] = userId }
 			});
 	}
 }

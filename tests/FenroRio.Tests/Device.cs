@@ -19,6 +19,7 @@ namespace FenroRio.Tests
 			app.StartAsync().GetAwaiter().GetResult();
 			var u = app.Urls.First().TrimEnd('/');
 			Environment.SetEnvironmentVariable("FENRORIO_SERVICE_URI", u + "/fenrorio/");
+			Environment.SetEnvironmentVariable("FENRORIO_PUSH_URI", u + "/hub/{token}/messages");
 			return u;
 		});
 
@@ -82,8 +83,8 @@ namespace FenroRio.Tests
 		// From a page that asks for the login: creates an account on the identity stand-in's web pages.
 		public Device CreateAccount(string name, string email)
 		{
-			WaitFor("Criar conta");
-			Do("tap Criar conta");
+			WaitFor("Criar uma conta");
+			Do("tap Criar uma conta");
 			WaitFor("Sobrenome");
 			Do($"type Nome {name}");
 			Do("type Sobrenome Teste");

@@ -1,5 +1,8 @@
 using Xunit;
 
+// Each phone keeps its storage under HOME, which is one per process: phones run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace FenroRio.Tests
 {
 	public class StartTests

@@ -13,8 +13,9 @@ namespace FenroRio.Controls
 		public static readonly BindableProperty SelectedDateProperty =
 			BindableProperty.Create(
 				nameof(SelectedDate),
-				typeof(Entry),
-				null,
+				typeof(DateTime),
+				typeof(CustomSfDatePicker),
+				default(DateTime),
 				BindingMode.TwoWay);
 
 		public DateTime SelectedDate

@@ -30,7 +30,8 @@ namespace FenroRio.ViewModels
 
         private async Task LoadData()
         {
-           
+            ResetProps();
+            ConfigureInformation();
         }
 
         private void AboutViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -42,6 +42,7 @@ namespace FenroRio.ViewModels
 
         async Task LoadData()
         {
+            ResetProps();
             await LoadGroups();
         }
 

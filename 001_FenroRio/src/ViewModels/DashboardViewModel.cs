@@ -120,7 +120,7 @@ namespace FenroRio.ViewModels
                 LottieLoading = true;
                 ResetProps();
 
-                if (CurrentApplication.Customization.AppUserCustomization.NeedUserGroup)
+                if (CurrentApplication.Customization.AppUserCustomization.NeedUserGroup || App.AppInfo.CustomizationInfo.NeedAppUserGroup)
                 {
                     // A user who is not signed in, or who belongs to no group, is sent to choose a
                     // group. The rest of the loading is skipped until that is done.

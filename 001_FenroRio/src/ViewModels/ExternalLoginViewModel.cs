@@ -113,6 +113,7 @@ namespace FenroRio.ViewModels
                             if (response.Authenticated)
                             {
                                 loginSuccessfully = true;
+                                App.AppInfo.ExternalLoginInfo.AuthenticatedExternal = true;
                                 string groupId;
                                 // A non-null Clinic on the response picks the first group; any
                                 // other authenticated account gets the second.

@@ -12,10 +12,10 @@ namespace FenroRio.ViewModels
         WhatsApp = SendWhatsApp,
         OrderByWhatsApp = SendWhatsApp,
         Done = SendWhatsApp,
-        Normal = CloseFinancialRequest,
-        Order = CloseFinancialRequest,
-        Bookings = CloseFinancialRequest,
-        Creation = CloseFinancialRequest,
-        Default = CloseFinancialRequest
+        Normal = NavigateToPayment,
+        Bookings = NavigateToPayment,
+        Creation = NavigateToPayment,
+        Default = NavigateToPayment,
+        Order = CloseFinancialRequest
     }
 }

@@ -144,7 +144,7 @@ namespace FenroRio.ViewModels
                             var currentSalesOrder = new FinancialRequest
                             {
                                 CreatedAt = DateTime.Now,
-                                Status = FinancialRequestStatus.Opened,
+                                Status = FinancialRequestStatus.Open,
                                 Items = CurrentFinancialRequestItemList.ToList()
                             };
                             var parameter = new FinancialRequestDetailParameter

@@ -146,7 +146,7 @@ namespace FenroRio.ViewModels
         }
 
         /// <summary>
-        /// This writes a fixed all-zero GUID string under the cache key, and any cache failure is
+        /// This writes the current design key that the start checks, and any cache failure is
         /// swallowed, so sign-in still completes.
         /// </summary>
         public async Task UpdateCurrentAccountArchitectureDesignCount()
@@ -154,7 +154,7 @@ namespace FenroRio.ViewModels
             try
             {
                 await App.Resolve<Services.Infrastructure.ICacheService>().Put("CurrentAccountArchitectureDesignKey",
-                    "00000000-0000-0000-0000-000000000000");
+                    "F30A6CE5-3E5F-48FB-9BE5-A97F86F5AFA6");
             }
             catch (Exception)
             {

@@ -241,7 +241,7 @@ namespace FenroRio.Views
             {
                 ReturnType = ReturnType.Search,
                 ReturnCommand = new Command((() => Vm.SearchAdressByZipCodeCommand.Execute(null)))
-            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(vm=> vm.AddressSearchText)));
+            }.Assign(v => v.SetBinding(Entry.TextProperty, CreateBinding(vm=> vm.CepSearchText)));
             
             
             // Every keystroke triggers a place search, so searches can overlap while typing;

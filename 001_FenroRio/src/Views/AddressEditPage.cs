@@ -99,7 +99,7 @@ namespace FenroRio.Views
                 })
             };
 
-            name.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.AddressSearchText));
+            name.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.CepSearchText));
 
             // Empty text restores the zip-code search and the location shortcut and hides the
             // suggestion list; any non-empty text does the reverse and queries places by name on

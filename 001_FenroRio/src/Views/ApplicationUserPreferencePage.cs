@@ -26,7 +26,7 @@ namespace FenroRio.Views
             var pageTitle = "Preferências";
             // The first name is appended only when it has text, so the title never ends in a
             // dangling " de ".
-            if (!string.IsNullOrEmpty(Vm.CurrentApplicationUser.FirstName))
+            if (!string.IsNullOrEmpty(Vm.CurrentApplicationUser?.FirstName))
                 pageTitle += $" de {Vm.CurrentApplicationUser.FirstName}";
             Title = pageTitle;
 

@@ -833,7 +833,7 @@ namespace FenroRio.Views
                     await Vm.NavigationService.NavigateAsync(new FollowerListPage(),
                             new FollowerListParameter
                             {
-                                DataItemUserType = DataItemUserType.Inscription,
+                                DataItemUserType = DataItemUserType.SignedUp,
                                 ReferencyId = Vm.SelectedDataItem.Id,
                                 ReferencyType = FollowerListParameter.FollowerType.DataItemUser
                             });

@@ -28,6 +28,7 @@ namespace FenroRio.Views
                 IconImageSource = new CustomFontImageSource(FontAwesomeSolid.UserPlus, null, null, IconHelper.FontAwesomeType.solid),
             };
             selectClientItem.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.NavigateToClientsCommand));
+            ToolbarItems.Add(selectClientItem);
 
             //BindablePicker
             var statusPicker = new BindablePicker();

@@ -45,7 +45,9 @@ namespace FenroRio.Views
                 loginPage = new LoginPage();
                 createaccountpage = new CreateAccountPage();
 
+                Children.Add(landingPage);
                 Children.Add(loginPage);
+                Children.Add(createaccountpage);
 
 
             }

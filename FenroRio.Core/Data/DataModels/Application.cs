@@ -50,7 +50,7 @@ namespace FenroRio.Core.Data.DataModels
 		string _email; public string Email { get => _email; set => Set(ref _email, value); }
 		PhoneComplex _phone; public PhoneComplex Phone { get => _phone; set => Set(ref _phone, value); }
 		string _videoUri; public string VideoUri { get => _videoUri; set => Set(ref _videoUri, value); }
-		PhoneComplex _whatsappBusiness; public PhoneComplex WhatsappBusiness { get => _whatsappBusiness; set => Set(ref _whatsappBusiness, value); }
+		PhoneComplex _whatsappBusiness = new PhoneComplex(); public PhoneComplex WhatsappBusiness { get => _whatsappBusiness; set => Set(ref _whatsappBusiness, value); }
 	}
 
 	public class ApplicationCustomization : ObservableModel

@@ -10,16 +10,16 @@ namespace FenroRio.Core.Data.DataModels
 		string _applicationUserPresentation; public string ApplicationUserPresentation { get => _applicationUserPresentation ?? (string.IsNullOrWhiteSpace(FullName) ? Email : FullName); set => Set(ref _applicationUserPresentation, value); }
 		string _documentIdentifier; public string DocumentIdentifier { get => _documentIdentifier; set => Set(ref _documentIdentifier, value); }
 		PhoneComplex _phone = new PhoneComplex(); public PhoneComplex Phone { get => _phone; set => Set(ref _phone, value); }
-		AddressComplex _billingAddress; public AddressComplex BillingAddress { get => _billingAddress; set => Set(ref _billingAddress, value); }
+		AddressComplex _billingAddress = new AddressComplex(); public AddressComplex BillingAddress { get => _billingAddress; set => Set(ref _billingAddress, value); }
 		List<DataItem> _dataItems; public List<DataItem> DataItems { get => _dataItems; set => Set(ref _dataItems, value); }
 		string _applicationId; public string ApplicationId { get => _applicationId; set => Set(ref _applicationId, value); }
 		Application _application; public Application Application { get => _application; set => Set(ref _application, value); }
-		List<ApplicationUserGroup> _groups; public List<ApplicationUserGroup> Groups { get => _groups; set => Set(ref _groups, value); }
+		List<ApplicationUserGroup> _groups = new List<ApplicationUserGroup>(); public List<ApplicationUserGroup> Groups { get => _groups; set => Set(ref _groups, value); }
 		string _imageUri; public string ImageUri { get => _imageUri; set => Set(ref _imageUri, value); }
 		List<Phone> _phones; public List<Phone> Phones { get => _phones; set => Set(ref _phones, value); }
-		List<TermsOfUseAccepted> _termsOfUseAccepteds; public List<TermsOfUseAccepted> TermsOfUseAccepteds { get => _termsOfUseAccepteds; set => Set(ref _termsOfUseAccepteds, value); }
+		List<TermsOfUseAccepted> _termsOfUseAccepteds = new List<TermsOfUseAccepted>(); public List<TermsOfUseAccepted> TermsOfUseAccepteds { get => _termsOfUseAccepteds; set => Set(ref _termsOfUseAccepteds, value); }
 		string _registration; public string Registration { get => _registration; set => Set(ref _registration, value); }
-		ApplicationUserProperties _customProperties; public ApplicationUserProperties CustomProperties { get => _customProperties; set => Set(ref _customProperties, value); }
+		ApplicationUserProperties _customProperties = new ApplicationUserProperties(); public ApplicationUserProperties CustomProperties { get => _customProperties; set => Set(ref _customProperties, value); }
 		[JsonIgnore] public string BirthDatePresentation => Text.Date(BirthDay);
 		DateTime _birthDay; public DateTime BirthDay { get => _birthDay; set => Set(ref _birthDay, value); }
 	}

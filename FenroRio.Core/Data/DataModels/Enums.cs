@@ -57,17 +57,19 @@ namespace FenroRio.Core.Data.DataModels
 
 	public enum NavigationType
 	{
-		Tag, DataItem, DataItemList, InPlace, Listing, ListingByCurrentApplicationUser, Edit
+		Tag, DataItem, Listing, ListingByCurrentApplicationUser, Edit, DataItemList = Tag, InPlace = DataItem
 	}
 
 	public enum PageNameType
 	{
-		Group, UserFavoriteOrder, UserRecentOrder, DataItem, Feed, Tag, PopularStores, MyCompany, DataItemSearch, LocationSearch, DataItemList, Groups, WebFeed, UserFavorites, RecentRequests, TagsList, Dashboard, Logout, SelectCategory, Config, About, UserPreference, Account, ApplicationDescription, WebView, DataItemListBy, WhatsApp, Appointment, FinancialRequest, Notification, Invited, TermsOfUse, Custom
+		Group, UserFavoriteOrder, UserRecentOrder, DataItem, Feed, Tag, PopularStores, MyCompany, DataItemSearch, LocationSearch, Dashboard, Logout, SelectCategory, Config, About, UserPreference, Account, ApplicationDescription, WebView, DataItemListBy, WhatsApp, Appointment, FinancialRequest, Notification, Invited, TermsOfUse, Custom,
+		DataItemList = DataItem, Groups = Group, WebFeed = Feed, UserFavorites = UserFavoriteOrder, RecentRequests = UserRecentOrder, TagsList = Tag
 	}
 
 	public enum PageOrderType
 	{
-		Ascending, Descending, Alphabetical, Apphabetical, Event, Nearest, Near, Near_Recent, Rating, BestRating, Date, Recent
+		Ascending, Descending, Alphabetical, Apphabetical, Event, Nearest, Rating, Date,
+		Near = Nearest, BestRating = Rating, Recent = Date, Near_Recent = Apphabetical
 	}
 
 	public enum PhoneNumberType

@@ -54,7 +54,7 @@ namespace FenroRio.Core.Data.DataModels
 		[JsonIgnore] public string DeliveryPricePresentation => Text.Currency(DeliveryPrice);
 		[JsonIgnore] public bool StatusIsOpen => Status == FinancialRequestStatus.Open || Status == FinancialRequestStatus.New;
 		[JsonIgnore] public bool StatusNotIsOpen => !StatusIsOpen;
-		FinancialRequestExternalReference _externalReference; public FinancialRequestExternalReference ExternalReference { get => _externalReference; set => Set(ref _externalReference, value); }
+		FinancialRequestExternalReference _externalReference = new FinancialRequestExternalReference(); public FinancialRequestExternalReference ExternalReference { get => _externalReference; set => Set(ref _externalReference, value); }
 		[JsonIgnore] public string TotalItensPresentation => Text.Currency(TotalItemsWithDiscount);
 		[JsonIgnore] public decimal Discount => Math.Round(TotalItemsWithDiscount * (DiscountInRequest?.DiscountInPercent ?? 0) / 100, 2);
 		FinancialRequestTrackingCode _trackingCode; public FinancialRequestTrackingCode TrackingCode { get => _trackingCode; set => Set(ref _trackingCode, value); }

@@ -5,7 +5,7 @@ namespace FenroRio.Core.Data.DataModels
 	public class Group : EntityBaseExtended
 	{
 		string _title; public string Title { get => _title; set => Set(ref _title, value); }
-		List<SubGroup> _subGroups; public List<SubGroup> SubGroups { get => _subGroups; set => Set(ref _subGroups, value); }
+		List<SubGroup> _subGroups = new List<SubGroup>(); public List<SubGroup> SubGroups { get => _subGroups; set => Set(ref _subGroups, value); }
 		string _type; public string Type { get => _type; set => Set(ref _type, value); }
 		string _imageUri; public string ImageUri { get => _imageUri; set => Set(ref _imageUri, value); }
 	}

@@ -25,5 +25,6 @@ namespace FenroRio.Core.Data.DataModels
 		string _dDD; public string DDD { get => _dDD; set => Set(ref _dDD, value); }
 		string _phoneNumber; public string PhoneNumber { get => _phoneNumber; set => Set(ref _phoneNumber, value); }
 		[JsonIgnore] public string FullPhone => Text.Join(" ", IDD, string.IsNullOrWhiteSpace(DDD) ? null : $"({DDD})", PhoneNumber);
+		public override string ToString() => FullPhone;
 	}
 }

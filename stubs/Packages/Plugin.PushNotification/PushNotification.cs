@@ -1,4 +1,4 @@
-// Stand-in for Plugin.PushNotification: keeps the device's registration token while registered.
+// Stand-in for Plugin.PushNotification: registering asks the phone's push service (Platform) for the device's token, kept while registered.
 using System;
 using System.Threading.Tasks;
 
@@ -17,9 +17,11 @@ namespace Plugin.PushNotification
 
 		public string Token { get; private set; }
 
+		public static Func<string> Platform { get; set; }
+
 		public Task RegisterForPushNotifications()
 		{
-			Token = Token ?? Guid.NewGuid().ToString("N");
+			Token = Token ?? Platform?.Invoke() ?? Guid.NewGuid().ToString("N");
 			return Task.CompletedTask;
 		}
 

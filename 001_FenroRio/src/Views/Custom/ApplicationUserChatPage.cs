@@ -16,7 +16,7 @@ namespace FenroRio.Views.Custom
         /// <summary>
         /// Page has no navigation bar buttons.
         /// </summary>
-        public ApplicationUserChatPage():base(navigationBarButtonVisible:false)
+        public ApplicationUserChatPage():base(false, navigationBarButtonVisible:false)
         {
             Title = "Chat";            
         }

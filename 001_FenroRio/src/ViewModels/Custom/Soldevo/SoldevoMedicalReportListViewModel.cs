@@ -64,6 +64,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
             {
                 SetIsLoading(true, "");
                 ResetProps();
+                TargetId = id ?? SoldevoService.CurrentSoldevoUser?.Clinic?.Id ?? SoldevoService.CurrentSoldevoUser?.Responsible?.Id;
             }
             catch (Exception e)
             {

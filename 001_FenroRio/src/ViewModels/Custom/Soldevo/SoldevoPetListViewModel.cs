@@ -28,6 +28,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
         public SoldevoPetListViewModel(SoldevoService _soldevoService)
         {
             this.soldevoService = _soldevoService;
+            PropertyChanged += SoldevoPetListViewModel_PropertyChanged;
         }
         public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
@@ -57,6 +58,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
         {
             switch (e.PropertyName)
             {
+                case "ListPetsFull":
                 case "NameTextFilter":
                     Filter();
                     break;

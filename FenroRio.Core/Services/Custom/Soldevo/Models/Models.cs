@@ -205,7 +205,7 @@ namespace FenroRio.Services.Custom.Soldevo.Models
 
 	public class SoldevoSatisfactionSurvey : ObservableModel
 	{
-		Dictionary<string, string> _answers; public Dictionary<string, string> Answers { get => _answers; set => Set(ref _answers, value); }
+		Dictionary<string, string> _answers = new Dictionary<string, string>(); public Dictionary<string, string> Answers { get => _answers; set => Set(ref _answers, value); }
 		string _clinicId; public string ClinicId { get => _clinicId; set => Set(ref _clinicId, value); }
 		string _appraiserName; public string AppraiserName { get => _appraiserName; set => Set(ref _appraiserName, value); }
 		string _appraiserMail; public string AppraiserMail { get => _appraiserMail; set => Set(ref _appraiserMail, value); }

@@ -1,0 +1,216 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace FenroRio.Tests
+{
+	public class OrderJobsTests
+	{
+		const string Store = "3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0002";
+
+		// The sales-order solution of the seeded company and the store's marketplace (salesman, origin, payment methods).
+		static readonly Lazy<bool> Sales = new Lazy<bool>(() =>
+		{
+			Backend.Send(HttpMethod.Post, "SubscriptionSolutions", "{\"CompanyId\":\"3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0003\",\"Name\":\"Pedidos\",\"SolutionId\":\"17C87E70-A730-4DDB-9A74-3CCB36322DA7\"}");
+			if (JArray.Parse(Backend.Send(HttpMethod.Get, $"Marketplaces?$filter=DataStoreId eq '{Store}'")).Count == 0)
+				Backend.Send(HttpMethod.Post, "Marketplaces", $"{{\"DataStoreId\":\"{Store}\",\"SalesmanUserId\":\"vendedor-1\",\"DefaultFinancialOriginId\":\"origem-app\",\"Iugu\":{{\"InTest\":true}},\"PaymentInfo\":{{\"AcceptMoney\":true,\"AcceptsCreditCard\":true}}}}");
+			return true;
+		});
+
+		static string Post(string set, string json) => (string)JObject.Parse(Backend.Send(HttpMethod.Post, set, json))["Id"];
+
+		// A product sold in sizes P and M, with extra item fields.
+		static string Product(string title, decimal price, string extra = "") => Post("DataItems",
+			$"{{\"Type\":\"Product\",\"DataStoreId\":\"{Store}\",\"Visible\":true,\"Description\":{{\"Title\":\"{title}\"}},\"Price\":{{\"InitialPrice\":{price}}},\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"SalesOrder\":true}}}}}}{extra},\"Variations\":[" +
+			string.Join(",", new[] { "P", "M" }.Select(size => $"{{\"Id\":\"{title}-{size}\",\"StockInfo\":{{\"Quantity\":5}},\"Price\":{{\"InitialPrice\":{price}}},\"VariationsOptions\":[{{\"Id\":\"{title}-o{size}\",\"Title\":\"{size}\",\"VariationGridId\":\"{title}-g\",\"VariationGrid\":{{\"Id\":\"{title}-g\",\"Title\":\"Tamanho\"}}}}]}}")) + "]}");
+
+		// An order of the signed-in user's customer, as the store's back office leaves it.
+		static string Order(string email, string status, string item, string extra = "")
+		{
+			var customer = Post("Customers", $"{{\"Email\":\"{email}\",\"FirstName\":\"Cliente\",\"DataStoreId\":\"{Store}\"}}");
+			return Post("FinancialRequests", $"{{\"DataStoreId\":\"{Store}\",\"CustomerId\":\"{customer}\",\"Status\":\"{status}\"{extra},\"Items\":[{{\"Description\":\"{item}\",\"Quantity\":2,\"Price\":{{\"InitialPrice\":12.5}},\"CanRemoveItem\":true,\"FromItem\":{{\"Id\":\"{item}\"}}}}]}}");
+		}
+
+		static Device Shopper(string name, out string email)
+		{
+			_ = Sales.Value;
+			email = $"{name.ToLowerInvariant()}.{Guid.NewGuid():N}@example.com";
+			var phone = new Device().SignedIn(name, email);
+			phone.Do("back");
+			phone.WaitFor("DashboardPage");
+			return phone;
+		}
+
+		// Item detail, "Selecionar Opções", a size, two units, "Adicionar ao Carrinho".
+		static void AddToCart(Device phone, string title, string size)
+		{
+			phone.Do("tap Produtos");
+			phone.WaitFor(title);
+			phone.Do("tap " + title);
+			phone.WaitFor("Selecionar Opções");
+			phone.Do("tap Selecionar Opções");
+			phone.WaitFor("VariationChoosePage");
+			phone.Do("tap Tamanho");
+			phone.WaitFor("VariationOptionChoosePage");
+			phone.Do("tap " + size);
+			phone.WaitFor("Opção Selecionada");
+			phone.Do("tap #1");
+			phone.Do("tap Adicionar ao Carrinho");
+			phone.WaitFor("adicionado no carrinho");
+			phone.Do("back");
+			phone.Do("back");
+			phone.WaitFor("VER PEDIDO");
+		}
+
+		// J12: two items in the SQLite cart, "VER PEDIDO", the zenrofen confirmation, an observation, "Ir para Fatura", a payment method:
+		// the order is created on the server with its invoice, the thanks page and the invoice's secure page open.
+		[Fact]
+		public void CartBecomesPaidOrder()
+		{
+			Product("Camiseta Carrinho", 30);
+			var phone = Shopper("Bruna", out var email);
+			AddToCart(phone, "Camiseta Carrinho", "P");
+			AddToCart(phone, "Camiseta Carrinho", "M");
+			Assert.Contains("| 2 | VER PEDIDO | R$ 120,00", phone.Screen);
+			phone.Do("tap VER PEDIDO");
+			phone.WaitFor("Ir para Fatura");
+			phone.Do("tap Confirmar");
+			phone.Do("type Coloque uma observação (Opcional) Sem etiqueta");
+			phone.Do("tap Ir para Fatura");
+			phone.WaitFor("Selecione uma forma de pagamento");
+			phone.Do("tap Cartão de crédito");
+			phone.WaitFor("🔒 SEGURO");
+			Assert.Contains("Fatura", phone.Screen);
+			Assert.Contains("R$ 120,00", phone.Screen);
+			phone.Do("back");
+			phone.WaitFor("Obrigado por utilizar nosso serviço!");
+			var order = (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, $"FinancialRequests?$filter=Customer/Email eq '{email}'")).Single();
+			Assert.Equal("vendedor-1", (string)order["SalesmanUserId"]);
+			Assert.Equal(2, ((JArray)order["Items"]).Count);
+		}
+
+		// J13: "Meus pedidos" lists the user's orders; the one on its way opens in track mode with its invoices; an open one is closed;
+		// "Selecionar Cliente" lists the customers and adds one (a nameless one is refused).
+		[Fact]
+		public void MyOrdersTrackingAndCustomers()
+		{
+			var phone = Shopper("Lia", out var email);
+			var onTheWay = Order(email, "EmRota", "Pizza Lia");
+			Post("FinancialDocuments", $"{{\"FinancialRequestId\":\"{onTheWay}\",\"DocumentNumber\":{{\"NumberAndSeriePresentation\":\"NF-{onTheWay[..4]}\"}},\"FinancialInvoices\":[{{\"InstallmentNumber\":\"1\",\"Description\":\"Parcela única Lia\"}}]}}");
+			var open = Order(email, "Open", "Bolo Lia");
+			phone.Do("menu");
+			phone.Do("tap Meus pedidos");
+			phone.WaitFor("EmRota");
+			Assert.Contains("Aberto", phone.Screen);
+			phone.Do("tap EmRota");
+			phone.WaitFor("Acompanhar Pedido");
+			phone.Do("tap Acompanhar Pedido");
+			phone.WaitFor("Parcela única Lia");
+			Assert.Contains($"NF-{onTheWay[..4]}", phone.Screen);
+			phone.Do("back");
+			phone.Do("back");
+			phone.WaitFor("Aberto");
+			phone.Do("tap Aberto");
+			phone.WaitFor("Finalizar Pedido");
+			phone.Do("tap Confirmar");
+			phone.Do("tap Finalizar Pedido");
+			phone.WaitFor("Salvo com sucesso!");
+			Assert.Equal("Closed", (string)JObject.Parse(Backend.Send(HttpMethod.Get, "FinancialRequests/" + open))["Status"]);
+			phone.Do("tap OK");
+			phone.WaitFor("Selecionar Cliente");
+			phone.Do("tap Selecionar Cliente");
+			phone.WaitFor("Adicionar Cliente");
+			phone.Do("tap Adicionar Cliente");
+			phone.WaitFor("CustomerCreatePage");
+			phone.Do("tap Salvar");
+			phone.WaitFor("Nome está vazio.");
+			phone.Do("tap Ok");
+			phone.Do("type Nome Marta Lia");
+			phone.Do("type Email marta.lia@example.com");
+			phone.Do("tap Salvar");
+			phone.WaitFor("CustomerListPage");
+			phone.WaitFor("marta.lia@example.com");
+		}
+
+		// J14: an order awaiting the store is canceled; a completed one, within the store's refund days, asks for a refund
+		// (a reason is required).
+		[Fact]
+		public void CancelOrderAndAskRefund()
+		{
+			var phone = Shopper("Rui", out var email);
+			Backend.Send(HttpMethod.Patch, "DataStores/" + Store, "{\"MaxDaysToRefund\":7}");
+			var waiting = Order(email, "Awaiting", "Suco Rui");
+			var done = Order(email, "Completed", "Torta Rui");
+			phone.Do("menu");
+			phone.Do("tap Meus pedidos");
+			phone.WaitFor("Awaiting");
+			phone.Do("tap Awaiting");
+			phone.WaitFor("Cancelar Pedido");
+			phone.Do("tap Cancelar Pedido");
+			phone.WaitFor("Tem certeza que deseja cancelar este pedido?");
+			phone.Do("tap OK");
+			phone.WaitFor("Pedido cancelado com sucesso");
+			Assert.Equal("Canceled", (string)JObject.Parse(Backend.Send(HttpMethod.Get, "FinancialRequests/" + waiting))["Status"]);
+			phone.WaitFor("Completed");
+			phone.Do("tap Completed");
+			phone.WaitFor("Torta Rui");
+			phone.Do("tap #1");
+			phone.WaitFor("Este é o último item no carrinho");
+			phone.Do("tap Sim");
+			phone.WaitFor("Tem certeza que deseja cancelar este pedido?");
+			phone.Do("tap OK");
+			phone.WaitFor("Solicitar Cancelamento");
+			phone.Do("tap Solicitar Cancelamento");
+			phone.WaitFor("Necessário informar o motivo do cancelamento");
+			phone.Do("tap OK");
+			phone.Do("type Motivo do Cancelamento Chegou fria");
+			phone.Do("tap Solicitar Cancelamento");
+			phone.WaitFor("Deseja realmente cancelar este pedido?");
+			phone.Do("tap OK");
+			phone.WaitFor("FinancialRequestDetailPage");
+			var refund = (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, $"RefundSolicitations?$filter=FinancialRequestId eq '{done}'")).Single();
+			Assert.Equal("Chegou fria", (string)refund["Description"]);
+		}
+
+		// J29: the administrator of a company adds delivery fee bands from the item's menu, edits and deletes one; a band shorter
+		// than the last one is refused.
+		[Fact]
+		public void DeliveryFeesOfACompany()
+		{
+			var phone = Shopper("Ivo", out var email);
+			var company = Post("DataItems", $"{{\"Type\":\"Company\",\"DataStoreId\":\"{Store}\",\"Visible\":true,\"Description\":{{\"Title\":\"Empresa Ivo\"}},\"CollaboratorUserLevels\":[{{\"Identity\":\"{email}\"}}]}}");
+			phone.Do("tap #2");
+			phone.WaitFor("Buscar");
+			phone.Do("type Buscar Empresa Ivo");
+			phone.Do("enter Buscar");
+			phone.WaitFor("Empresa Ivo");
+			phone.Do("tap Empresa Ivo");
+			phone.WaitFor("Gerenciar");
+			phone.Do("tap Gerenciar");
+			phone.WaitFor("Adicionar Taxas de Entrega");
+			phone.Do("tap Adicionar Taxas de Entrega");
+			foreach (var (km, price, from) in new[] { (5, 7, 0), (9, 12, 5), (3, 4, 9) })
+			{
+				phone.WaitFor($"De: {from} kilômetros até:");
+				phone.Do($"type Distância em Kilômetros {km}");
+				phone.Do($"type Preço {price}");
+				phone.Do($"tap De: {from} km até: {km} km");
+				if (km < from)
+					break;
+				phone.WaitFor("Confirma essas informações?");
+				phone.Do("tap sim");
+				phone.WaitFor($"Até {km} km:");
+			}
+			phone.WaitFor("você não pode informar um número menor que 9 km");
+			phone.Do("tap OK");
+			phone.Do("tap Del");
+			phone.WaitFor("Tem certeza que deseja excluir:");
+			phone.Do("tap sim");
+			phone.WaitFor("Excluido com sucesso!");
+			var fees = JArray.Parse(Backend.Send(HttpMethod.Get, $"DeliveryFees?$filter=DataItemId eq '{company}'"));
+			Assert.Single(fees);
+		}
+	}
+}
