@@ -71,6 +71,7 @@ namespace FenroRio.Tests
 			Item("Bar", $"Caipirinha {k}", $",\"GroupTypeId\":\"{drinks}\",\"SubGroupTypeId\":\"{lemon}\"");
 			var phone = Member("Lia", out _, true, user => Post("DataItemUsers", $"{{\"ApplicationUserId\":\"{user}\",\"DataItemId\":\"{snack}\",\"RelationType\":\"Favorite\"}}"));
 			phone.WaitFor("Seus favoritos");
+			Assert.Contains($"<Bolinho {k}>", phone.Screen);
 			Assert.Contains($"Drinks {k}", phone.Screen);
 			Assert.Contains($"Bolinho {k} | R$ 20,00", phone.Screen);
 			Assert.Contains($"Caipirinha {k} | R$ 20,00", phone.Screen);

@@ -19,7 +19,7 @@ namespace FenroRio.Tests
 		static JObject App() => (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, "Applications")).First(a => (string)a["AppId"] == "APP_ID_PLACEHOLDER");
 
 		// J26: a notification sent through the backend reaches the signed-in device as a push; tapping it opens the
-		// newest notification; the list shows the newest first and "mark all" marks every one read.
+		// newest notification; the dashboard bell opens the list, newest first, where "mark all" marks every one read.
 		[Fact]
 		public void PushedNotificationOpensDetailAndListMarksAllRead()
 		{
@@ -30,8 +30,9 @@ namespace FenroRio.Tests
 			phone.WaitFor("[Notification Promoção relâmpago: Desconto de 10% hoje]");
 			phone.Do("tap Promoção relâmpago");
 			phone.WaitFor("NotificationDetailPage: Promoção relâmpago");
-			phone.Do("menu");
-			phone.Do("tap Notificações");
+			Open(phone, "Início");
+			phone.WaitFor("DashboardPage");
+			phone.Do("tap #3");
 			var list = phone.WaitFor("Aviso antigo");
 			Assert.True(list.IndexOf("Promoção relâmpago") < list.IndexOf("Aviso antigo"));
 			phone.Do("tap #1");
@@ -109,7 +110,7 @@ namespace FenroRio.Tests
 			foreach (var name in new[] { "Carla", "Davi" })
 			{
 				var user = JObject.Parse(Post("ApplicationUsers", new { FirstName = name, LastName = "Inscrita", Email = name.ToLower() + ".oficina@example.com", ApplicationId = app["Id"] }));
-				Post("DataItemUsers", new { DataItemId = item["Id"], ApplicationUserId = user["Id"], RelationType = "Inscription" });
+				Post("DataItemUsers", new { DataItemId = item["Id"], ApplicationUserId = user["Id"], RelationType = "SignedUp" });
 			}
 			var phone = new Device().SignedIn("Rita", "rita.chat@example.com");
 			phone.Do("back");

@@ -105,7 +105,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("EmRota");
 			Assert.Contains("Aberto", phone.Screen);
 			phone.Do("tap EmRota");
-			phone.WaitFor("Acompanhar Pedido");
+			phone.WaitFor("Pizza Lia");
 			phone.Do("tap Acompanhar Pedido");
 			phone.WaitFor("Parcela única Lia");
 			Assert.Contains($"NF-{onTheWay[..4]}", phone.Screen);
@@ -113,7 +113,7 @@ namespace FenroRio.Tests
 			phone.Do("back");
 			phone.WaitFor("Aberto");
 			phone.Do("tap Aberto");
-			phone.WaitFor("Finalizar Pedido");
+			phone.WaitFor("Bolo Lia");
 			phone.Do("tap Confirmar");
 			phone.Do("tap Finalizar Pedido");
 			phone.WaitFor("Salvo com sucesso!");
@@ -130,7 +130,8 @@ namespace FenroRio.Tests
 			phone.Do("type Nome Marta Lia");
 			phone.Do("type Email marta.lia@example.com");
 			phone.Do("tap Salvar");
-			phone.WaitFor("CustomerListPage");
+			phone.WaitFor("Cliente Marta Lia salvo.");
+			phone.Do("tap OK");
 			phone.WaitFor("marta.lia@example.com");
 		}
 
@@ -147,7 +148,7 @@ namespace FenroRio.Tests
 			phone.Do("tap Meus pedidos");
 			phone.WaitFor("Awaiting");
 			phone.Do("tap Awaiting");
-			phone.WaitFor("Cancelar Pedido");
+			phone.WaitFor("Suco Rui");
 			phone.Do("tap Cancelar Pedido");
 			phone.WaitFor("Tem certeza que deseja cancelar este pedido?");
 			phone.Do("tap OK");
@@ -169,9 +170,46 @@ namespace FenroRio.Tests
 			phone.Do("tap Solicitar Cancelamento");
 			phone.WaitFor("Deseja realmente cancelar este pedido?");
 			phone.Do("tap OK");
-			phone.WaitFor("FinancialRequestDetailPage");
+			phone.WaitFor("Solicitação de cancelamento criada com sucesso");
 			var refund = (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, $"RefundSolicitations?$filter=FinancialRequestId eq '{done}'")).Single();
 			Assert.Equal("Chegou fria", (string)refund["Description"]);
+		}
+
+		// The checks the order jobs rest on: a cart worth nothing can't be paid, a new order can't be closed, and a completed
+		// order past the store's refund days can't be canceled.
+		[Fact]
+		public void OrderChecks()
+		{
+			Product("Brinde Zero", 0);
+			var phone = Shopper("Ana", out var email);
+			AddToCart(phone, "Brinde Zero", "P");
+			phone.Do("tap VER PEDIDO");
+			phone.WaitFor("Ir para Fatura");
+			phone.Do("tap Confirmar");
+			phone.Do("tap Ir para Fatura");
+			phone.WaitFor("- Não é possivel realizar o pagamento com o pedido no valor de R$ 0,00");
+			phone.Do("tap OK");
+			phone.Do("back");
+			Order(email, "New", "Cafe Ana");
+			Order(email, "Completed", "Pao Ana", ",\"CreatedAt\":\"" + DateTime.Now.AddDays(-30).ToString("o") + "\"");
+			phone.Do("menu");
+			phone.Do("tap Meus pedidos");
+			phone.WaitFor("New");
+			phone.Do("tap New");
+			phone.WaitFor("Cafe Ana");
+			phone.Do("tap Finalizar Pedido");
+			phone.WaitFor("Este pedido já está fechado");
+			phone.Do("tap OK");
+			phone.Do("back");
+			phone.WaitFor("Completed");
+			phone.Do("tap Completed");
+			phone.WaitFor("Pao Ana");
+			phone.Do("tap #1");
+			phone.WaitFor("Este é o último item no carrinho");
+			phone.Do("tap Sim");
+			phone.WaitFor("Tem certeza que deseja cancelar este pedido?");
+			phone.Do("tap OK");
+			phone.WaitFor("Não é possível cancelar este pedido");
 		}
 
 		// J29: the administrator of a company adds delivery fee bands from the item's menu, edits and deletes one; a band shorter
@@ -205,12 +243,20 @@ namespace FenroRio.Tests
 			}
 			phone.WaitFor("você não pode informar um número menor que 9 km");
 			phone.Do("tap OK");
+			phone.Do("tap Edit");
+			phone.WaitFor("De: 0 kilômetros até:");
+			phone.Do("type Preço 8");
+			phone.Do("tap De: 0 km até: 5 km Preço: R$ 8,00");
+			phone.Do("tap sim");
+			phone.WaitFor("Até 5 km: | R$ 8,00");
 			phone.Do("tap Del");
 			phone.WaitFor("Tem certeza que deseja excluir:");
 			phone.Do("tap sim");
 			phone.WaitFor("Excluido com sucesso!");
 			var fees = JArray.Parse(Backend.Send(HttpMethod.Get, $"DeliveryFees?$filter=DataItemId eq '{company}'"));
-			Assert.Single(fees);
+			Assert.Equal(5, (double)fees.Single()["Kilometer"]);
+			// The fees also count store-wide: none is left for the other carts.
+			Backend.Send(HttpMethod.Delete, "DeliveryFees/" + fees.Single()["Id"]);
 		}
 	}
 }

@@ -87,6 +87,27 @@ namespace FenroRio.Tests
 			Assert.Contains("Pão de Queijo", screen);
 		}
 
+		// The rules under J27/J30: "Meus {tipo}" shows only for types with own items; "Gerenciar" shows for a collaborator, not for the item's owner alone.
+		[Fact]
+		public void OwnEntriesFollowCollaboration()
+		{
+			Item("Product", "Cesta Verde", "ana.own@example.com");
+			var phone = new Device().SignedIn("Ana", "ana.own@example.com");
+			var userId = (string)JArray.Parse(Backend.Send(HttpMethod.Get, "ApplicationUsers?$filter=" + Uri.EscapeDataString("Email eq 'ana.own@example.com'")))[0]["Id"];
+			Backend.Send(HttpMethod.Post, "DataItems", $"{{\"Type\":\"Product\",\"DataStoreId\":\"{Store}\",\"Visible\":true,\"ApplicationUserId\":\"{userId}\",\"Description\":{{\"Title\":\"Cesta Rosa\"}}}}");
+			var screen = phone.WaitFor("Meus Produtos");
+			Assert.DoesNotContain("Meus Pets", screen);
+			Assert.DoesNotContain("Meus Empresas", screen);
+			phone.Do("tap Meus Produtos");
+			phone.WaitFor("Cesta Rosa");
+			phone.Do("tap Cesta Verde");
+			Assert.Contains("[Toolbar Gerenciar]", phone.WaitFor("Você é administrador"));
+			phone.Do("back");
+			phone.WaitFor("Cesta Rosa");
+			phone.Do("tap Cesta Rosa");
+			Assert.DoesNotContain("Gerenciar", phone.WaitFor("DataItemDetailPage: Cesta Rosa"));
+		}
+
 		// J27: "Gerenciar" on a company the user collaborates on: the workflow pages check and save, the main image is changed.
 		[Fact]
 		public void CompanyIsManagedThroughItsMenu()
@@ -146,7 +167,7 @@ namespace FenroRio.Tests
 			Assert.Contains("[Toolbar Gerenciar]", other.Screen);
 		}
 
-		// J31: the gallery of an item without images says so and closes; with an image it shows it and uploads a picked one.
+		// J31: the gallery opened from the detail holds the main image's slot; reloaded without images it says so and closes; an admin uploads a picked image.
 		[Fact]
 		public void GalleryShowsAndUploadsImages()
 		{
@@ -155,11 +176,18 @@ namespace FenroRio.Tests
 			phone.Do("tap Gerenciar");
 			phone.WaitFor("Adicionar Imagens");
 			phone.Do("tap Adicionar Imagens");
-			File.WriteAllText("/tmp/j16/gal.txt", phone.Do("screen"));
+			phone.WaitFor("ImageGalleryPage");
+			phone.Do("back");
+			phone.WaitFor("DataItemMenuPage");
+			phone.Do("tap Adicionar Imagens");
 			phone.WaitFor("Nenhuma imagem cadastrada");
 			Backend.Send(HttpMethod.Post, "DataItemMedias", $"{{\"DataItemId\":\"{id}\",\"ResourceUri\":\"{Backend.Uri}/uploads/vaso.png\",\"DataItemMediaType\":\"Image\"}}");
 			phone.Do("tap OK");
 			phone.WaitFor("DataItemMenuPage");
+			phone.Do("back");
+			phone.WaitFor("DataItemDetailPage");
+			phone.Do("tap Gerenciar");
+			phone.WaitFor("Adicionar Imagens");
 			phone.Do("tap Adicionar Imagens");
 			phone.WaitFor("Adicionar Imagem");
 			phone.Do("tap Adicionar Imagem");

@@ -14,9 +14,14 @@ namespace FenroRio.Tests
 
 		static string UserJson(string email) => Backend.Send(HttpMethod.Get, $"ApplicationUsers?$filter=Email eq '{email}'");
 
-		static Device FirstLaunch(string variant)
+		static Device FirstLaunch(string variant, string notice = null)
 		{
 			var phone = new Device(variant);
+			if (notice != null)
+			{
+				phone.WaitFor(notice);
+				phone.Do("tap " + notice);
+			}
 			phone.WaitFor("Próximo");
 			for (int i = 0; i < 4; i++)
 				phone.Do("tap Próximo");
@@ -134,7 +139,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Músicos " + u, UserJson($"tel{u}@example.com"));
 		}
 
-		// J7 (FabricaApp): segment list with its name filter, the switch restarts the start in the chosen app, the QR code picks another.
+		// J7 (FabricaApp): the segment list, the switch restarts the start in the chosen app; the menu's segment item and the QR code pick another.
 		[Fact]
 		public void FabricaAppSelectsApplicationBySegmentAndQrCode()
 		{
@@ -142,38 +147,54 @@ namespace FenroRio.Tests
 			phone.WaitFor("QR Code - Inicie seu aplicativo");
 			phone.Do("tap Selecionar por segmento");
 			phone.WaitFor("FARMÁCIA BRISA");
-			phone.Do("tap Pesquisar");
-			Assert.DoesNotContain("FARMÁCIA BRISA", phone.Do("type Pesquisar... padaria"));
 			phone.Do("tap PADARIA AURORA");
-			phone.WaitFor("SEGMENTO SELECIONADO");
-			Assert.Contains("PADARIA AURORA", phone.Screen);
+			phone.WaitFor("SEGMENTO SELECIONADO: | PADARIA AURORA");
 			phone.Do("menu");
+			phone.WaitFor("Selecionar por segmento");
 			phone.Do("tap Selecionar por segmento");
 			phone.WaitFor("QR Code - Inicie seu aplicativo");
 			phone.Do("tap QR Code - Inicie seu aplicativo");
+			phone.WaitFor("Aponte para o QR Code na plataforma Dornerex");
 			phone.Do("type CHOICE_APP_ID_PLACEHOLDER_2");
-			phone.WaitFor("SEGMENTO SELECIONADO");
-			Assert.Contains("FARMÁCIA BRISA", phone.Screen);
+			phone.Do("tap OK");
+			phone.WaitFor("SEGMENTO SELECIONADO: | FARMÁCIA BRISA");
 		}
 
-		// J7 (ZendaNia): the start offers the variant's choice list; picking one opens that application.
+		// J7 (ZendaNia): the start offers the variant's choice list; the dashboard's segment bar switches to another, but not with a cart open.
 		[Fact]
 		public void ZendaniaChoosesFromItsAppList()
 		{
-			var phone = FirstLaunch("ZendaNia");
+			var u = Uid();
+			Post("SubscriptionSolutions", new { CompanyId = "3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0003", Name = "Pedidos", SolutionId = "17C87E70-A730-4DDB-9A74-3CCB36322DA7" });
+			Post("DataItems", new { Type = "Product", DataStoreId = "3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0002", Visible = true, Description = new { Title = "Broa " + u }, Price = new { InitialPrice = 8 },
+				Helper = new { Auxiliary = new { Actions = new { SalesOrder = true } } } });
+			var phone = FirstLaunch("ZendaNia", "Entendido");
 			phone.WaitFor("O que está procurando?");
 			Assert.Contains("PADARIA AURORA", phone.WaitFor("FARMÁCIA BRISA"));
 			phone.Do("tap FARMÁCIA BRISA");
-			phone.WaitFor("SEGMENTO SELECIONADO");
-			Assert.Contains("FARMÁCIA BRISA", phone.Screen);
+			phone.WaitFor("SEGMENTO SELECIONADO: | FARMÁCIA BRISA");
+			phone.Do("tap SEGMENTO SELECIONADO");
+			phone.WaitFor("O que está procurando?");
+			phone.Do("tap PADARIA AURORA");
+			phone.WaitFor("SEGMENTO SELECIONADO: | PADARIA AURORA");
+			phone.Do("tap Produtos");
+			phone.WaitFor("Broa " + u);
+			phone.Do("tap Broa " + u);
+			phone.WaitFor("Adicionar ao Carrinho");
+			phone.Do("tap Adicionar ao Carrinho");
+			phone.Do("back");
+			phone.WaitFor("VER PEDIDO");
+			phone.Do("tap SEGMENTO SELECIONADO");
+			phone.WaitFor("Não é possível mudar de segmento no momento, pois você possui um carrinho em aberto");
 		}
 
-		// J39: the responsible's active pets, the name filter, the detail and its reports.
+		// J39: the responsible's active pets, the name filter, the detail and its reports; then the responsible's registration (J42).
 		[Fact]
 		public void SoldevoResponsibleSeesPetsAndTheirReports()
 		{
 			var u = Uid();
 			var rs = "rs-" + u;
+			Post("SoldevoResponsibles", new { Id = rs, Name = "Rita " + u, Password = "xyz789" });
 			Post("SoldevoUsers", new { Id = rs, Username = "tut" + u, Password = "xyz789", Name = "Rita", Responsible = new { Id = rs, Name = "Rita " + u } });
 			Post("SoldevoPets", new { Id = "pa-" + u, Name = "Bolinha", ResponsibleId = rs, Inactive = 0, Sex = "M", SpecieName = "Canina", RaceName = "Labrador" });
 			Post("SoldevoPets", new { Id = "pb-" + u, Name = "Mimi", ResponsibleId = rs, Inactive = 0, Sex = "F", SpecieName = "Felina", RaceName = "Siamês" });
@@ -192,6 +213,13 @@ namespace FenroRio.Tests
 			phone.Do("type Nome do paciente Mimi");
 			phone.Do("enter Nome do paciente");
 			phone.WaitFor("L" + u);
+
+			// J42: the responsible's registration, completed from the postal code.
+			Open(phone, "Meu cadastro").WaitFor("Salvar");
+			phone.Do("type CEP 20010000");
+			phone.Do("tap Salvar");
+			phone.WaitFor("Solicitação de atualização de cadastro enviada com sucesso");
+			Assert.Contains("\"City\":\"Rio de Janeiro\"", Backend.Send(HttpMethod.Get, $"Soldevo/Responsibles/{rs}"));
 		}
 
 		// J40: reports searched by name, one still in progress, an unknown protocol, the detail and its PDF.

@@ -75,7 +75,7 @@ namespace FenroRio.ViewModels
 
 			{
 
-				SelectedCustomer = new FinancialRequest();
+				SelectedCustomer = new FinancialRequest { Customer = new Customer() };
 
 			}
 

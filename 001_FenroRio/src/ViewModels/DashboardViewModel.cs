@@ -477,6 +477,7 @@ namespace FenroRio.ViewModels
 
             //criar estrutura
             MenuListData.CreateMenu(hamburguerMenuAppStructuresList.ToList(), CurrentApplicationUser != null);
+            MenuListData.InsertUrlMenuItems(EvrodexService.MenuItens);
             // The menu view model is told to refresh TopItems after MenuListData has been rebuilt.
             var menuVm = GetService<MenuViewModel>();
             //Atualizar estrutura

@@ -16,7 +16,7 @@ namespace Syncfusion.SfRating.XForms
 
     public class SfRating : ContentView
     {
-        public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(double), typeof(SfRating), 0d,
+        public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(double), typeof(SfRating), 0d, BindingMode.TwoWay,
             propertyChanged: (b, o, n) => ((SfRating)b).Draw());
 
         readonly StackLayout stars = new StackLayout { Orientation = StackOrientation.Horizontal };

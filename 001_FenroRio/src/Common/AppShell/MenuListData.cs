@@ -225,15 +225,16 @@ namespace FenroRio.Common.AppShell
                 {
                     foreach (var item in itens)
                     {
-                        // These entries use the webview tag and the globe icon instead of a
-                        // Structure.
+                        // These entries use the webview tag and the globe icon; their Structure
+                        // opens the URL in the web view page.
                         TopItems.Insert(1, new NavMenuItem()
                         {
                             Tag = NavMenuTag.webview,
                             Url = item.Url,
                             Title = item.Name,
                             IconUrl = item.IconUrl,
-                            IconSource = FontAwesomeSolid.Globe
+                            IconSource = FontAwesomeSolid.Globe,
+                            Structure = new StructureConfiguration { Title = item.Name, Target = new Target { TargetInfo = new TargetInfo { Page = PageNameType.WebView }, Parameter = item.Url } }
                         });
                     }
                 }
