@@ -57,7 +57,9 @@ namespace FenroRio.Launcher
 				var request = new HttpRequestMessage(method, uri);
 				if (form != null)
 					request.Content = new FormUrlEncodedContent(form);
-				var response = http.SendAsync(request).GetAwaiter().GetResult();
+				HttpResponseMessage response;
+				try { response = http.SendAsync(request).GetAwaiter().GetResult(); }
+				catch (HttpRequestException e) { html = $"<p>[web] {target}: {e.Message}</p>"; break; }
 				html = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
 				target = response.Headers.Location == null ? null : new Uri(uri, response.Headers.Location).ToString();
 				method = HttpMethod.Get;

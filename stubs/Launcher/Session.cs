@@ -1,6 +1,5 @@
 // Stand-in for the phone's user: runs one command a line against the phone and answers with what the screen shows.
 using System;
-using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -32,8 +31,7 @@ namespace FenroRio.Launcher
 		{
 			DeviceHost.Opened += what => { lock (events) events.AppendLine("[opens] " + what); };
 			Android.Content.Context.ExternalActivityStarted += intent => { lock (events) events.AppendLine("[opens] " + (intent.Data?.ToString() ?? intent.Action)); };
-			// The phone's own storage: the app's home (SpecialFolder.Personal is its Documents folder) lies in the device folder.
-			Directory.CreateDirectory(Path.Combine(DeviceHost.DataDirectory, "Documents"));
+			// The phone's own storage: the app's home (where its account is kept) lies in the device folder.
 			Environment.SetEnvironmentVariable("HOME", DeviceHost.DataDirectory);
 			Phone.Start();
 			return Show(true);

@@ -15,7 +15,7 @@ namespace FenroRio.Tests
 	{
 		static readonly Lazy<string> uri = new Lazy<string>(() =>
 		{
-			var app = ServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
+			var app = ServerHost.Build(new[] { "--urls", "http://127.0.0.1:0", "--Logging:LogLevel:Microsoft.AspNetCore=Warning" });
 			app.StartAsync().GetAwaiter().GetResult();
 			var u = app.Urls.First().TrimEnd('/');
 			Environment.SetEnvironmentVariable("FENRORIO_SERVICE_URI", u + "/fenrorio/");

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
@@ -50,18 +51,19 @@ namespace FenroRio.Tests
 			phone.WaitFor("pois está marcado como o preferêncial");
 		}
 
-		// J17: a company's WhatsApp number from its manage menu; a wrong SMS code is refused, the code the backend sent saves the phone.
+		// J17: a person's phones from its edit page: the list, a new WhatsApp number, a wrong SMS code refused, the code the backend sent saves it.
 		[Fact]
-		public void WhatsAppNumberIsSavedWithTheSmsCode()
+		public void PhoneIsSavedWithTheSmsCodeAndListed()
 		{
 			var email = Unique("fone") + "@example.com";
-			var title = Unique("Loja");
+			var title = Unique("Pessoa");
 			var number = "9" + new Random().Next(10000000, 99999999);
-			Backend.Send(HttpMethod.Post, "DataItems", new JObject
+			var item = JObject.Parse(Backend.Send(HttpMethod.Post, "DataItems", new JObject
 			{
-				["Type"] = "Company", ["DataStoreId"] = "3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0002", ["Visible"] = true, ["Description"] = new JObject { ["Title"] = title },
+				["Type"] = "Person", ["DataStoreId"] = "3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0002", ["Visible"] = true, ["Description"] = new JObject { ["Title"] = title },
 				["CollaboratorUserLevels"] = new JArray(new JObject { ["Identity"] = email, ["Level"] = "Manager" })
-			}.ToString());
+			}.ToString()));
+			Backend.Send(HttpMethod.Post, "Phones", new JObject { ["DataItemId"] = item["Id"], ["CountryCode"] = "55", ["Number"] = "2133334444", ["PhoneNumberType"] = "Mobile" }.ToString());
 			var phone = Profile(email);
 			phone.Do("back");
 			phone.WaitFor("DashboardPage");
@@ -71,8 +73,12 @@ namespace FenroRio.Tests
 			phone.Do("tap " + title);
 			phone.WaitFor("[Toolbar Gerenciar]");
 			phone.Do("tap Gerenciar");
-			phone.WaitFor("Editar WhatsApp");
-			phone.Do("tap Editar WhatsApp");
+			phone.WaitFor("Editar " + title);
+			phone.Do("tap Editar " + title);
+			phone.WaitFor("Telefones");
+			phone.Do("tap Telefones");
+			phone.WaitFor("- 2133334444");
+			phone.Do("tap Cadastrar");
 			phone.WaitFor("PhoneEditPage");
 			phone.Do("tap Salvar");
 			phone.WaitFor("- O Número informado não é valido");
@@ -84,8 +90,7 @@ namespace FenroRio.Tests
 			phone.WaitFor($"O número 55 (11) {number} está correto?");
 			phone.Do("tap Sim");
 			phone.WaitFor("Informe o código recebido por SMS");
-			var sms = JArray.Parse(Backend.Send(HttpMethod.Get, "SentSms")).Last(s => (string)s["To"] == "+5511" + number);
-			var code = (string)sms["Code"];
+			var code = (string)JArray.Parse(Backend.Send(HttpMethod.Get, "SentSms")).Last(s => (string)s["To"] == "+5511" + number)["Code"];
 			var wrong = code == "00000" ? "11111" : "00000";
 			for (int i = 0; i < 5; i++)
 				phone.Do($"type campo{i + 1} {wrong[i]}");
@@ -94,14 +99,20 @@ namespace FenroRio.Tests
 				phone.Do($"type campo{i + 1} {code[i]}");
 			phone.WaitFor("Telefone salvo com sucesso");
 			Assert.Contains("Sucesso! Código válido.", phone.Screen);
-			Assert.Contains("11" + number, Backend.Send(HttpMethod.Get, "Phones"));
+			phone.Do("back");
+			phone.Do("back");
+			phone.WaitFor("DataItemEditPage");
+			phone.Do("tap Telefones");
+			phone.WaitFor("- 11" + number);
+			Assert.Contains("- 2133334444", phone.Screen);
 		}
 
-		// J18: "Meus dados": a wrong CPF is refused, a right one saves the profile, and the profile page shows the phone number.
+		// J18: "Meus dados": a wrong CPF is refused, a right one saves the profile, the profile page shows the phone number; a new photo is uploaded.
 		[Fact]
 		public void ProfileIsSavedAndShowsThePhone()
 		{
-			var phone = Profile(Unique("perfil") + "@example.com");
+			var email = Unique("perfil") + "@example.com";
+			var phone = Profile(email);
 			phone.Do("tap Informações Adicionais");
 			phone.WaitFor("Editar Informações");
 			phone.Do("type CPF 123.456.789-00");
@@ -115,6 +126,16 @@ namespace FenroRio.Tests
 			phone.WaitFor("Salvo com sucesso");
 			phone.WaitFor("ApplicationUserPage");
 			Assert.Contains("+55 (21) 987654321", phone.Screen);
+			var photo = Path.Combine(phone.DeviceDir, "foto.png");
+			File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
+			phone.Do("tap #1");
+			phone.WaitFor("Escolha uma foto");
+			phone.Do("type " + photo);
+			phone.Do("tap OK");
+			phone.WaitFor("ImageEditorPage");
+			phone.Do("tap Salvar");
+			phone.WaitFor("Salvo com sucesso!");
+			Assert.Contains("/uploads/", JArray.Parse(Backend.Send(HttpMethod.Get, "ApplicationUsers")).First(u => (string)u["Email"] == email)["ImageUri"]?.ToString());
 		}
 
 		// J35: invitations from the menu: by e-mail (sent) and by phone (WhatsApp), listed, with its checks.

@@ -65,9 +65,7 @@ namespace FenroRio.ViewModels
             switch (CurrentParameter.Type)
             {
                 case PhoneListParameter.PhoneTargetType.DataItem:
-                    // In the DataItem case the lookup still uses ApplicationUserId, so callers
-                    // must put the data item id in that property.
-                    list = (await this.PhoneService.GetAllByDataItemId(CurrentParameter.ApplicationUserId)).ToList();
+                    list = (await this.PhoneService.GetAllByDataItemId(CurrentParameter.DataItem.Id)).ToList();
                     break;
 
                 case PhoneListParameter.PhoneTargetType.ApplicationUser:
@@ -151,8 +149,8 @@ namespace FenroRio.ViewModels
     }
 
     /// <summary>
-    /// Navigation parameter for PhoneListViewModel. ApplicationUserId holds the owner id for both
-    /// target types.
+    /// Navigation parameter for PhoneListViewModel. The DataItem target type lists the phones of
+    /// DataItem, the ApplicationUser type those of ApplicationUserId.
     /// </summary>
     public class PhoneListParameter
     {
