@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Xamarin.Forms.Platform.Android;
@@ -15,7 +16,6 @@ namespace Firebase
 	public class FirebaseApp
 	{
 		static FirebaseApp instance;
-		static Timer poll;
 		static string lastError;
 		static readonly HttpClient http = new HttpClient();
 
@@ -28,16 +28,25 @@ namespace Firebase
 			if (instance != null) return instance;
 			instance = new FirebaseApp();
 			Iid.FirebaseInstanceId.RefreshToken();
-			if (!string.IsNullOrEmpty(MessagesUri)) poll = new Timer(_ => Poll(), null, 0, 2000);
+			if (!string.IsNullOrEmpty(MessagesUri)) _ = PollEvery(TimeSpan.FromSeconds(2));
 			return instance;
 		}
 
-		static void Poll()
+		static async Task PollEvery(TimeSpan interval)
+		{
+			while (true)
+			{
+				await Poll();
+				await Task.Delay(interval);
+			}
+		}
+
+		static async Task Poll()
 		{
 			try
 			{
 				var url = MessagesUri.Replace("{token}", Uri.EscapeDataString(Iid.FirebaseInstanceId.Instance.Token));
-				using var doc = JsonDocument.Parse(http.GetStringAsync(url).GetAwaiter().GetResult());
+				using var doc = JsonDocument.Parse(await http.GetStringAsync(url));
 				foreach (var m in doc.RootElement.EnumerateArray())
 				{
 					Messaging.RemoteMessage.Notification notification = null;

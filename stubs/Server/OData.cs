@@ -187,7 +187,7 @@ public static class OData
 		{
 			Expect("(");
 			var args = new List<Expr>();
-			while (!Is('p', ")")) { args.Add(Or()); if (Is('p', ",")) pos++; }
+			while (!Is('p', ")") && pos < toks.Count) { args.Add(Or()); if (Is('p', ",")) pos++; }
 			pos++;
 			string S(Scope s, int i) => args[i](s)?.ToString() ?? "";
 			const StringComparison ord = StringComparison.Ordinal;
