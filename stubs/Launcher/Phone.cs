@@ -35,11 +35,24 @@ namespace FenroRio.Launcher
 
 		public bool Finished => Activity == null || Activity.IsFinishing;
 
-		// Runs the main loop until it has had nothing to do for quietMs, and keeps page appearance as a platform does.
+		// Runs the main loop until it has had nothing to do for quietMs, and keeps page and row appearance as a platform does
+		// (the screen shows whole lists, so rows that a list adds when its last row appears are shown too, up to ten rounds).
 		public void Settle(int quietMs = 1200)
 		{
 			MainLoop.RunUntilIdle(quietMs, 60000);
 			Appear();
+			for (int round = 0; round < 10 && ShowRows(Screen.Read()); round++)
+			{
+				MainLoop.RunUntilIdle(Math.Min(quietMs, 300), 60000);
+				Appear();
+			}
+		}
+
+		static bool ShowRows(Screen s)
+		{
+			if (s.Appearing.Count > 0)
+				MainLoop.Post(() => s.Appearing.ForEach(a => a()));
+			return s.Appearing.Count > 0;
 		}
 
 		void Appear()
@@ -82,6 +95,7 @@ namespace FenroRio.Launcher
 				var s = Read();
 				if (s.Text.ToString().IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0 || DateTime.UtcNow > end)
 					return s;
+				ShowRows(s);
 				MainLoop.WaitForWork(100);
 			}
 		}

@@ -21,6 +21,9 @@ namespace FenroRio.Launcher
 	{
 		public readonly StringBuilder Text = new StringBuilder();
 		public readonly List<Target> Targets = new List<Target>();
+		// List rows shown for the first time: raising them tells the list they appeared, as the platform does.
+		public readonly List<Action> Appearing = new List<Action>();
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ListView, HashSet<object>> appeared = new System.Runtime.CompilerServices.ConditionalWeakTable<ListView, HashSet<object>>();
 		public Page Page;
 		int depth;
 		static int icons, fields;
@@ -242,6 +245,7 @@ namespace FenroRio.Launcher
 						int gi = g, ii = i;
 						var cell = group[i];
 						Row(cell, () => lv.NotifyRowTapped(gi, ii, cell));
+						Shown(lv, cell);
 					}
 				}
 			}
@@ -251,8 +255,17 @@ namespace FenroRio.Launcher
 					int ii = i;
 					var cell = items[i];
 					Row(cell, () => lv.NotifyRowTapped(ii, cell));
+					Shown(lv, cell);
 				}
 			if (lv.Footer is View f) Walk(f, null);
+		}
+
+		void Shown(ListView lv, Cell cell)
+		{
+			var seen = appeared.GetOrCreateValue(lv);
+			var item = cell.BindingContext;
+			if (item != null && !seen.Contains(item))
+				Appearing.Add(() => { if (seen.Add(item)) lv.SendCellAppearing(cell); });
 		}
 
 		void Row(Cell cell, Action tap)

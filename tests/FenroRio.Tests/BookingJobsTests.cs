@@ -31,16 +31,6 @@ namespace FenroRio.Tests
 			return phone;
 		}
 
-		static void Open(Device phone, string title, string page = "DataItemDetailPage")
-		{
-			phone.Do("tap #2");
-			phone.WaitFor("SearchDataItemPage");
-			phone.Do("type Buscar " + title);
-			phone.WaitFor("- <" + title);
-			phone.Do("tap " + title);
-			phone.WaitFor(page);
-		}
-
 		// J19: a stay picked on the calendar asks for the missing CPF and phone, then goes to the order and to "Minhas Reservas".
 		[Fact]
 		public void BookingAsksUserDataThenJoinsOrderAndMyBookings()
@@ -50,7 +40,7 @@ namespace FenroRio.Tests
 			var item = Item("Product", $"Chalé {K}", $",\"Price\":{{\"InitialPrice\":100,\"FinalPrice\":100}},\"BookingConfigurationId\":\"{cfg}\",\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"Booking\":true}}}}}}");
 			var phone = Member("Bia", out var user);
 			Post("Bookings", $"{{\"DataStoreId\":\"{Store}\",\"DataItemId\":\"{item}\",\"CheckInDate\":\"{month.AddDays(19):s}\",\"CheckOutDate\":\"{month.AddDays(20):s}\",\"Price\":{{\"InitialPrice\":100}},\"User\":{{\"UserApplicationInfo\":{{\"ApplicationUserId\":\"{user}\"}}}}}}");
-			Open(phone, $"Chalé {K}");
+			phone.OpenBySearch($"Chalé {K}");
 			phone.Do("tap Fazer Reserva");
 			phone.WaitFor("BookingEditPage");
 			Assert.Contains("[Button 20] (disabled)", phone.Screen);
@@ -85,7 +75,7 @@ namespace FenroRio.Tests
 			Item("Service", $"Consulta {K}", $",\"Price\":{{\"InitialPrice\":80}},\"ScheduleId\":\"{schedule}\",\"AgendaInfo\":{{\"AppointmentConfig\":{{\"TimeSpent\":\"01:00:00\"}}}},\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"Appointment\":true}}}}}}");
 			var sunday = DateTime.Today.AddDays(7 - (int)DateTime.Today.DayOfWeek);
 			var phone = Member("Rui", out _);
-			Open(phone, $"Consulta {K}");
+			phone.OpenBySearch($"Consulta {K}");
 			phone.Do("tap Agendar");
 			phone.WaitFor("AppointmentCreatePage");
 			phone.Do($"type Selecione a data para o agendamento {sunday:dd/MM/yyyy}");
@@ -158,7 +148,7 @@ namespace FenroRio.Tests
 			var store = Item("Store", $"Loja {K}", ",\"Price\":{\"DiscountPercent\":10},\"PaymentInfo\":{\"AcceptMoney\":true,\"AcceptsCreditCard\":true}");
 			var item = Item("Product", $"Bike {K}", $",\"ParentId\":\"{store}\",\"Price\":{{\"InitialPrice\":200,\"FinalPrice\":200}}");
 			var phone = Member("Ana", out _);
-			Open(phone, $"Bike {K}");
+			phone.OpenBySearch($"Bike {K}");
 			phone.Do("tap Tenho Interesse");
 			Assert.Contains("R$ 180,00", phone.WaitFor("Enviar Lead"));
 			phone.Do("tap Enviar Lead");
@@ -181,7 +171,7 @@ namespace FenroRio.Tests
 			var vacancy = Item("Inscription", $"Vaga {K}", $",\"ParentId\":\"{company}\",\"ApplicationUserId\":\"{owner}\",\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"Inscription\":true}},\"Type\":{{\"IsInscription\":true}}}}}}");
 			Post("DataItemUsers", $"{{\"ApplicationUserId\":\"{User("Caio", $"caio.{K}@example.com")}\",\"DataItemId\":\"{vacancy}\",\"RelationType\":\"SignedUp\"}}");
 			var phone = Member("Eva", out _);
-			Open(phone, $"Vaga {K}");
+			phone.OpenBySearch($"Vaga {K}");
 			phone.Do("tap Aceitar Vaga");
 			phone.WaitFor("Deseja realmente se inscrever?");
 			phone.Do("tap OK");
@@ -205,7 +195,7 @@ namespace FenroRio.Tests
 			Post("ApplicationUserInteractionRatings", $"{{\"DataStoreId\":\"{Store}\",\"DataItemId\":\"{company}\",\"ApplicationUserId\":\"{User("Caio", $"caio.r{K}@example.com")}\",\"Value\":5,\"Comment\":\"Excelente {K}\"}}");
 			var phone = Member("Ivo", out var user);
 			Post("DataItemUsers", $"{{\"ApplicationUserId\":\"{user}\",\"DataItemId\":\"{company}\",\"RelationType\":\"CategoryAutomatic\"}}");
-			Open(phone, $"Cantina {K}");
+			phone.OpenBySearch($"Cantina {K}");
 			phone.Do("tap Avaliar");
 			phone.WaitFor($"Excelente {K}");
 			phone.Do("tap 4☆");
@@ -226,7 +216,7 @@ namespace FenroRio.Tests
 			var title = $"Sem preço {Random.Shared.Next(1000, 9999)}";
 			Item("Product", title, $",\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"{action}\":true}}}}}}");
 			var phone = new Device().PastIntroduction();
-			Open(phone, title);
+			phone.OpenBySearch(title);
 			phone.Do("tap " + button);
 			phone.WaitFor(message);
 		}

@@ -47,17 +47,6 @@ namespace FenroRio.Tests
 			return phone;
 		}
 
-		// From the dashboard's search icon to the detail of the first item found.
-		static void OpenBySearch(Device phone, string title, string page = "DataItemDetailPage")
-		{
-			phone.Do("tap #2");
-			phone.WaitFor("SearchDataItemPage");
-			phone.Do("type Buscar " + title);
-			phone.WaitFor("- <" + title);
-			phone.Do("tap " + title);
-			phone.WaitFor(page);
-		}
-
 		// J8: the dashboard's item, group and favourites strips, "Ver Todos", a group's sub-groups, a sub-group's items, an empty sub-group.
 		[Fact]
 		public void DashboardStripsOpenItemAndGroupLists()
@@ -89,6 +78,38 @@ namespace FenroRio.Tests
 			phone.WaitFor("Vinhos");
 			phone.Do("tap Vinhos");
 			Assert.Contains("[Toast Nenhum item econtrado]", phone.WaitFor("Nenhum item econtrado"));
+		}
+
+		// J8's list rules: pages of 10 load as the last row shows; with the application's closed-items switch on, an item closed
+		// now stays (flagged) in a group's list and is left out of a list without a group filter.
+		[Fact]
+		public void ListsLoadPagesOfTenAndHideClosedItemsOutsideAGroup()
+		{
+			const string app = "Applications/3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0001";
+			var k = Guid.NewGuid().ToString("N")[..6];
+			var bars = Post("Groups", $"{{\"Title\":\"Bares {k}\",\"Type\":\"Bar\",\"DataStoreId\":\"{Store}\"}}");
+			for (int i = 1; i <= 11; i++)
+				Item("Bar", $"Bar {k} {i:00}", $",\"GroupTypeId\":\"{bars}\"");
+			Item("Bar", $"Fechado {k}", $",\"GroupTypeId\":\"{bars}\",\"Schedule\":{{\"Configs\":[]}}");
+			var customization = (JObject)JObject.Parse(Backend.Send(HttpMethod.Get, app))["Customization"];
+			customization["ShowMessageClosedAndBlockDataItemWithSchedule"] = true;
+			Backend.Send(HttpMethod.Patch, app, new JObject { ["Customization"] = customization }.ToString());
+			try
+			{
+				var phone = Member("Edu", out _);
+				phone.WaitFor($"Bares {k}");
+				phone.Do($"tap Bares {k}");
+				Assert.Matches($"Fechado {k} \\|.*\\| Fechado agora", phone.WaitFor($"Bar {k} 01"));
+				phone.Do("back");
+				phone.WaitFor("DashboardPage");
+				phone.Do("tap Ver Todos");
+				Assert.DoesNotContain($"Fechado {k}", phone.WaitFor($"Bar {k} 11"));
+			}
+			finally
+			{
+				customization["ShowMessageClosedAndBlockDataItemWithSchedule"] = false;
+				Backend.Send(HttpMethod.Patch, app, new JObject { ["Customization"] = customization }.ToString());
+			}
 		}
 
 		// J9: the "Coleções" strip's tag, its child tags, a tag without items, and the items of a tag opening in the cart mode of the detail.
@@ -125,7 +146,7 @@ namespace FenroRio.Tests
 			Item("Product", $"Chá Preto {k}", $",\"ParentId\":\"{store}\"");
 			Item("Product", $"Chá Mate {k}", $",\"ParentId\":\"{store}\"");
 			var phone = Member("Ana", out var user, false);
-			OpenBySearch(phone, $"Loja {k}");
+			phone.OpenBySearch($"Loja {k}");
 			phone.WaitFor($"Chá Mate {k} | R$ 20,00");
 			Assert.Contains($"Chá Preto {k} | R$ 20,00", phone.Screen);
 			Assert.Contains("[opens] https://api.whatsapp.com/send?phone=11999990000", phone.Do("tap WhatsApp"));
@@ -157,7 +178,7 @@ namespace FenroRio.Tests
 			Item("Product", $"Caneca {k}", $",\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"SalesOrder\":true}}}}}},\"Variations\":[{options}]");
 			_ = Solutions.Value;
 			var phone = new Device().PastIntroduction();
-			OpenBySearch(phone, $"Caneca {k}");
+			phone.OpenBySearch($"Caneca {k}");
 			phone.WaitFor("Selecionar Opções");
 			Assert.DoesNotContain("Adicionar ao Carrinho", phone.Screen);
 			phone.Do("tap Selecionar Opções");
@@ -184,7 +205,7 @@ namespace FenroRio.Tests
 			Item("Product", $"Café {k} Torrado");
 			Item("Service", $"Aula de Café {k}");
 			var phone = new Device().PastIntroduction();
-			OpenBySearch(phone, $"Café {k} Torrado");
+			phone.OpenBySearch($"Café {k} Torrado");
 			phone.Do("back");
 			phone.Do($"type Buscar {k}");
 			Assert.Contains($"- <Aula de Café {k}", phone.WaitFor($"- <Café {k} Torrado"));
@@ -201,7 +222,7 @@ namespace FenroRio.Tests
 				Post("DataItemMedias", $"{{\"DataItemId\":\"{manuals}\",\"Type\":\"Document\",\"Title\":\"{doc}\",\"ResourceUri\":\"http://127.0.0.1/docs/{k}/{doc}\"}}");
 			Item("DocumentCategory", $"Vazio {k}");
 			var phone = new Device().PastIntroduction();
-			OpenBySearch(phone, $"Manuais {k}", "DocumentListPage");
+			phone.OpenBySearch($"Manuais {k}", "DocumentListPage");
 			Assert.Contains("- Contrato.docx", phone.WaitFor("- Guia.pdf"));
 			phone.Do("type Filtrar por tipo .pdf");
 			Assert.DoesNotContain("Contrato.docx", phone.Screen);

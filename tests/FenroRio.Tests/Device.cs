@@ -104,6 +104,17 @@ namespace FenroRio.Tests
 			return this;
 		}
 
+		// From the dashboard's search icon to the page of the item found (its detail unless told).
+		public void OpenBySearch(string title, string page = "DataItemDetailPage")
+		{
+			Do("tap #2");
+			WaitFor("SearchDataItemPage");
+			Do("type Buscar " + title);
+			WaitFor("- <" + title);
+			Do("tap " + title);
+			WaitFor(page);
+		}
+
 		sealed class Isolated : AssemblyLoadContext
 		{
 			readonly string dir;

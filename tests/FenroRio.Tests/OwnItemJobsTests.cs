@@ -108,7 +108,7 @@ namespace FenroRio.Tests
 			Assert.DoesNotContain("Gerenciar", phone.WaitFor("DataItemDetailPage: Cesta Rosa"));
 		}
 
-		// J27: "Gerenciar" on a company the user collaborates on: the workflow pages check and save, the main image is changed.
+		// J27: "Gerenciar" on a company the user collaborates on: the workflow pages check and save (the CNPJ typed keeps its mask), the main image is changed.
 		[Fact]
 		public void CompanyIsManagedThroughItsMenu()
 		{
@@ -123,8 +123,10 @@ namespace FenroRio.Tests
 			Assert.Contains("- Descrição está vazia", screen);
 			Assert.Contains("- Número do documento está vazio", screen);
 			phone.Do("tap OK");
-			phone.Do("back");
-			phone.WaitFor("Editar Formas de Pagamento");
+			phone.Do("type Documento 11222333000181");
+			phone.Do("type Descrição Pães e bolos");
+			phone.Do("tap Salvar");
+			phone.WaitFor("Editar Informações Básicas | Padaria Aurora | Pães e bolos");
 			phone.Do("tap Editar Formas de Pagamento");
 			phone.WaitFor("Aceita Dinheiro");
 			phone.Do("tap Salvar");
@@ -137,6 +139,7 @@ namespace FenroRio.Tests
 			phone.Do("tap Sim");
 			phone.WaitFor("Imagem enviada com sucesso.");
 			var item = JObject.Parse(Backend.Send(HttpMethod.Get, "DataItems/" + id));
+			Assert.Equal("11.222.333/0001-81", (string)item["Company"]["DocumentNumber"]);
 			Assert.True((bool)item["PaymentInfo"]["AcceptMoney"]);
 			Assert.EndsWith(".png", (string)item["MediaImageData"]["WideImageUri"]);
 		}

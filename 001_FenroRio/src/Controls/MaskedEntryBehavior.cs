@@ -65,7 +65,8 @@ namespace FenroRio.Controls
             Entry entry = sender as Entry;
             string text = entry.Text;
 
-            if (string.IsNullOrWhiteSpace(text) || _positions == null) return;
+            // A hidden entry is left as it is: it may share its binding with a shown one of another mask.
+            if (string.IsNullOrWhiteSpace(text) || _positions == null || !entry.IsVisible) return;
 
             // Input longer than the mask loses its last character. The resulting text change
             // re-enters this handler.

@@ -126,13 +126,6 @@ namespace FenroRio.ViewModels
                 // list with LastSkip 0.
                 await ResetProps();
                 await LoadDataItemList(0);
-
-                // A caller-supplied title overrides the one set per search type in
-                // LoadDataItemList, because it is applied after that call.
-                if (!string.IsNullOrEmpty(CurrentParameter?.PageTitle))
-                {
-                    PageTitle = CurrentParameter.PageTitle;
-                }
             }
             catch (Exception ex)
             {
@@ -158,7 +151,7 @@ namespace FenroRio.ViewModels
             try
             {
                 // A null parameter or SearchType falls through to the OData filter load. Each case
-                // also overwrites PageTitle on every page load.
+                // also sets PageTitle.
                 switch (CurrentParameter?.SearchType)
                 {
                     case SearchType.LocationNear:
@@ -185,6 +178,12 @@ namespace FenroRio.ViewModels
                         await LoadByODataFilter(skip, CurrentParameter?.EntityFilter);
                         PageTitle = "Lista de Itens";
                         break;
+                }
+
+                // A caller-supplied title overrides the one set per search type, on every page load.
+                if (!string.IsNullOrEmpty(CurrentParameter?.PageTitle))
+                {
+                    PageTitle = CurrentParameter.PageTitle;
                 }
 
                 // Re-wraps the list so the checks below always work on an ObservableCollection,

@@ -73,7 +73,8 @@ namespace FenroRio.Views.DataItemWorkFlow
 			// Cpf Entry
 			var cpfEntry = new Controls.CustomEntry(new Controls.CustomEntryParameter { Mask = "XXX.XXX.XXX-XX" }) { ReturnType = ReturnType.Next, Keyboard = Keyboard.Numeric };
 			// The CPF and CNPJ entries write to the same Company.DocumentNumber. Only one of them
-			// is visible at a time, chosen by IsPhysicalPerson.
+			// is visible at a time, chosen by IsPhysicalPerson; the hidden one doesn't mask, so it
+			// leaves the number typed in the other as it is.
 			cpfEntry.SetBinding(Entry.TextProperty, CreateBinding(vm => vm.CurrentNewDataItem.Company.DocumentNumber, BindingMode.TwoWay));
 			var cpfTextInputLayout = new Controls.CustomSfTextInputLayout(cpfEntry, "", Syncfusion.XForms.TextInputLayout.ContainerType.Filled);
 			// Set Cpf Hint Binding
@@ -82,6 +83,7 @@ namespace FenroRio.Views.DataItemWorkFlow
 			// CPF shows when IsPhysicalPerson is true. The CNPJ layout below uses the inverse
 			// converter, so the two layouts are never visible together.
 			cpfTextInputLayout.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.IsPhysicalPerson));
+			cpfEntry.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.IsPhysicalPerson));
 
 			// CNPJ Entry
 			var cnpjEntry = new Controls.CustomEntry(new Controls.CustomEntryParameter { Mask = "XX.XXX.XXX/XXXX-XX" }) { ReturnType = ReturnType.Next, Keyboard = Keyboard.Numeric };
@@ -91,6 +93,7 @@ namespace FenroRio.Views.DataItemWorkFlow
 			cnpjTextInputLayout.SetBinding(Syncfusion.XForms.TextInputLayout.SfTextInputLayout.HintProperty, CreateBinding(vm => vm.CurrentPagePlaceholder.Document.Hind));
 			cnpjTextInputLayout.SetBinding(Syncfusion.XForms.TextInputLayout.SfTextInputLayout.HelperTextProperty, CreateBinding(vm => vm.CurrentPagePlaceholder.Document.Helper));
 			cnpjTextInputLayout.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.IsPhysicalPerson, BindingMode.Default, new Converters.InverseBoolToVisibilityConverter()));
+			cnpjEntry.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.IsPhysicalPerson, BindingMode.Default, new Converters.InverseBoolToVisibilityConverter()));
 
 			// Title Entry
 			var titleEntry = new Controls.CustomEntry { ReturnType = ReturnType.Next };
