@@ -77,7 +77,18 @@ namespace Firebase.Iid
 	public class FirebaseInstanceId
 	{
 		public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
-		public string Token { get; } = Guid.NewGuid().ToString("N");
+		// A device keeps its token across launches, in its storage.
+		public string Token { get; } = Kept(System.IO.Path.Combine(Xamarin.Essentials.DeviceHost.DataDirectory, "firebase-token"));
+
+		static string Kept(string path)
+		{
+			if (!System.IO.File.Exists(path))
+			{
+				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+				System.IO.File.WriteAllText(path, Guid.NewGuid().ToString("N"));
+			}
+			return System.IO.File.ReadAllText(path);
+		}
 
 		// Tells the app's instance-id services that the token is (re)issued, as Firebase does on first start.
 		public static void RefreshToken()

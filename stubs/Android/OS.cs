@@ -31,8 +31,8 @@ namespace Android.OS
 		public const string DirectoryDownloads = "Download";
 		public const string DirectoryPictures = "Pictures";
 
-		// The device's storage: under FENRORIO_DEVICE_DIR, else a folder in the temp directory.
-		internal static string DeviceDirectory => System.Environment.GetEnvironmentVariable("FENRORIO_DEVICE_DIR") ?? Path.Combine(Path.GetTempPath(), "fenrorio-device");
+		// The device's storage: the one folder the device stand-in keeps (FENRORIO_DEVICE_DIR, or the one a test gives).
+		internal static string DeviceDirectory => Xamarin.Essentials.DeviceHost.DataDirectory;
 		public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Path.Combine(DeviceDirectory, "sdcard"));
 
 		public static Java.IO.File GetExternalStoragePublicDirectory(string type)

@@ -35,11 +35,14 @@ namespace FenroRio.Launcher
 
 		public bool Finished => Activity == null || Activity.IsFinishing;
 
-		// Runs the main loop until it has had nothing to do for quietMs, and keeps page and row appearance as a platform does
-		// (the screen shows whole lists, so rows that a list adds when its last row appears are shown too, up to ten rounds).
-		public void Settle(int quietMs = 1200)
+		// Runs the main loop until it has had nothing to do for quietMs and no loading dialog or refreshing list is up (for at
+		// most 5 s more), and keeps page and row appearance as a platform does (the screen shows whole lists, so rows that a
+		// list adds when its last row appears are shown too, up to ten rounds).
+		public void Settle(int quietMs = 400)
 		{
-			MainLoop.RunUntilIdle(quietMs, 60000);
+			var busyUntil = DateTime.UtcNow.AddSeconds(5);
+			do MainLoop.RunUntilIdle(quietMs, 60000);
+			while (Screen.Read().Busy && DateTime.UtcNow < busyUntil);
 			Appear();
 			for (int round = 0; round < 10 && ShowRows(Screen.Read()); round++)
 			{
@@ -98,6 +101,21 @@ namespace FenroRio.Launcher
 				ShowRows(s);
 				MainLoop.WaitForWork(100);
 			}
+		}
+
+		// A user looks for what to act on until it shows, for a few seconds.
+		public bool Until(Func<bool> act, int timeoutMs = 3000)
+		{
+			var end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
+			while (!act())
+			{
+				if (DateTime.UtcNow > end)
+					return false;
+				MainLoop.RunUntilIdle(100, 5000);
+				Appear();
+				MainLoop.WaitForWork(100);
+			}
+			return true;
 		}
 
 		public bool Tap(string text)

@@ -23,6 +23,8 @@ namespace FenroRio.Launcher
 		public readonly List<Target> Targets = new List<Target>();
 		// List rows shown for the first time: raising them tells the list they appeared, as the platform does.
 		public readonly List<Action> Appearing = new List<Action>();
+		// A loading dialog or a refreshing list is up and no dialog waits for an answer: the user waits for it to go.
+		public bool Busy;
 		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ListView, HashSet<object>> appeared = new System.Runtime.CompilerServices.ConditionalWeakTable<ListView, HashSet<object>>();
 		public Page Page;
 		int depth;
@@ -90,6 +92,7 @@ namespace FenroRio.Launcher
 
 		void ReadDialogs()
 		{
+			Busy = (Busy || DialogHost.Loading != null) && DialogHost.Open.Count == 0;
 			if (DialogHost.Loading != null)
 				Line($"[Loading {DialogHost.Loading}]");
 			foreach (var toast in DialogHost.Toasts)
@@ -168,6 +171,8 @@ namespace FenroRio.Launcher
 				case Entry en:
 					Field(string.IsNullOrEmpty(en.Placeholder) ? hint : en.Placeholder, en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text, t => en.Text = t, "Entry");
 					Targets[^1].Enter = en.SendCompleted;
+					// A tap focuses the entry, as on a phone (the platform drops an earlier focus first).
+					Targets[^1].Tap = () => { ((IElementController)en).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false); ((IElementController)en).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true); };
 					return;
 				case Editor ed:
 					Field(string.IsNullOrEmpty(ed.Placeholder) ? hint : ed.Placeholder, ed.Text, t => ed.Text = t, "Editor");
@@ -232,6 +237,7 @@ namespace FenroRio.Launcher
 
 		void WalkList(ListView lv)
 		{
+			Busy |= lv.IsRefreshing;
 			if (lv.Header is View h) Walk(h, null);
 			var items = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
 			if (lv.IsGroupingEnabled)

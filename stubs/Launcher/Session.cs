@@ -55,9 +55,9 @@ namespace FenroRio.Launcher
 			bool ok = true;
 			switch (cmd[0])
 			{
-				case "tap": ok = Phone.Tap(arg); break;
-				case "type": ok = Phone.Type(arg); break;
-				case "enter": ok = Phone.Enter(arg); break;
+				case "tap": ok = Phone.Until(() => Phone.Tap(arg)); break;
+				case "type": ok = Phone.Until(() => Phone.Type(arg)); break;
+				case "enter": ok = Phone.Until(() => Phone.Enter(arg)); break;
 				case "back": Phone.Back(); break;
 				case "menu": Phone.Menu(); break;
 				case "network": Phone.Network(arg != "off"); break;

@@ -108,7 +108,6 @@ public static class Api
 		{
 			case ("GET", null): return List(c, set, c.Db.Set(set));
 			case ("POST", null): return new Res(201, c.Db.Expand(set, Create(c, set, c.Body)));
-			case ("PUT", null): return c.Db.Save(set, c.Body, c.Db.Find(set, Store.Str(c.Body, "Id")));
 			case ("GET", "$count"): return Count(c, set, c.Db.Set(set));
 			case ("POST", "CreateMany"): return Items(c).Select(x => Create(c, set, x)).ToList();
 			case ("PATCH" or "PUT" or "POST", "UpdateMany"):

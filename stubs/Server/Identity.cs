@@ -1,4 +1,4 @@
-// Stand-in for the identity server under /identity/: implicit-grant sign-in and sign-up pages, tokens, refresh and user claims.
+// Stand-in for the identity server under /identity/: implicit-grant sign-in and sign-up pages, tokens and user claims.
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -18,16 +18,9 @@ public static class Identity
 		app.MapPost("/identity/connect/authorize", (HttpContext h, Store db) => Submit(h, db, false));
 		app.MapGet("/identity/account/register", (HttpContext h, Store db) => Page(h, db, true, null));
 		app.MapPost("/identity/account/register", (HttpContext h, Store db) => Submit(h, db, true));
-		app.MapGet("/identity/connect/userinfo", (HttpContext h, Store db) => Locked(db, () => UserOf(h, db) is JObject u ? Json(Claims(u, h)) : Results.Unauthorized()));
-		app.MapGet("/identity/api/users/me", (HttpContext h, Store db) => Locked(db, () => UserOf(h, db) is JObject u ? Json(ServiceUser(u, h)) : Results.Unauthorized()));
-		app.MapPost("/identity/connect/token", async (HttpContext h, Store db) => { var f = await Params(h); return Locked(db, () => Refresh(h, db, f)); });
-		app.MapPost("/identity/connect/introspect", async (HttpContext h, Store db) => { var f = await Params(h); return Locked(db, () => Introspect(db, f.GetValueOrDefault("token"))); });
 		app.MapGet("/identity/callback", () => Results.Content("<html><body><p>Entrada concluída.</p></body></html>", "text/html; charset=utf-8"));
-		app.MapGet("/identity/connect/endsession", (HttpContext h, Store db) => Locked(db, () => EndSession(h, db)));
 	}
 
-	static IResult Locked(Store db, Func<IResult> f) { lock (db.Lock) return f(); }
-	static IResult Json(object o) => Results.Text(Store.Json(o), "application/json");
 	static string Enc(string s) => WebUtility.HtmlEncode(s ?? "");
 	static string B64(byte[] b) => Convert.ToBase64String(b).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 
@@ -153,27 +146,4 @@ public static class Identity
 		["Id"] = u["Id"], ["UserName"] = u["UserName"] ?? u["Email"], ["Email"] = u["Email"], ["FirstName"] = u["FirstName"], ["LastName"] = u["LastName"], ["ImageUri"] = u["ImageUri"],
 		["Claims"] = new JArray(Claims(u, h).Properties().Select(p => new JObject { ["ClaimType"] = p.Name, ["ClaimValue"] = p.Value.ToString() }))
 	};
-
-	static IResult Refresh(HttpContext h, Store db, Dictionary<string, string> f)
-	{
-		if (f.GetValueOrDefault("grant_type") != "refresh_token") return Results.Json(new { error = "unsupported_grant_type", message = "Tipo de concessão não suportado" }, statusCode: 400);
-		var old = Valid(db, f.GetValueOrDefault("refresh_token") ?? "", "refresh");
-		if (old == null || db.Find("IdentityUsers", (string)old["UserId"]) is not JObject user)
-			return Results.Json(new { error = "invalid_grant", message = "Sessão expirada, entre novamente" }, statusCode: 400);
-		db.Delete("IdentityTokens", (string)old["Id"]);
-		return Json(Issue(h, db, user, (string)old["ClientId"], null));
-	}
-
-	static IResult Introspect(Store db, string token)
-	{
-		var t = Valid(db, token ?? "", "access");
-		return Json(t == null ? new JObject { ["active"] = false } : new JObject { ["active"] = true, ["sub"] = t["UserId"], ["client_id"] = t["ClientId"], ["exp"] = t["Expires"] });
-	}
-
-	static IResult EndSession(HttpContext h, Store db)
-	{
-		if (UserOf(h, db) is JObject u) db.Set("IdentityTokens").RemoveAll(t => (string)t["UserId"] == (string)u["Id"]);
-		var back = h.Request.Query["post_logout_redirect_uri"].ToString();
-		return string.IsNullOrEmpty(back) ? Results.Content("<html><body><p>Sessão encerrada.</p></body></html>", "text/html; charset=utf-8") : Results.Redirect(back);
-	}
 }

@@ -23,17 +23,11 @@ public static class ThirdParty
 			return Results.Created($"/uploads/{name}", null);
 		});
 		app.MapGet("/uploads/{name}", (string name) => { lock (Files) return Files.TryGetValue(name, out var f) ? Results.Bytes(f.Data, f.Type) : Results.NotFound(); });
-		app.MapMethods("/hub/{device}", new[] { "PUT", "POST" }, async (HttpContext h, Store db, string device) =>
-		{
-			var body = Store.Parse(await new StreamReader(h.Request.Body).ReadToEndAsync());
-			lock (db.Lock) return Results.Text(Store.Json(Register(db, device, Store.Str(body, "Platform"), body?["Tags"], Store.Str(body, "ApplicationUserId"))), "application/json");
-		});
 		app.MapPost("/hub/{hub}/registrations", async (HttpContext h, Store db) =>
 		{
 			var body = Store.Parse(await new StreamReader(h.Request.Body).ReadToEndAsync());
 			lock (db.Lock) return Results.Json(new { registrationId = (string)Register(db, Store.Str(body, "pnsHandle"), null, body?["tags"], null)["Id"] });
 		});
-		app.MapDelete("/hub/{device}", (Store db, string device) => { lock (db.Lock) return db.Delete("HubRegistrations", device) ? Results.NoContent() : Results.NotFound(); });
 		app.MapGet("/hub/{device}/messages", (Store db, string device) =>
 		{
 			lock (db.Lock)
@@ -44,19 +38,6 @@ public static class ThirdParty
 			}
 		});
 		app.MapGet("/iugu/invoices/{id}", (Store db, string id) => { lock (db.Lock) return PayPage(db.Find("IuguInvoices", id)); });
-		app.MapPost("/iugu/invoices/{id}", (Store db, string id) =>
-		{
-			lock (db.Lock)
-			{
-				if (db.Find("IuguInvoices", id) is not JObject inv) return PayPage(null);
-				inv = db.Save("IuguInvoices", new JObject { ["Status"] = "paid", ["PaidAt"] = DateTimeOffset.UtcNow.ToString("o") }, inv);
-				foreach (var doc in db.Set("FinancialDocuments").Where(x => x["FinancialInvoices"] is JArray a && a.Any(i => (string)i["Id"] == id)).ToList())
-					db.Save("FinancialDocuments", new JObject { ["FinancialInvoices"] = new JArray(((JArray)doc["FinancialInvoices"]).Select(i => (string)i["Id"] == id ? Installment(inv) : i)) }, doc);
-				if (db.Find("FinancialRequests", Store.Str(inv, "FinancialRequestId")) is JObject fr)
-					db.Save("FinancialRequests", new JObject { ["FinancialStatusPresentation"] = new JObject { ["IsPaid"] = true, ["Presentation"] = "Pago", ["PresentationSimple"] = "Pago" } }, fr);
-				return PayPage(inv);
-			}
-		});
 	}
 
 	public static void Actions(Action<string, string, Func<Ctx, object>> on)
@@ -112,6 +93,9 @@ public static class ThirdParty
 	static object Partner(Ctx c, string kind, string id)
 	{
 		var set = "Soldevo" + kind;
+		// A partner records when a collect was requested.
+		if (id == null && c.Method == "POST" && set == "SoldevoCollects" && c.Body is JObject collect && collect["SolicitationDate"] is not JValue { Value: not null })
+			collect["SolicitationDate"] = DateTime.Now.ToString("s");
 		if (id == null) return c.Method == "POST" ? Api.Create(c, set, c.Body) != null : Api.List(c, set, c.Db.Set(set));
 		return c.Method switch
 		{
@@ -192,7 +176,7 @@ public static class ThirdParty
 
 	static IResult PayPage(JObject inv) => inv == null ? Results.NotFound() : Results.Content(
 		$"<html><head><meta charset=\"utf-8\"/><title>Fatura</title></head><body><h1>Fatura {inv["Id"]}</h1><p>Total: {inv["Total"]}</p><p>Vencimento: {inv["DueDate"]}</p><p>Situação: {((string)inv["Status"] == "paid" ? "Paga" : "Pendente")}</p>"
-		+ ((string)inv["Status"] == "paid" ? "" : $"<form method=\"post\"><button type=\"submit\">Pagar</button></form>") + "</body></html>", "text/html; charset=utf-8");
+		+ "</body></html>", "text/html; charset=utf-8");
 
 	static IEnumerable<(string Id, string Text, JObject Row)> Places(Store db) =>
 		db.Set("Addresses").Select(a => ("addr-" + a["Id"], Store.Str(a, "FullAddress") ?? string.Join(", ", new[] { "AddressLine1", "Number", "District", "City", "StateProvince" }.Select(k => Store.Str(a, k)).Where(s => !string.IsNullOrEmpty(s))), a))

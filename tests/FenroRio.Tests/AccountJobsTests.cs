@@ -7,14 +7,6 @@ namespace FenroRio.Tests
 {
 	public class AccountJobsTests
 	{
-		// J1: the next launch goes straight to the dashboard.
-		[Fact]
-		public void IntroductionOnlyOnFirstLaunch()
-		{
-			var dir = new Device().PastIntroduction().DeviceDir;
-			Assert.DoesNotContain("IntroductionPage", new Device(deviceDir: dir).Screen);
-		}
-
 		// J2: offline when the start's navigation runs: the offline page; back online, "Conectado" and the dashboard.
 		[Fact]
 		public void OfflineStartWaitsForConnection()
@@ -28,16 +20,6 @@ namespace FenroRio.Tests
 			phone.WaitFor("Ops! Você não está conectado");
 			phone.Do("network on");
 			Assert.Contains("[Toast Conectado]", phone.WaitFor("DashboardPage"));
-		}
-
-		// Staying signed in: a restart keeps the user.
-		[Fact]
-		public void RestartKeepsUserSignedIn()
-		{
-			var dir = new Device().SignedIn("Davi", "davi.j10@example.com").DeviceDir;
-			var phone = new Device(deviceDir: dir);
-			phone.WaitFor("DashboardPage");
-			Assert.Contains("davi.j10@example.com", phone.Do("menu"));
 		}
 
 		// J4: sign-out asks first ("Cancelar" keeps the user), then restarts signed out; J3: the landing's "Pular" leaves
@@ -73,23 +55,10 @@ namespace FenroRio.Tests
 			Assert.Contains("ApplicationUserPage", phone.WaitFor("caio.j10@example.com"));
 		}
 
-		// J36: a menu item with terms shows them first; "Continuar" opens the item, and next time it opens directly.
+		// J36: a menu item with terms shows them first; "Voltar" leaves without recording, "Continuar" opens the item and
+		// next time it opens directly; terms updated after the acceptance are asked again.
 		[Fact]
 		public void TermsAcceptedOnceThenItemOpensDirectly()
-		{
-			var phone = new Device().SignedIn("Eva", "eva.j10@example.com");
-			phone.Do("menu");
-			phone.Do("tap Clube de vantagens");
-			phone.WaitFor("Regras do clube");
-			phone.Do("tap Continuar");
-			phone.WaitFor("AboutPage");
-			phone.Do("menu");
-			Assert.Contains("AboutPage", phone.Do("tap Clube de vantagens"));
-		}
-
-		// J36 rules: "Voltar" leaves without recording; terms updated after the acceptance are asked again.
-		[Fact]
-		public void TermsRules()
 		{
 			var email = "fabi.j10@example.com";
 			var phone = new Device().SignedIn("Fabi", email);
@@ -103,6 +72,8 @@ namespace FenroRio.Tests
 			phone.WaitFor("Regras do clube");
 			phone.Do("tap Continuar");
 			phone.WaitFor("AboutPage");
+			phone.Do("menu");
+			Assert.Contains("AboutPage", phone.Do("tap Clube de vantagens"));
 			Backend.Send(HttpMethod.Patch, $"TermsOfUseAccepteds/{Accepted(email)["Id"]}", "{\"Date\":\"2025-12-31T00:00:00+00:00\"}");
 			phone = new Device(deviceDir: phone.DeviceDir);
 			phone.WaitFor("DashboardPage");

@@ -207,11 +207,11 @@ namespace FenroRio.Tests
 			Assert.Contains($"Cantina {K} | 4,5", new Device().PastIntroduction().WaitFor($"Cantina {K} | 4,5"));
 		}
 
-		// Each action of the item detail refuses an item that lacks what it needs, before asking for a login.
+		// Booking refuses an item without a price before asking for a login; an appointment needs no price and asks for the login at once.
 		[Theory]
 		[InlineData("Fazer Reserva", "Booking", "não possui um preço")]
 		[InlineData("Agendar", "Appointment", "É preciso fazer o login")]
-		public void DetailActionsCheckTheItemFirst(string button, string action, string message)
+		public void BookingChecksThePriceBeforeTheLoginAndAppointmentDoesNot(string button, string action, string message)
 		{
 			var title = $"Sem preço {Random.Shared.Next(1000, 9999)}";
 			Item("Product", title, $",\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"{action}\":true}}}}}}");

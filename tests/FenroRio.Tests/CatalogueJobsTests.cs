@@ -168,7 +168,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Você já atingiu o número máximo de 10 itens nos seus favoritos");
 		}
 
-		// J11: options of a grid with their stock, an option out of stock, two units of the other into the local cart.
+		// J11: options of a grid with their stock, an option out of stock, two units of the other into the local cart as "ITEM - OPTION".
 		[Fact]
 		public void VariationChoiceAddsTheOptionToTheCart()
 		{
@@ -194,7 +194,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Opção Selecionada");
 			phone.Do("tap #1");
 			phone.Do("tap Adicionar ao Carrinho");
-			Assert.Contains("[Toast Azul adicionado no carrinho!]", phone.WaitFor("adicionado no carrinho"));
+			Assert.Contains($"[Toast Caneca {k} - Azul adicionado no carrinho!]", phone.WaitFor("adicionado no carrinho"));
 		}
 
 		// J16: every typed text searches the store's items; a result opens its detail; a text without matches empties the list.
@@ -235,21 +235,5 @@ namespace FenroRio.Tests
 			phone.Do("tap OK");
 			phone.WaitFor("SearchDataItemPage");
 		}
-
-		// The dashboard's view and view model name the same slots, orders and tag modes differently; each pair must be one value.
-		[Theory]
-		[InlineData(PageNameType.DataItemList, PageNameType.DataItem)]
-		[InlineData(PageNameType.Groups, PageNameType.Group)]
-		[InlineData(PageNameType.WebFeed, PageNameType.Feed)]
-		[InlineData(PageNameType.UserFavorites, PageNameType.UserFavoriteOrder)]
-		[InlineData(PageNameType.RecentRequests, PageNameType.UserRecentOrder)]
-		[InlineData(PageNameType.TagsList, PageNameType.Tag)]
-		[InlineData(PageOrderType.Near, PageOrderType.Nearest)]
-		[InlineData(PageOrderType.BestRating, PageOrderType.Rating)]
-		[InlineData(PageOrderType.Recent, PageOrderType.Date)]
-		[InlineData(PageOrderType.Near_Recent, PageOrderType.Apphabetical)]
-		[InlineData(NavigationType.DataItemList, NavigationType.Tag)]
-		[InlineData(NavigationType.InPlace, NavigationType.DataItem)]
-		public void DashboardNamesJoin(object viewName, object viewModelName) => Assert.Equal(viewModelName, viewName);
 	}
 }

@@ -58,8 +58,13 @@ namespace FenroRio.Tests
 			Screen = run("");
 		}
 
-		// Runs one launcher command and returns what it printed.
-		public string Do(string command) => Screen = run(command);
+		// Runs one launcher command and returns what it printed; a command that finds nothing to act on fails the test.
+		public string Do(string command)
+		{
+			Screen = run(command);
+			Assert.DoesNotContain("? nothing to", Screen);
+			return Screen;
+		}
 
 		// Waits until the screen shows the text, and fails the test when it never does.
 		public string WaitFor(string text)

@@ -18,14 +18,17 @@ namespace FenroRio.Tests
 
 		static JObject App() => (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, "Applications")).First(a => (string)a["AppId"] == "APP_ID_PLACEHOLDER");
 
-		// J26: a notification sent through the backend reaches the signed-in device as a push; tapping it opens the
-		// newest notification; the dashboard bell opens the list, newest first, where "mark all" marks every one read.
+		// J26: a notification sent through the backend reaches the signed-in device as a push, one sent while the phone was off
+		// once it starts again; tapping it opens the newest notification; the dashboard bell opens the list, newest first,
+		// where "mark all" marks every one read.
 		[Fact]
 		public void PushedNotificationOpensDetailAndListMarksAllRead()
 		{
 			const string email = "nina.push@example.com";
-			var phone = new Device().SignedIn("Nina", email);
+			var dir = new Device().SignedIn("Nina", email).DeviceDir;
 			Notify(email, "Aviso antigo", "Primeiro aviso", "System");
+			var phone = new Device(deviceDir: dir);
+			phone.WaitFor("[Notification Aviso antigo: Primeiro aviso]");
 			Notify(email, "Promoção relâmpago", "Desconto de 10% hoje", "Message");
 			phone.WaitFor("[Notification Promoção relâmpago: Desconto de 10% hoje]");
 			phone.Do("tap Promoção relâmpago");

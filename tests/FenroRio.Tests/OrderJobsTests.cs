@@ -15,7 +15,7 @@ namespace FenroRio.Tests
 		{
 			Backend.Send(HttpMethod.Post, "SubscriptionSolutions", "{\"CompanyId\":\"3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0003\",\"Name\":\"Pedidos\",\"SolutionId\":\"17C87E70-A730-4DDB-9A74-3CCB36322DA7\"}");
 			if (JArray.Parse(Backend.Send(HttpMethod.Get, $"Marketplaces?$filter=DataStoreId eq '{Store}'")).Count == 0)
-				Backend.Send(HttpMethod.Post, "Marketplaces", $"{{\"DataStoreId\":\"{Store}\",\"SalesmanUserId\":\"vendedor-1\",\"DefaultFinancialOriginId\":\"origem-app\",\"Iugu\":{{\"InTest\":true}},\"PaymentInfo\":{{\"AcceptMoney\":true,\"AcceptsCreditCard\":true}}}}");
+				Backend.Send(HttpMethod.Post, "Marketplaces", $"{{\"DataStoreId\":\"{Store}\",\"SalesmanUserId\":\"vendedor-1\",\"DefaultFinancialOriginId\":\"origem-app\",\"Iugu\":{{\"InTest\":true}},\"PaymentInfo\":{{\"AcceptMoney\":true,\"AcceptsCreditCard\":true,\"AcceptsBankSlip\":true}}}}");
 			return true;
 		});
 
@@ -64,10 +64,11 @@ namespace FenroRio.Tests
 			phone.WaitFor("VER PEDIDO");
 		}
 
-		// J12: two items in the SQLite cart, "VER PEDIDO", the zenrofen confirmation, an observation, "Ir para Fatura", a payment method:
-		// the order is created on the server with its invoice, the thanks page and the invoice's secure page open.
+		// J12: two items in the SQLite cart as "ITEM - OPTION" lines, "VER PEDIDO", the zenrofen confirmation, an observation,
+		// "Ir para Fatura": a bank slip first sends the user without CPF to the profile, then is created; a card invoice opens
+		// its secure page and the thanks page. The order is on the server with its lines, and its invoices stay pending.
 		[Fact]
-		public void CartBecomesPaidOrder()
+		public void CartBecomesOrderWithPendingInvoices()
 		{
 			Product("Camiseta Carrinho", 30);
 			var phone = Shopper("Bruna", out var email);
@@ -80,6 +81,20 @@ namespace FenroRio.Tests
 			phone.Do("type Coloque uma observação (Opcional) Sem etiqueta");
 			phone.Do("tap Ir para Fatura");
 			phone.WaitFor("Selecione uma forma de pagamento");
+			phone.Do("tap Boleto");
+			phone.WaitFor("- CPF");
+			phone.Do("tap OK");
+			phone.WaitFor("AccountPage");
+			phone.Do("type CPF 52998224725");
+			phone.Do("type DDD 21");
+			phone.Do("type Número 987654321");
+			phone.Do("type Digite um endereço ou local Praça da Sé");
+			phone.WaitFor("01001-000");
+			phone.Do("tap Praça da Sé");
+			phone.Do("tap Salvar");
+			phone.WaitFor("Ir para Fatura");
+			phone.Do("tap Ir para Fatura");
+			phone.WaitFor("Selecione uma forma de pagamento");
 			phone.Do("tap Cartão de crédito");
 			phone.WaitFor("🔒 SEGURO");
 			Assert.Contains("Fatura", phone.Screen);
@@ -88,7 +103,10 @@ namespace FenroRio.Tests
 			phone.WaitFor("Obrigado por utilizar nosso serviço!");
 			var order = (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, $"FinancialRequests?$filter=Customer/Email eq '{email}'")).Single();
 			Assert.Equal("vendedor-1", (string)order["SalesmanUserId"]);
-			Assert.Equal(2, ((JArray)order["Items"]).Count);
+			Assert.Equal(new[] { "Camiseta Carrinho - M", "Camiseta Carrinho - P" }, ((JArray)order["Items"]).Select(i => (string)i["Description"]).OrderBy(d => d));
+			var invoices = JArray.Parse(Backend.Send(HttpMethod.Get, $"IuguInvoices?$filter=FinancialRequestId eq '{order["Id"]}'"));
+			Assert.Equal(new[] { "bank_slip", "credit_card" }, invoices.Select(i => (string)i["PayableWith"]).OrderBy(m => m));
+			Assert.All(invoices, i => Assert.Equal("pending", (string)i["Status"]));
 		}
 
 		// J13: "Meus pedidos" lists the user's orders; the one on its way opens in track mode with its invoices; an open one is closed;
@@ -135,15 +153,27 @@ namespace FenroRio.Tests
 			phone.WaitFor("marta.lia@example.com");
 		}
 
-		// J14: an order awaiting the store is canceled; a completed one, within the store's refund days, asks for a refund
-		// (a reason is required).
+		// J14: an order awaiting the store is canceled; one placed in the app and completed by the store, within the store's
+		// refund days, asks for a refund from its line (a reason is required).
 		[Fact]
 		public void CancelOrderAndAskRefund()
 		{
+			Product("Torta Rui", 20);
 			var phone = Shopper("Rui", out var email);
 			Backend.Send(HttpMethod.Patch, "DataStores/" + Store, "{\"MaxDaysToRefund\":7}");
 			var waiting = Order(email, "Awaiting", "Suco Rui");
-			var done = Order(email, "Completed", "Torta Rui");
+			AddToCart(phone, "Torta Rui", "P");
+			phone.Do("tap VER PEDIDO");
+			phone.WaitFor("Ir para Fatura");
+			phone.Do("tap Confirmar");
+			phone.Do("tap Ir para Fatura");
+			phone.WaitFor("Selecione uma forma de pagamento");
+			phone.Do("tap Dinheiro");
+			phone.WaitFor("🔒 SEGURO");
+			phone.Do("back");
+			phone.WaitFor("Obrigado por utilizar nosso serviço!");
+			var done = (string)JArray.Parse(Backend.Send(HttpMethod.Get, $"FinancialRequests?$filter=Customer/Email eq '{email}'")).Single(o => (string)o["Id"] != waiting)["Id"];
+			Backend.Send(HttpMethod.Patch, "FinancialRequests/" + done, "{\"Status\":\"Completed\"}");
 			phone.Do("menu");
 			phone.Do("tap Meus pedidos");
 			phone.WaitFor("Awaiting");
@@ -156,7 +186,7 @@ namespace FenroRio.Tests
 			Assert.Equal("Canceled", (string)JObject.Parse(Backend.Send(HttpMethod.Get, "FinancialRequests/" + waiting))["Status"]);
 			phone.WaitFor("Completed");
 			phone.Do("tap Completed");
-			phone.WaitFor("Torta Rui");
+			phone.WaitFor("Torta Rui - P");
 			phone.Do("tap #1");
 			phone.WaitFor("Este é o último item no carrinho");
 			phone.Do("tap Sim");

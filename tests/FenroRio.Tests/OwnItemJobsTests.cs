@@ -108,14 +108,15 @@ namespace FenroRio.Tests
 			Assert.DoesNotContain("Gerenciar", phone.WaitFor("DataItemDetailPage: Cesta Rosa"));
 		}
 
-		// J27: "Gerenciar" on a company the user collaborates on: the workflow pages check and save (the CNPJ typed keeps its mask), the main image is changed.
+		// J27: "Gerenciar" on a company the user collaborates on (its menu shows its phone): the workflow pages check and save (the CNPJ typed keeps its mask), the main image is changed.
 		[Fact]
 		public void CompanyIsManagedThroughItsMenu()
 		{
 			var id = Item("Company", "Padaria Aurora", "rui.own@example.com");
+			Backend.Send(HttpMethod.Post, "Phones", $"{{\"DataItemId\":\"{id}\",\"CountryCode\":\"55\",\"Number\":\"2133334444\",\"PhoneNumberType\":\"Mobile\"}}");
 			var phone = OpenOwnItem("Rui", "rui.own@example.com", "Meus Empresas", "Padaria Aurora");
 			phone.Do("tap Gerenciar");
-			phone.WaitFor("Gerenciar Padaria Aurora");
+			Assert.Contains("Editar WhatsApp | 55 2133334444", phone.WaitFor("Gerenciar Padaria Aurora"));
 			phone.Do("tap Editar Informações Básicas");
 			phone.WaitFor("Informações Básicas");
 			phone.Do("tap Salvar");

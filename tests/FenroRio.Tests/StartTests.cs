@@ -7,21 +7,27 @@ namespace FenroRio.Tests
 {
 	public class StartTests
 	{
-		// The start: splash, introduction on the first launch, then the seeded application's dashboard with its bottom menu.
+		// The start and J1: splash, introduction on the first launch, then the seeded application's dashboard with its bottom
+		// menu; the next launch goes straight to the dashboard.
 		[Fact]
-		public void StartShowsIntroductionThenDashboard()
+		public void StartShowsIntroductionOnlyOnFirstLaunch()
 		{
 			var phone = new Device().PastIntroduction();
 			Assert.Contains("ZENROFEN", phone.Screen);
 			Assert.Contains("Início", phone.Screen);
+			Assert.DoesNotContain("IntroductionPage", new Device(deviceDir: phone.DeviceDir).Screen);
 		}
 
-		// J3: a gated action asks for the login; the account made on the identity pages comes back signed in.
+		// J3: a gated action asks for the login; the account made on the identity pages comes back signed in and stays
+		// signed in after a restart.
 		[Fact]
 		public void SignUpThroughIdentityPagesSignsIn()
 		{
 			var phone = new Device().SignedIn("Ana", "ana.start@example.com");
 			Assert.Contains("ApplicationUserPage", phone.Screen);
+			phone = new Device(deviceDir: phone.DeviceDir);
+			phone.WaitFor("DashboardPage");
+			Assert.Contains("ana.start@example.com", phone.Do("menu"));
 		}
 	}
 }

@@ -91,7 +91,7 @@ namespace FenroRio.Tests
 			phone.Do("tap Sim");
 			phone.WaitFor("Informe o código recebido por SMS");
 			var code = (string)JArray.Parse(Backend.Send(HttpMethod.Get, "SentSms")).Last(s => (string)s["To"] == "+5511" + number)["Code"];
-			var wrong = code == "00000" ? "11111" : "00000";
+			var wrong = string.Concat(code.Select(c => c == '0' ? '1' : '0'));
 			for (int i = 0; i < 5; i++)
 				phone.Do($"type campo{i + 1} {wrong[i]}");
 			phone.WaitFor("Ops! Código inválido.");
@@ -107,7 +107,8 @@ namespace FenroRio.Tests
 			Assert.Contains("- 2133334444", phone.Screen);
 		}
 
-		// J18: "Meus dados": a wrong CPF is refused, a right one saves the profile, the profile page shows the phone number; a new photo is uploaded.
+		// J18: "Meus dados": a wrong CPF is refused, a right one and a birth date picked on the date picker save the profile, the profile
+		// page shows the phone number; a new photo is uploaded.
 		[Fact]
 		public void ProfileIsSavedAndShowsThePhone()
 		{
@@ -122,6 +123,12 @@ namespace FenroRio.Tests
 			phone.WaitFor("- CPF Inválido");
 			phone.Do("tap OK");
 			phone.Do("type CPF 529.982.247-25");
+			phone.Do("tap campo1");
+			phone.Do("type Dia 15");
+			phone.Do("type Mês mar.");
+			phone.Do("type Ano 1990");
+			phone.Do("tap OK");
+			Assert.Contains("15 de março de 1990", phone.Screen);
 			phone.Do("tap Salvar");
 			phone.WaitFor("Salvo com sucesso");
 			phone.WaitFor("ApplicationUserPage");
@@ -135,7 +142,9 @@ namespace FenroRio.Tests
 			phone.WaitFor("ImageEditorPage");
 			phone.Do("tap Salvar");
 			phone.WaitFor("Salvo com sucesso!");
-			Assert.Contains("/uploads/", JArray.Parse(Backend.Send(HttpMethod.Get, "ApplicationUsers")).First(u => (string)u["Email"] == email)["ImageUri"]?.ToString());
+			var user = JArray.Parse(Backend.Send(HttpMethod.Get, "ApplicationUsers")).First(u => (string)u["Email"] == email);
+			Assert.Contains("/uploads/", user["ImageUri"]?.ToString());
+			Assert.Equal(new DateTime(1990, 3, 15), ((DateTime)user["BirthDay"]).Date);
 		}
 
 		// J35: invitations from the menu: by e-mail (sent) and by phone (WhatsApp), listed, with its checks.

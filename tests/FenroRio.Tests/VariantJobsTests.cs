@@ -205,7 +205,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Bolinha", phone.Screen);
 			Assert.DoesNotContain("Antigo", phone.Screen);
 			phone.Do("tap Pesquisar");
-			Assert.DoesNotContain("Bolinha", phone.Do("type Pesquisar Mi"));
+			Assert.DoesNotContain("Bolinha", phone.Do("type Pesquisar... Mi"));
 			phone.Do("tap Mimi");
 			phone.WaitFor("pb-" + u);
 			phone.Do("tap Consultar Laudos");
@@ -251,7 +251,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"A{u}.pdf", phone.Do("tap Download"));
 		}
 
-		// J41: the clinic's collects and a new request.
+		// J41: the clinic's collects and a new request, listed with the date the partner recorded.
 		[Fact]
 		public void SoldevoClinicCreatesCollect()
 		{
@@ -265,7 +265,10 @@ namespace FenroRio.Tests
 			phone.Do("type Observação Urgente " + u);
 			phone.Do("tap Gerar Solicitação");
 			phone.WaitFor("Pedido criado com sucesso");
-			Assert.Contains($"Urgente {u}", Backend.Send(HttpMethod.Get, $"Soldevo/Clinics/{cl}/Collects"));
+			phone.Do("tap OK");
+			Open(phone, "Coletas").WaitFor("Urgente " + u);
+			phone.Do("tap Urgente " + u);
+			phone.WaitFor("Data da solicitação: " + DateTime.Now.ToString("dd/MM/yyyy"));
 		}
 
 		// J42: clinic registration (unknown postal code, update under review), password change and the satisfaction survey.

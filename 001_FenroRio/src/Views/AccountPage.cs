@@ -64,9 +64,9 @@ namespace FenroRio.Views
             {
                 Mask = "XXX.XXX.XXX-XX",
                 Keyboard = Keyboard.Numeric
-            }); cpfEntry.SetBinding(Entry.TextProperty,
-                CreateBinding(vm => vm.AccountService.CurrentAccount.User.DocumentIdentifier, BindingMode.TwoWay)); cpfEntry.SetBinding(
-                VisualElement.IsVisibleProperty, CreateBinding(vm => vm.IdentityVisible)); cpfEntry.SetBinding(Entry.PlaceholderProperty, CreateBinding(x=>x.IdentityDocumentDescription));
+            }).Assign(v => v.SetBinding(Entry.TextProperty,
+                CreateBinding(vm => vm.AccountService.CurrentAccount.User.DocumentIdentifier, BindingMode.TwoWay))).Assign(v => v.SetBinding(
+                VisualElement.IsVisibleProperty, CreateBinding(vm => vm.IdentityVisible))).Assign(v => v.SetBinding(Entry.PlaceholderProperty, CreateBinding(x=>x.IdentityDocumentDescription)));
 
             var stack = new StackLayout();
             // The 14 matches the length of the masked document number, including its separators.
@@ -277,7 +277,7 @@ namespace FenroRio.Views
             {
                 ItemTemplate = new DataTemplate(typeof(GooglePlaceCell)),
                 HasUnevenRows = true
-            }; result.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x=>x.Places)); result.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x=>x.IsRefreshing)); result.SetBinding(VisualElement.IsVisibleProperty,CreateBinding(x => x.ResultByAddressVisible));
+            }.Assign(v => v.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x=>x.Places))).Assign(v => v.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x=>x.IsRefreshing))).Assign(v => v.SetBinding(VisualElement.IsVisibleProperty,CreateBinding(x => x.ResultByAddressVisible)));
 
             result.ItemTapped += List_ItemTapped;
             

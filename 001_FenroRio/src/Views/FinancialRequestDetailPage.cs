@@ -31,9 +31,11 @@ namespace FenroRio.Views
                 var cancelItem = new BindableToolbarItem()
                 {
                     Text = "Cancelar Pedido"
-                }; cancelItem.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.CanceledCommandByFinancialRequestTypeNavigate));
+                };
+                cancelItem.SetBinding(MenuItem.CommandProperty, CreateBinding(x => x.CanceledCommandByFinancialRequestTypeNavigate));
                 cancelItem.SetBinding(MenuItem.CommandParameterProperty, CreateBinding(x => x.CurrentParameter.FinancialRequestTypeNavigate));
-                cancelItem.SetBinding(BindableToolbarItem.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.Status, converter: new FinancialRequestStatusToVisibleConverter())); ToolbarItems.Add(cancelItem);
+                cancelItem.SetBinding(BindableToolbarItem.IsVisibleProperty, CreateBinding(x => x.SelectSaleOrder.Status, converter: new FinancialRequestStatusToVisibleConverter()));
+                ToolbarItems.Add(cancelItem);
 
                 var grid = new Grid();
                 grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });

@@ -54,7 +54,8 @@ namespace FenroRio.Views
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-            }; webView.SetBinding(WebView.SourceProperty, CreateBinding(o => o.SelectedPublication.HtmlUri));
+            };
+            webView.SetBinding(WebView.SourceProperty, CreateBinding(o => o.SelectedPublication.HtmlUri));
             webView.SetBinding(IsVisibleProperty, CreateBinding(o => o.SelectedPublication.NotIsDornerexType));
             // The wide image source includes a placeholder, so the banner shows something before
             // or without a real image.
@@ -85,8 +86,8 @@ namespace FenroRio.Views
                 
                 
             });
-                lblDescription.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle));
-                lblDescription.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle, converter: new HasTextToVisibleConverter()));
+            lblDescription.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle));
+            lblDescription.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.Description.SubTitle, converter: new HasTextToVisibleConverter()));
 
 
             var lblBody = new CustomLabelHiperlink(new CustomLabelParameter()
@@ -96,8 +97,9 @@ namespace FenroRio.Views
             })
             {
                 Margin = new Thickness(0,10,0,0)
-            }; lblBody.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.Body, converter: new LineBreakModeLabelConverter()));
-           lblBody.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.NotIsFeedType));
+            };
+            lblBody.SetBinding(Label.TextProperty, CreateBinding(vm => vm.SelectedPublication.Description.Body, converter: new LineBreakModeLabelConverter()));
+            lblBody.SetBinding(IsVisibleProperty, CreateBinding(vm => vm.SelectedPublication.NotIsFeedType));
 
             var webView = new WebView
             {

@@ -2,6 +2,7 @@ using FenroRio.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SearchBar), typeof(StyledSearchBarRenderer))]
 namespace FenroRio.Droid.Renderers
 {
     /// <summary>

@@ -146,10 +146,11 @@ namespace FenroRio.Core.Data.Commands
 		FinancialRequestItemFrom _fromItem; public FinancialRequestItemFrom FromItem { get => _fromItem; set => Set(ref _fromItem, value); }
 		string _tagId; public string TagId { get => _tagId; set => Set(ref _tagId, value); }
 		MediaImageData _mediaImageData; public MediaImageData MediaImageData { get => _mediaImageData; set => Set(ref _mediaImageData, value); }
+		bool _canRemoveItem; public bool CanRemoveItem { get => _canRemoveItem; set => Set(ref _canRemoveItem, value); }
 
 		protected T CopyFrom<T>(FinancialRequestItem i) where T : CreateFinancialRequestItemCommand
 		{
-			Description = i.Description; Quantity = i.Quantity; Price = i.Price; FromItem = i.FromItem; TagId = i.TagId; MediaImageData = i.MediaImageData;
+			Description = i.Description; Quantity = i.Quantity; Price = i.Price; FromItem = i.FromItem; TagId = i.TagId; MediaImageData = i.MediaImageData; CanRemoveItem = i.CanRemoveItem;
 			return (T)this;
 		}
 

@@ -224,11 +224,12 @@ namespace FenroRio.Core.Data.DataModels
 		bool _acceptMoney; public bool AcceptMoney { get => _acceptMoney; set => Set(ref _acceptMoney, value); }
 		[JsonIgnore] public bool AcceptSomeMethod => MethodsList.Count > 0;
 		bool _acceptTicketFood; public bool AcceptTicketFood { get => _acceptTicketFood; set => Set(ref _acceptTicketFood, value); }
+		bool _acceptsBankSlip; public bool AcceptsBankSlip { get => _acceptsBankSlip; set => Set(ref _acceptsBankSlip, value); }
 		bool _acceptsCreditCard; public bool AcceptsCreditCard { get => _acceptsCreditCard; set => Set(ref _acceptsCreditCard, value); }
 		bool _acceptsDebitCard; public bool AcceptsDebitCard { get => _acceptsDebitCard; set => Set(ref _acceptsDebitCard, value); }
 		[JsonIgnore] public bool IsAnyCheckMarked => AcceptSomeMethod;
 		[JsonIgnore] public string MethodsAcceptPresentation => string.Join(", ", MethodsList);
-		[JsonIgnore] public List<string> MethodsList => new[] { (AcceptMoney, "Dinheiro"), (AcceptsCreditCard, "Cartão de crédito"), (AcceptsDebitCard, "Cartão de débito"), (AcceptMealTicket, "Vale-refeição"), (AcceptTicketFood, "Vale-alimentação") }.Where(m => m.Item1).Select(m => m.Item2).ToList();
+		[JsonIgnore] public List<string> MethodsList => new[] { (AcceptMoney, "Dinheiro"), (AcceptsCreditCard, "Cartão de crédito"), (AcceptsDebitCard, "Cartão de débito"), (AcceptMealTicket, "Vale-refeição"), (AcceptTicketFood, "Vale-alimentação"), (AcceptsBankSlip, "Boleto") }.Where(m => m.Item1).Select(m => m.Item2).ToList();
 	}
 
 	public class DataItemPerson : ObservableModel

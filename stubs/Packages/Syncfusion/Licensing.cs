@@ -1,8 +1,9 @@
-// Stand-in for Syncfusion.Licensing: the licence call is accepted and does nothing, since this stand-in is no licensed product.
+// Stand-in for Syncfusion.Licensing: no licence server can be had here, so every key is refused and recorded as not valid;
+// the controls keep working as unlicensed ones do.
 namespace Syncfusion.Licensing
 {
     public static class SyncfusionLicenseProvider
     {
-        public static void RegisterLicense(string key) { }
+        public static void RegisterLicense(string key) => System.Console.Error.WriteLine("[licence] Syncfusion key refused: not valid");
     }
 }

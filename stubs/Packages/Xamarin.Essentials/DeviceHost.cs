@@ -30,9 +30,16 @@ namespace Xamarin.Essentials
 			set => dataDirectory = value;
 		}
 
-		public static event Action<string> Opened = what => Console.Out.WriteLine("[opens] " + what);
+		public static event Action<string> Opened;
 
-		public static void Open(string what) => Opened?.Invoke(what);
+		// What would open in another app goes to whoever shows the screen, else to the console.
+		public static void Open(string what)
+		{
+			if (Opened != null)
+				Opened(what);
+			else
+				Console.Out.WriteLine("[opens] " + what);
+		}
 
 		public static async Task<string> PickAsync(string message)
 		{

@@ -117,4 +117,21 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
 
     }
 
+    public class SelectedScheduleParameter : ObservableObject
+    {
+        private Schedule _selectedSchedule;
+
+        public Schedule SelectedSchedule
+        {
+            get
+            {
+                return _selectedSchedule;
+            }
+            set
+            {
+                Set(ref _selectedSchedule, value);
+            }
+        }
+    }
+
 }

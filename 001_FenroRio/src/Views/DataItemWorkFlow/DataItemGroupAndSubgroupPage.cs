@@ -53,14 +53,14 @@ namespace FenroRio.Views.DataItemWorkFlow
                 var parameterGroup = new CustomLabelParameter { FontColor = CustomLabelColor.OnAccentColor, LineBreakMode = LineBreakMode.TailTruncation };
                 // The binding path walks through SelectedGroupParameter.SelectedGroup, so the
                 // label stays empty until a group is selected.
-                var title = new CustomLabel(parameterGroup) { HorizontalOptions = LayoutOptions.Center }; title.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectedGroupParameter.SelectedGroup.Title)); return title;
+                return new CustomLabel(parameterGroup) { HorizontalOptions = LayoutOptions.Center }.Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectedGroupParameter.SelectedGroup.Title)));
             }
 
             StackLayout SelectedGroupStackLayout()
             {
                // The panel is hidden while GroupList has no items, which also removes the tap
                // target for SelectedGroupCommand.
-               var panel = new StackLayout
+               return new StackLayout
                 {
                     Padding = 15,
                     BackgroundColor = App.Current.StyleKit.AccentColor,
@@ -80,20 +80,20 @@ namespace FenroRio.Views.DataItemWorkFlow
                             }
                         }
                     }
-                }; panel.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectedGroupParameter.GroupList, converter: new HasItemOnListToVisibleConverter())); return panel.AddTapBehavior(Vm.SelectedGroupCommand);
+                }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectedGroupParameter.GroupList, converter: new HasItemOnListToVisibleConverter()))).AddTapBehavior(Vm.SelectedGroupCommand);
             }
 
             CustomLabel TitleSubGroup()
             {
                 var parameterGroup = new CustomLabelParameter { FontColor = CustomLabelColor.OnAccentColor, LineBreakMode = LineBreakMode.TailTruncation };
-                var title = new CustomLabel(parameterGroup) {HorizontalOptions = LayoutOptions.Center}; title.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectedSubGroupParameter.SelectedSubGroup.Title)); return title;
+                return new CustomLabel(parameterGroup) {HorizontalOptions = LayoutOptions.Center}.Assign(v => v.SetBinding(Label.TextProperty, CreateBinding(x => x.SelectedSubGroupParameter.SelectedSubGroup.Title)));
             }
 
             StackLayout SelectedSubGroupStackLayout()
             {
                 // Same panel as the group one, driven by SubGroupList and SelectedSubGroupCommand,
                 // so each can be shown or hidden on its own.
-                var panel = new StackLayout
+                return new StackLayout
                 {
                     Padding = 15,
                     BackgroundColor = App.Current.StyleKit.AccentColor,
@@ -113,7 +113,7 @@ namespace FenroRio.Views.DataItemWorkFlow
                             }
                         }
                     }
-                }; panel.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectedSubGroupParameter.SubGroupList, converter: new HasItemOnListToVisibleConverter())); return panel.AddTapBehavior(Vm.SelectedSubGroupCommand);
+                }.Assign(v => v.SetBinding(VisualElement.IsVisibleProperty, CreateBinding(x => x.SelectedSubGroupParameter.SubGroupList, converter: new HasItemOnListToVisibleConverter()))).AddTapBehavior(Vm.SelectedSubGroupCommand);
             }
 
             StackLayout stackLayout = new StackLayout()
