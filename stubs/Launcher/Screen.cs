@@ -172,7 +172,11 @@ namespace FenroRio.Launcher
 					Field(string.IsNullOrEmpty(en.Placeholder) ? hint : en.Placeholder, en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text, t => en.Text = t, "Entry");
 					Targets[^1].Enter = en.SendCompleted;
 					// A tap focuses the entry, as on a phone (the platform drops an earlier focus first).
-					Targets[^1].Tap = () => { ((IElementController)en).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false); ((IElementController)en).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true); };
+					Targets[^1].Tap = () =>
+					{
+						((IElementController)en).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+						((IElementController)en).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+					};
 					return;
 				case Editor ed:
 					Field(string.IsNullOrEmpty(ed.Placeholder) ? hint : ed.Placeholder, ed.Text, t => ed.Text = t, "Editor");

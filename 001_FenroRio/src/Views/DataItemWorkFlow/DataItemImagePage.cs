@@ -36,7 +36,7 @@ namespace FenroRio.Views.DataItemWorkFlow
         private View ContentPage()
         {
             // If WideImageSelected is empty, the camera icon placeholder is shown instead.
-            var image = new CustomImage(true) { HeightRequest = 120 }; image.SetBinding(CustomImage.SourceProperty, CreateBinding(vm => vm.WideImageSelected));
+            var image = new CustomImage(true) { HeightRequest = 120 }.Assign(v => v.SetBinding(CustomImage.SourceProperty, CreateBinding(vm => vm.WideImageSelected)));
 
             var imageIcon =  image.WithPlaceholderIconContent(FontAwesomeSolid.Camera, IconColor.OnPrimaryColor);
 
