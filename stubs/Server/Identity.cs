@@ -76,7 +76,7 @@ public static class Identity
 			}
 			else if (user == null || !Verify(db, user, F("password"))) return Page(h, db, false, "E-mail ou senha inválidos.", p);
 			var t = Issue(h, db, user, F("client_id"), F("nonce"));
-			var fragment = $"access_token={t["access_token"]}&id_token={t["id_token"]}&refresh_token={t["refresh_token"]}&expires_in={Lifetime}&token_type=Bearer"
+			var fragment = $"access_token={t["access_token"]}&id_token={t["id_token"]}&expires_in={Lifetime}&token_type=Bearer"
 				+ $"&scope={Uri.EscapeDataString(F("scope"))}" + (p.ContainsKey("state") ? "&state=" + Uri.EscapeDataString(F("state")) : "");
 			return Results.Redirect(F("redirect_uri") + "#" + fragment);
 		}
@@ -110,7 +110,7 @@ public static class Identity
 		var unsigned = B64(Encoding.UTF8.GetBytes("{\"alg\":\"HS256\",\"typ\":\"JWT\"}")) + "." + B64(Encoding.UTF8.GetBytes(claims.ToString(Newtonsoft.Json.Formatting.None)));
 		return new JObject
 		{
-			["access_token"] = Token("access", Lifetime), ["refresh_token"] = Token("refresh", 30 * 24 * 3600),
+			["access_token"] = Token("access", Lifetime),
 			["id_token"] = unsigned + "." + B64(HMACSHA256.HashData(Key, Encoding.ASCII.GetBytes(unsigned))), ["expires_in"] = Lifetime, ["token_type"] = "Bearer"
 		};
 	}

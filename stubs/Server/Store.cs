@@ -110,15 +110,17 @@ public class Store
 				if (kids.Count > 0) copy[n.Prop] = new JArray(kids.Select(x => x.DeepClone()));
 			}
 		}
-		// An item is served with its variations, and each variation with the item it belongs to (its id and title).
-		if (set.Equals("DataItems", StringComparison.OrdinalIgnoreCase) && copy["Variations"] is JArray variations)
-			foreach (var v in variations.OfType<JObject>().Where(v => v["DataItem"] is not JObject))
+		if (set.Equals("DataItems", StringComparison.OrdinalIgnoreCase))
+		{
+			// An item is served with each variation knowing its item (id and title), and with its first phone and address
+			// in its helper, where its menu reads them.
+			foreach (var v in (copy["Variations"] as JArray)?.OfType<JObject>().Where(v => v["DataItem"] is not JObject) ?? Enumerable.Empty<JObject>())
 				v["DataItem"] = new JObject { ["Id"] = copy["Id"], ["Description"] = new JObject { ["Title"] = copy.SelectToken("Description.Title") } };
-		// ... and with its first phone and address in its helper, where its menu reads them.
-		if (set.Equals("DataItems", StringComparison.OrdinalIgnoreCase) && copy.SelectToken("Helper.Auxiliary") is JObject aux)
-			foreach (var (list, first) in new[] { ("Phones", "FirstPhone"), ("Addresses", "FirstAddress") })
-				if (aux[first] is not JObject && (copy[list] as JArray)?.OfType<JObject>().FirstOrDefault(x => (bool?)x["Deleted"] != true) is JObject found)
-					aux[first] = found.DeepClone();
+			if (copy.SelectToken("Helper.Auxiliary") is JObject aux)
+				foreach (var (list, first) in new[] { ("Phones", "FirstPhone"), ("Addresses", "FirstAddress") })
+					if (aux[first] is not JObject && (copy[list] as JArray)?.OfType<JObject>().FirstOrDefault(x => (bool?)x["Deleted"] != true) is JObject found)
+						aux[first] = found.DeepClone();
+		}
 		return copy;
 	}
 
