@@ -192,8 +192,7 @@ public static class Api
 		return c.Db.Save("ApplicationUsers", new JObject
 		{
 			["FirstName"] = identity["FirstName"], ["LastName"] = identity["LastName"], ["Email"] = email, ["ImageUri"] = identity["ImageUri"],
-			["ApplicationId"] = c.App["Id"], ["IdentityUserId"] = identity["Id"],
-			["ApplicationUserPresentation"] = $"{identity["FirstName"]} {identity["LastName"]}".Trim() is { Length: > 0 } n ? n : email
+			["ApplicationId"] = c.App["Id"], ["IdentityUserId"] = identity["Id"]
 		});
 	}
 

@@ -96,6 +96,9 @@ public static class ThirdParty
 		// A partner records when a collect was requested.
 		if (id == null && c.Method == "POST" && set == "SoldevoCollects" && c.Body is JObject collect && collect["SolicitationDate"] is not JValue { Value: not null })
 			collect["SolicitationDate"] = DateTime.Now.ToString("s");
+		// A responsible's update carries its pets.
+		if (id != null && c.Method == "PUT" && set == "SoldevoResponsibles" && c.Body?["Pets"] is JArray pets)
+			foreach (var pet in pets.OfType<JObject>()) c.Db.Save("SoldevoPets", pet, c.Db.Find("SoldevoPets", Store.Str(pet, "Id")));
 		if (id == null) return c.Method == "POST" ? Api.Create(c, set, c.Body) != null : Api.List(c, set, c.Db.Set(set));
 		return c.Method switch
 		{

@@ -214,12 +214,19 @@ namespace FenroRio.Tests
 			phone.Do("enter Nome do paciente");
 			phone.WaitFor("L" + u);
 
-			// J42: the responsible's registration, completed from the postal code.
+			// J42: the responsible's registration, completed from the postal code; an active pet turned off there leaves "Meus animais".
 			Open(phone, "Meu cadastro").WaitFor("Salvar");
+			phone.Do("tap Animais");
+			Assert.Contains("[Switch Ativo on]", phone.Do("tap Bolinha"));
+			phone.Do("tap Ativo");
+			phone.Do("tap Geral");
 			phone.Do("type CEP 20010000");
 			phone.Do("tap Salvar");
 			phone.WaitFor("Solicitação de atualização de cadastro enviada com sucesso");
 			Assert.Contains("\"City\":\"Rio de Janeiro\"", Backend.Send(HttpMethod.Get, $"Soldevo/Responsibles/{rs}"));
+			phone.Do("tap OK");
+			Open(phone, "Meus animais").WaitFor("Mimi");
+			Assert.DoesNotContain("Bolinha", phone.Screen);
 		}
 
 		// J40: reports searched by name, one still in progress, an unknown protocol, the detail and its PDF.

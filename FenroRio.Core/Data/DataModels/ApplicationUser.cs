@@ -8,6 +8,8 @@ namespace FenroRio.Core.Data.DataModels
 	{
 		SocialMedia _socialMedia; public SocialMedia SocialMedia { get => _socialMedia; set => Set(ref _socialMedia, value); }
 		string _applicationUserPresentation; public string ApplicationUserPresentation { get => _applicationUserPresentation ?? (string.IsNullOrWhiteSpace(FullName) ? Email : FullName); set => Set(ref _applicationUserPresentation, value); }
+		// Only a presentation given by the backend is sent on; otherwise it follows the name.
+		public bool ShouldSerializeApplicationUserPresentation() => _applicationUserPresentation != null;
 		string _documentIdentifier; public string DocumentIdentifier { get => _documentIdentifier; set => Set(ref _documentIdentifier, value); }
 		PhoneComplex _phone = new PhoneComplex(); public PhoneComplex Phone { get => _phone; set => Set(ref _phone, value); }
 		AddressComplex _billingAddress = new AddressComplex(); public AddressComplex BillingAddress { get => _billingAddress; set => Set(ref _billingAddress, value); }

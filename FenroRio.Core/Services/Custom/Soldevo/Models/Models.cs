@@ -145,7 +145,7 @@ namespace FenroRio.Services.Custom.Soldevo.Models
 	public class SoldevoPetFull : SoldevoPetBase
 	{
 		string _responsibleId; public string ResponsibleId { get => _responsibleId; set => Set(ref _responsibleId, value); }
-		int _inactive; public int Inactive { get => _inactive; set => Set(ref _inactive, value); }
+		int _inactive; public int Inactive { get => _inactive; set { Set(ref _inactive, value); OnPropertyChanged(nameof(Active)); } }
 		string _dateOfBirth; public string DateOfBirth { get => _dateOfBirth; set => Set(ref _dateOfBirth, value); }
 		string _sex; public string Sex { get => _sex; set => Set(ref _sex, value); }
 		bool _deleted; public bool Deleted { get => _deleted; set => Set(ref _deleted, value); }
@@ -153,7 +153,7 @@ namespace FenroRio.Services.Custom.Soldevo.Models
 		string _specieName; public string SpecieName { get => _specieName; set => Set(ref _specieName, value); }
 		string _raceName; public string RaceName { get => _raceName; set => Set(ref _raceName, value); }
 		string _pelage; public string Pelage { get => _pelage; set => Set(ref _pelage, value); }
-		bool _active; public bool Active { get => _active; set => Set(ref _active, value); }
+		public bool Active { get => Inactive == 0; set => Inactive = value ? 0 : 1; }
 		SoldevoSpecie _specie; public SoldevoSpecie Specie { get => _specie; set => Set(ref _specie, value); }
 		SoldevoRace _race; public SoldevoRace Race { get => _race; set => Set(ref _race, value); }
 	}
