@@ -120,7 +120,7 @@ namespace FenroRio
 		private void SetCultureToBrazil()
 		{
 			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pt-BR");
-			ImageEditorResourceManager.Manager = new ResourceManager("FenroRio.Resource.Syncfusion.SfImageEditor.XForms.pt-BR.resx", typeof(App).GetTypeInfo().Assembly);
+			ImageEditorResourceManager.Manager = new ResourceManager("FenroRio.Resource.Syncfusion.SfImageEditor.XForms", typeof(App).GetTypeInfo().Assembly);
 		}
 
 		public class AppInfo
