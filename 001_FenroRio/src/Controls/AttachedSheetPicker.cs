@@ -181,7 +181,7 @@ namespace FenroRio.Controls
         /// </summary>
         public static AttachedSheetPicker AttachSheetPicker(this Button button, bool usePresentationAsButtonText = true, bool useButtonClick = true)
         {
-            var asp = AttachSheetPicker(button, false);
+            var asp = AttachSheetPicker((View)button, false);
             if (usePresentationAsButtonText)
             {
                 asp.PropertyChanged += (s, e) =>
