@@ -144,6 +144,9 @@ namespace FenroRio.Controls.CustomCells.Custom.Soldevo
 
                     // Flipped after the layout change so the next tap runs the opposite branch.
                     taped = !taped;
+
+                    // Let a list with uneven rows re-measure the row to the new content.
+                    ForceUpdateSize();
                 })
             };
 
