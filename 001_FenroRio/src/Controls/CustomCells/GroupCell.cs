@@ -82,14 +82,14 @@ namespace FenroRio.Controls.CustomCells
                         dataItemEditViewModel.SelectedGroupParameter.SelectedGroup = group;
                         // Only subgroups with a non-empty title are offered, and null entries in
                         // the list are skipped too.
-                        dataItemEditViewModel.SelectedSubGroupParameter.SubGroupList = group.SubGroups.Where(x => !string.IsNullOrEmpty(x?.Title))?.ToList() ?? new List<SubGroup>();
+                        dataItemEditViewModel.SelectedSubGroupParameter.SubGroupList = group?.SubGroups?.Where(x => !string.IsNullOrEmpty(x?.Title))?.ToList() ?? new List<SubGroup>();
                     }
 
                     if (dataItemWorkFlowViewModel?.CurrentNewDataItem != null)
                     {
                         dataItemWorkFlowViewModel.CurrentNewDataItem.GroupTypeId = group?.Id;
                         dataItemWorkFlowViewModel.SelectedGroupParameter.SelectedGroup = group;
-                        dataItemWorkFlowViewModel.SelectedSubGroupParameter.SubGroupList = group.SubGroups.Where(x => !string.IsNullOrEmpty(x?.Title))?.ToList() ?? new List<SubGroup>();
+                        dataItemWorkFlowViewModel.SelectedSubGroupParameter.SubGroupList = group?.SubGroups?.Where(x => !string.IsNullOrEmpty(x?.Title))?.ToList() ?? new List<SubGroup>();
                     }
 
                     // Navigation goes through the edit view model's service even when only the
