@@ -44,9 +44,8 @@ namespace FenroRio.Controls
         public CustomSwitch(SwithTextAndAction onTextAndAction, SwithTextAndAction offTextAndAction, CustomLabelColor? textColor = null, CustomLabelColor? onColor = null, bool isToggled = false)
 		{
 
-            // onColor.Value throws when no onColor is given, so callers must always pass one even
-            // though the parameter has a default.
-            switch (onColor.Value)
+            // When no onColor is given, no case matches and the platform default is kept.
+            switch (onColor)
             {
                 case CustomLabelColor.Primary:
                     this.OnColor = App.Current.StyleKit.PrimaryColor;
@@ -70,7 +69,7 @@ namespace FenroRio.Controls
                     break;
             }
 
-            Label = new CustomLabel(new CustomLabelParameter
+            var label = Label = new CustomLabel(new CustomLabelParameter
             {
                 FontType = FontHelper.FontType.Bold,
                 FontSize = CustomLabelFontSize.Micro,
@@ -93,12 +92,12 @@ namespace FenroRio.Controls
                 // carry an action.
                 if (e.Value)
                 {
-                    Label.Text = onTextAndAction.Text;
+                    label.Text = onTextAndAction.Text;
                     onTextAndAction.Action.Invoke();
                 }
                 else
                 {
-                    Label.Text = offTextAndAction.Text;
+                    label.Text = offTextAndAction.Text;
                     offTextAndAction.Action.Invoke();
                 }
 
