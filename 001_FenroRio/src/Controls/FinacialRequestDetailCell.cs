@@ -77,7 +77,7 @@ namespace FenroRio.Controls
 
                         // At quantity one, a decrement means removing the item. The whole order is
                         // cancelled if it is the only item in the cart. If CurrentParameter is
-                        // null, the else branch runs and the quantity can drop to zero.
+                        // null, the else branch runs and the quantity does not go below zero.
                         if (itemQuantity.Equals(1) && FinancialRequestVM?.CurrentParameter != null)
                         {
                             // From here on itemQuantity holds the number of items in the order,
@@ -98,9 +98,14 @@ namespace FenroRio.Controls
                             {
                                 if (await FinancialRequestVM.UserDialogService.ConfirmAsync($"Possui somente 1 {financialRequestItem?.Description} no carrinho. \nDeseja remover?"))
                                 {
-                                    // This only removes the item from the order list. Unlike the
-                                    // trash button, it does not touch the cached item or the
-                                    // booking.
+                                    // Like the trash button, this releases the booking and removes
+                                    // the cached item before the order line.
+                                    if (financialRequestItem.FromItem.Type == FinancialRequestItemParentType.Booking)
+                                    {
+                                        await FinancialRequestVM.RemoveBooking(financialRequestItem.FromItem.Id);
+                                    }
+
+                                    await FinancialRequestItemCachedService.Remove(await FinancialRequestItemCachedService.GetByFromItemId(financialRequestItem.FromItem.Id));
                                     FinancialRequestVM.CurrentParameter.CurrentSalesOrder.Items.Remove(financialRequestItem);
                                 }
                                 else
@@ -111,6 +116,11 @@ namespace FenroRio.Controls
                         }
                         else
                         {
+                            if (itemQuantity <= 0)
+                            {
+                                return;
+                            }
+
                             itemQuantity = financialRequestItem.Quantity -= 1;
                             // The entry is updated directly so it shows the new value before the
                             // reload finishes.
