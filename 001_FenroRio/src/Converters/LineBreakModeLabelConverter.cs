@@ -18,31 +18,30 @@ namespace FenroRio.Converters
             }
 
             string startTag = "[title]", stopTag = "[/title]", titleVM = "";
-            if (textValue.Trim().Contains(startTag))
+            if (textValue.Trim().Contains(startTag) && textValue.IndexOf(stopTag, textValue.IndexOf(startTag) + startTag.Length) >= 0)
             {
                 var start = textValue.IndexOf(startTag) + startTag.Length;
-                // A missing closing tag gives -1 and a negative length, so Substring throws.
+                // The block is only handled when a closing tag follows the opening tag.
                 var stop = textValue.IndexOf(stopTag,start);
                 titleVM = textValue.Substring(start, stop - start);
 
-                // Replace removes every occurrence of the inner text, including matches elsewhere
-                // in the body; an empty title makes Replace throw.
-                textValue = textValue.Replace(startTag, "")
-                                     .Replace(stopTag, "")
-                                     .Replace(titleVM, "");
+                // Only the first title block is removed; the same text elsewhere in the body stays.
+                textValue = textValue.Remove(start - startTag.Length, stop + stopTag.Length - (start - startTag.Length))
+                                     .Replace(startTag, "")
+                                     .Replace(stopTag, "");
             }
 
             startTag = "[lottie]";
             stopTag = "[/lottie]";
-            if (textValue.Trim().Contains(startTag))
+            if (textValue.Trim().Contains(startTag) && textValue.IndexOf(stopTag, textValue.IndexOf(startTag) + startTag.Length) >= 0)
             {
                 var start = textValue.IndexOf(startTag) + startTag.Length;
                 var stop = textValue.IndexOf(stopTag, start);
-                var lottieName = textValue.Substring(start, stop - start);
 
-                textValue = textValue.Replace(startTag, "")
-                                     .Replace(stopTag, "")
-                                     .Replace(lottieName, "");
+                // Only the first lottie block is removed; the same text elsewhere in the body stays.
+                textValue = textValue.Remove(start - startTag.Length, stop + stopTag.Length - (start - startTag.Length))
+                                     .Replace(startTag, "")
+                                     .Replace(stopTag, "");
             }
 
 
