@@ -19,13 +19,14 @@ namespace FenroRio.Converters
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
 			var valueToCompare = value?.ToString();
-			// A bool parameter overwrites IsInverse on the instance, so later calls without a
-			// parameter keep that last value.
+			// A bool parameter overrides IsInverse for this call only; the instance keeps its
+			// own value.
+			var isInverse = IsInverse;
 			if (parameter != null)
 			{
-				IsInverse = (bool)parameter;
+				isInverse = (bool)parameter;
 			}
-			return !IsInverse ? !string.IsNullOrEmpty(valueToCompare) : string.IsNullOrEmpty(valueToCompare);
+			return !isInverse ? !string.IsNullOrEmpty(valueToCompare) : string.IsNullOrEmpty(valueToCompare);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
