@@ -60,10 +60,10 @@ namespace FenroRio.Extensions
             var r = Math.Min(255, (int)(color.R * 255 * factor));
             var g = Math.Min(255, (int)(color.G * 255 * factor));
             var b = Math.Min(255, (int)(color.B * 255 * factor));
-            var a = Math.Min(255, (int)(color.A * 255 * factor));
+            var a = (int)(color.A * 255);
 
-            // Each channel, alpha included, is multiplied by factor and capped at 255. Example:
-            // factor 0.5 on opaque white gives 0x7F7F7F7F.
+            // Each colour channel is multiplied by factor and capped at 255; alpha is kept. Example:
+            // factor 0.5 on opaque white gives 0xFF7F7F7F.
             return Color.FromUint((uint)(b + (256 * (g + (256 * (r + (256 * a)))))));
 
         }
