@@ -45,8 +45,7 @@ namespace FenroRio.Helpers
                     try
                     {
                         var path = downloadFile.DestinationPathName;
-                        var patter = @"\bcontent:\/\/\b";
-                        Device.OpenUri(new System.Uri(System.Text.RegularExpressions.Regex.Replace(path, patter, string.Empty)));
+                        Device.OpenUri(new System.Uri(path));
                     }
                     catch (System.Exception)
                     {
