@@ -99,10 +99,10 @@ namespace FenroRio.Helpers
 			var loadingLayout = stackLayout;
 
 			var loading = new AbsoluteLayout();
-			// With AbsoluteLayoutFlags.All every value counts as proportional: 0.5, 0.5 centres
-			// the box, and 150 by 150 is read as a proportion of the parent's size, not as device
-			// units.
-			loading.Children.Add(loadingLayout, new Rectangle(0.5, 0.5, 150, 150), AbsoluteLayoutFlags.All);
+			// With AbsoluteLayoutFlags.PositionProportional only the position is proportional: 0.5, 0.5 centres
+			// the box, and 150 by 150 is read as device units, not as a proportion of the parent's
+			// size.
+			loading.Children.Add(loadingLayout, new Rectangle(0.5, 0.5, 150, 150), AbsoluteLayoutFlags.PositionProportional);
 			loading.SetBinding(VisualElement.IsVisibleProperty, Binding.Create((FenroRioViewModelBase x) => x.IsLoading));
 
 			return loading;
