@@ -147,7 +147,7 @@ namespace FenroRio.Helpers
             }
             else
             {
-                Device.OpenUri((new Uri((Device.RuntimePlatform == Device.Android) ? "http://play.google.com/store/apps/details?id=" + App.AppInfo.Info.PackageName : "itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?id={" + App.AppInfo.Info.PackageName + "}&amp;onlyLatestVersion=true&amp;pageNumber=0&amp;sortOrdering=1&amp;type=Purple+Software")));
+                Device.OpenUri((new Uri((Device.RuntimePlatform == Device.Android) ? "http://play.google.com/store/apps/details?id=" + App.AppInfo.Info.PackageName : "itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?id=" + App.AppInfo.Info.PackageName + "&onlyLatestVersion=true&pageNumber=0&sortOrdering=1&type=Purple+Software")));
             }
         }
     }
