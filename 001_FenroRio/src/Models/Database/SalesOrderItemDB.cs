@@ -1,3 +1,5 @@
+using SQLite;
+
 namespace FenroRio.Models.Database
 {
     /// <summary>
@@ -5,6 +7,7 @@ namespace FenroRio.Models.Database
     /// </summary>
     public class SalesOrderItemDB : EntityBaseDB
     {
+        [PrimaryKey]
         public string Id { get; set; }
 
         public string DataItemId { get; set; }
