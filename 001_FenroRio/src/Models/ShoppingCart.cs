@@ -19,7 +19,7 @@ namespace FenroRio.Models
             {
                 // Sums FinalPrice × Quantity over all lines. Example: 2 × 10.00 + 1 × 5.50 =
                 // 25.50. A null or empty cart gives 0.
-                return CartItems != null && CartItems.Count > 0 ? CartItems.Sum(x => x.Price.FinalPrice * x.Quantity) : 0;
+                return CartItems != null && CartItems.Count > 0 ? CartItems.Where(x => x.Price != null).Sum(x => x.Price.FinalPrice * x.Quantity) : 0;
             }
         }
 
