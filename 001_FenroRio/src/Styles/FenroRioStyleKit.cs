@@ -29,12 +29,9 @@ namespace FenroRio.Styles
             TextColorOfPrimaryColor = Color.FromHex("#FFFFFFFF");
             TextColorOfAccentColor = Color.FromHex("#FFFFFFFF");
             DividerColor = Color.FromHex("#1F000000");
-            // A fully transparent colour (alpha 00) makes these invisible until a theme overrides
-            // them.
+            // A fully transparent colour (alpha 00) makes it invisible until a theme overrides
+            // it.
             ActiveIconColor = Color.FromHex("#00000000");
-            // This replaces the DisabledTextColor set a few lines above, so the earlier value
-            // never takes effect.
-            DisabledTextColor = Color.FromHex("#00000000");
             Logo = (ImageSource)DeviceHelper.ImageResource("splash");
         }
 
