@@ -126,6 +126,11 @@ namespace FenroRio.ViewModels
                             if (!string.IsNullOrEmpty(CurrentAddress?.AddressLine1) && !string.IsNullOrEmpty(CurrentAddress?.District) && !string.IsNullOrEmpty(CurrentAddress?.City))
                             {
                                 Xamarin.Essentials.Location location = await FenroRio.Services.NativeApiAccess.LocationService.GetLocationByFullAddress(CurrentAddress.FullAddressPresentation);
+                                if (location == null)
+                                {
+                                    await UserDialogService.AlertAsync("Não foi possível encontrar a localização, tente novamente");
+                                    return;
+                                }
                                 CurrentAddress.Location = new Core.Data.DataModels.Location()
                                 {
                                     Altitude = location?.Altitude ?? 0.0,
