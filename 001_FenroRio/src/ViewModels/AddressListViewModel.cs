@@ -25,6 +25,7 @@ namespace FenroRio.ViewModels
     public class AddressListViewModel : FenroRioViewModelBase
     {
         private ObservableCollection<Address> _addressList;
+        private bool _redirectedToEdit;
 
         public AddressService AddressService { get; set; }
 
@@ -37,6 +38,7 @@ namespace FenroRio.ViewModels
         #region Methods
         public override async Task OnNavigatedToAsync(object parameter, Naylah.Xamarin.Services.NavigationService.NavigationMode mode)
         {
+            _redirectedToEdit = false;
             await LoadData();
         }
 
@@ -70,9 +72,10 @@ namespace FenroRio.ViewModels
 
                 // An empty list sends the user straight to the edit page when the app notifies by
                 // location and there is a user. The early return skips the rest of the load.
-                if (addressList.Count.Equals(0) && CurrentApplication.Customization.NotificationCustomization.NotifyUsingLocation && this.HasUser)
+                if (addressList.Count.Equals(0) && CurrentApplication.Customization.NotificationCustomization.NotifyUsingLocation && this.HasUser && !_redirectedToEdit)
                 {
                     
+                    _redirectedToEdit = true;
                     await this.NavigationService.NavigateAsync(new AddressEditPage(), null, true);
                     return;
                 }
