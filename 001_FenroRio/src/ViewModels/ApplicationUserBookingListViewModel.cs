@@ -101,6 +101,7 @@ namespace FenroRio.ViewModels
             BookingList = new ObservableCollection<Booking>();
             BookingListService = new List<Booking>();
             LastItemOnList = new Booking();
+            LastSkip = 0;
         }
 
         public ObservableCollection<Booking> BookingList { get => _bookingList; set => Set(ref _bookingList, value); }
