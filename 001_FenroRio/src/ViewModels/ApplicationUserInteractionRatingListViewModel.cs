@@ -97,7 +97,7 @@ namespace FenroRio.ViewModels
                             });
 
 
-                            CurrentInteraction = interaction;
+                            CurrentInteraction = interaction ?? CurrentInteraction;
                         }
                         else
                         {
@@ -109,12 +109,12 @@ namespace FenroRio.ViewModels
                                 
                             });
 
-                            CurrentInteraction = interaction;
+                            CurrentInteraction = interaction ?? CurrentInteraction;
                         }
 
                         // A null result from the service counts as a failure and is reported
                         // without reloading.
-                        if (CurrentInteraction != null)
+                        if (interaction != null)
                         {
                             UserDialogService.Toast("Salvo com sucesso!");
                             // Reloading refreshes the list and title, and replaces
