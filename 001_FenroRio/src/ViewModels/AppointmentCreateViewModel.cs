@@ -162,6 +162,7 @@ namespace FenroRio.ViewModels
             }
             finally
             {
+                CmdAdditionalInfoList = new List<AdditionalInfoCreateCommand>();
                 UserDialogService.HideLoading();
             }
         }
