@@ -196,8 +196,8 @@ namespace FenroRio.ViewModels
 		public async System.Threading.Tasks.Task LoadConfig()
 
 		{
-			// A configuration loaded earlier is reused and only attached to the current item.
-			if (!string.IsNullOrEmpty(CurrentBookingConfiguration?.Id))
+			// A configuration loaded earlier is reused when it is the current item's configuration and only attached to the current item.
+			if (!string.IsNullOrEmpty(CurrentBookingConfiguration?.Id) && CurrentBookingConfiguration.Id == CurrentDataItemToBooking?.BookingConfigurationId)
 			{
 				this.CurrentDataItemToBooking.BookingConfiguration = CurrentBookingConfiguration;
 				return;
@@ -249,7 +249,7 @@ namespace FenroRio.ViewModels
 				// on the 13th blocks the 10th, 11th and 12th.
 				if (item.CheckInDate.Date != item.CheckOutDate.Date)
 				{
-					var blackoutDatesTemp = Enumerable.Range(0, 1 + item.CheckOutDate.Subtract(item.CheckInDate).Days)
+					var blackoutDatesTemp = Enumerable.Range(0, 1 + item.CheckOutDate.Date.Subtract(item.CheckInDate.Date).Days)
 											.Select(offset => item.CheckInDate.AddDays(offset))
 											.ToList();
 					var last = blackoutDatesTemp.LastOrDefault();
