@@ -126,7 +126,7 @@ namespace FenroRio.ViewModels
 
 
 
-				await CurrentParameter?.CurrentTask?.Invoke();
+				await (CurrentParameter?.CurrentTask?.Invoke() ?? Task.CompletedTask);
 
 			}
 
