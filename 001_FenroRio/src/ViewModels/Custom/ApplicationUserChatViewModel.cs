@@ -201,10 +201,10 @@ namespace FenroRio.ViewModels.Custom
 
                 RefreshScrollDown?.Invoke();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
 
-                throw;
+                await FenroRio.Services.Dialog.DialogExceptionService.Show(ex);
             }
             finally
             {
