@@ -170,21 +170,21 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 			{
 				message += "Necessário preencher a nova senha\n";
 			}
-			// Equals is called on NewPassword, so a null NewPassword throws here, even though the
-			// empty check above only adds a message.
-			if (!Password.NewPassword.Equals(Password.NewPasswordConfirmation))
+			// The comparison accepts a null NewPassword, since the empty check above only adds a
+			// message.
+			if (!string.Equals(Password.NewPassword, Password.NewPasswordConfirmation))
 			{
 				message += "Senha de confirmação diferente da nova senha \n";
 			}
 			// The rule is at least 6 characters with one letter and one number; "abc123" passes,
 			// "abcdef" fails.
-			if (Password.NewPassword.Length < 6 || !Password.NewPassword.ContainsLetters() || !Password.NewPassword.ContainsNumber())
+			if ((Password.NewPassword?.Length ?? 0) < 6 || !Password.NewPassword.ContainsLetters() || !Password.NewPassword.ContainsNumber())
 			{
 				message += "Nova senha deve possuir no minímo 6 caracteres, 1 letra e 1 número\n";
 			}
 			// A wrong current password is reported alone and returns at once, hiding the other
 			// messages.
-			if (!Password.OldPassword.Equals(SoldevoService.CurrentSoldevoUser.Password))
+			if (!string.Equals(Password.OldPassword, SoldevoService.CurrentSoldevoUser.Password))
 			{
 				UserDialogService.AlertAsync("Senha atual incorreta", "Falha na validação, por favor verique:");
 				return false;
