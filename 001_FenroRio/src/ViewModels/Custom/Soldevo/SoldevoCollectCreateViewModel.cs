@@ -67,6 +67,10 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 
 		private async Task CreateCollect()
 		{
+			if (IsBusy)
+			{
+				return;
+			}
 			try
 			{
 
