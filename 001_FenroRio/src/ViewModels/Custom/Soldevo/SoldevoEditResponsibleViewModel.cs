@@ -302,6 +302,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 
         private async Task UpdateResponsible()
         {
+            string rawCpf = null;
             try
             {
                 SetIsLoading(true, "");
@@ -340,6 +341,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
                         // Insert needs at least 11 characters after the first two, so the raw
                         // value must have at least 9. A shorter value throws, and the outer catch
                         // shows the error.
+                        rawCpf = CurrentUser.CPF;
                         CurrentUser.CPF = CurrentUser.CPF.Insert(3, ".").Insert(7, ".").Insert(11, "-");
                     }
 
@@ -371,6 +373,10 @@ namespace FenroRio.ViewModels.Custom.Soldevo
             }
             finally
             {
+                if (rawCpf != null)
+                {
+                    CurrentUser.CPF = rawCpf;
+                }
                 SetIsLoading(false, "");
             }
         }
