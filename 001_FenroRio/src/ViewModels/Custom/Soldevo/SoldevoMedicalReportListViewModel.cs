@@ -65,6 +65,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
                 SetIsLoading(true, "");
                 ResetProps();
                 TargetId = id ?? SoldevoService.CurrentSoldevoUser?.Clinic?.Id ?? SoldevoService.CurrentSoldevoUser?.Responsible?.Id;
+                await LoadMedicalReports(0);
             }
             catch (Exception e)
             {
