@@ -24,6 +24,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
         public SoldevoPetManagementViewModel(SoldevoService _soldevoService)
         {
             this.soldevoService = _soldevoService;
+            this.PropertyChanged += SoldevoPetManagementViewModel_PropertyChanged;
         }
 
         private SoldevoPetFull _selectedPet;
@@ -51,6 +52,8 @@ namespace FenroRio.ViewModels.Custom.Soldevo
         {
             // Set first because LoadSpecies and LoadSexOptions both read SelectedPet.
             this.SelectedPet = pet; 
+            this.PetStatus = this.SelectedPet.Inactive == 0;
+            LoadDateOfBirth();
             await LoadSpecies();
             LoadSexOptions();
         }    
@@ -192,7 +195,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 
             // A new pet defaults to the first option, "M". An existing pet is matched ignoring
             // case; a Sex outside M/F gives null, which validation then rejects.
-            this.SelectedSex = string.IsNullOrEmpty(this.SelectedPet.Id) ? this.SexOptions.FirstOrDefault() : this.SexOptions.Where(x => x.ToUpper() == this.SelectedPet.Sex.ToUpper()).FirstOrDefault();
+            this.SelectedSex = string.IsNullOrEmpty(this.SelectedPet.Id) ? this.SexOptions.FirstOrDefault() : this.SexOptions.Where(x => x.ToUpper() == this.SelectedPet.Sex?.ToUpper()).FirstOrDefault();
 
             // Raised explicitly because Set raises nothing when the value is unchanged, and the
             // picker still needs to pick up the new SexOptions.
