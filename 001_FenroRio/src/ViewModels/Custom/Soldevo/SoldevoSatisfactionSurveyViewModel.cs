@@ -70,7 +70,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 
         /// <summary>
         /// The current question's reply is added here because AdvanceQuestion never runs for the
-        /// last question; calling this twice throws on the duplicate key.
+        /// last question; calling this again replaces the stored reply.
         /// </summary>
         async Task SendSurvey()
         {
@@ -78,7 +78,12 @@ namespace FenroRio.ViewModels.Custom.Soldevo
             {
                 SetIsLoading(true);
 
-                CurrentSurvey.Answers.Add(CurrentQuestion.QuestionId, CurrentQuestion.Reply);
+                if (CurrentQuestion.MultipleChoice)
+                {
+                    CurrentQuestion.Reply = (RatingValue - 1).ToString();
+                }
+
+                CurrentSurvey.Answers[CurrentQuestion.QuestionId] = CurrentQuestion.Reply;
                 // Checkbox states are sent as "1" or "0"; a null checkbox value throws here.
                 CurrentSurvey.AppraiserContactMail = BoxMailChecked.Value ? "1" : "0";
                 CurrentSurvey.AppraiserContactPhone = BoxPhoneChecked.Value ? "1" : "0";
@@ -155,6 +160,12 @@ namespace FenroRio.ViewModels.Custom.Soldevo
             // Question ids are matched as strings against the numeric counter, so the server ids
             // must be "1", "2", ... with no gaps.
             var question = ListQuestion.Where(x => x.Id == CurrentQuestionId.ToString()).FirstOrDefault();
+            if (question == null)
+            {
+                this.CurrentQuestion = null;
+                this.RaisePropertyChanged(() => ButtonNextVisibility);
+                return;
+            }
 
             this.CurrentQuestion = new SoldevoSatisfactionQuestion
             {
@@ -217,7 +228,7 @@ namespace FenroRio.ViewModels.Custom.Soldevo
 
                 // The stored rating is converted back by adding one, e.g. "3" becomes 4; no entry
                 // defaults to 1.
-                RatingValue = answer.Value != null ? double.Parse(answer.Value) + 1 : 1;
+                RatingValue = answer.Value != null && double.TryParse(answer.Value, out var storedRating) ? storedRating + 1 : 1;
 
                 // The previous answer is removed so that advancing again can Add it without a
                 // duplicate key.
