@@ -197,6 +197,7 @@ namespace FenroRio.ViewModels
 
 			catch (Exception ex)
 			{
+				UserDialogs.Instance.HideLoading();
 				await DialogExceptionService.Show(ex);
 			}
 
