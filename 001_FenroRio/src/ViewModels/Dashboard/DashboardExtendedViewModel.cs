@@ -244,6 +244,7 @@ namespace FenroRio.ViewModels.Dashboard
         /// </summary>
         public async Task LoadFeed(int skip = 0)
         {
+            var hiddenPublications = new List<Publication>();
             // Signed-in users of this company app get a filtered feed. Membership in the
             // hard-coded group decides which filter applies, and the same group test drives
             // ShowOnlyPaidDataItems.
@@ -260,8 +261,8 @@ namespace FenroRio.ViewModels.Dashboard
                     // more than 50 km away, inscription is turned off, or their inscription start
                     // is already past DateTime.Now. Publications without a data item are always
                     // kept.
-                    CurrentDashboardItens.Feed.Collection.PublicationListService.RemoveAll(x => x.DataItem != null && x.DataItem.Helper.Auxiliary.Type.IsInscription &&
-                    (x.DataItem.DistanceFromActualLocation.InKilometer > 50 || !x.DataItem.Helper.Auxiliary.Actions.Inscription || x.DataItem.Inscription.Start.Value.DateTime < DateTime.Now));
+                    hiddenPublications = CurrentDashboardItens.Feed.Collection.PublicationListService.Where(x => x.DataItem != null && x.DataItem.Helper.Auxiliary.Type.IsInscription &&
+                    (x.DataItem.DistanceFromActualLocation.InKilometer > 50 || !x.DataItem.Helper.Auxiliary.Actions.Inscription || x.DataItem.Inscription?.Start?.DateTime < DateTime.Now)).ToList();
                 }
                 else
                 {
@@ -297,11 +298,11 @@ namespace FenroRio.ViewModels.Dashboard
             // same items repeat.
             if (CurrentDashboardItens.Feed.Collection.PublicationList.Count.Equals(0))
             {
-                CurrentDashboardItens.Feed.Collection.PublicationList = CurrentDashboardItens.Feed.Collection.PublicationListService.ToObservableCollection();
+                CurrentDashboardItens.Feed.Collection.PublicationList = CurrentDashboardItens.Feed.Collection.PublicationListService.Where(x => !hiddenPublications.Contains(x)).ToObservableCollection();
             }
             else
             {
-                foreach (var item in CurrentDashboardItens.Feed.Collection.PublicationListService)
+                foreach (var item in CurrentDashboardItens.Feed.Collection.PublicationListService.Where(x => !hiddenPublications.Contains(x)))
                 {
                     CurrentDashboardItens.Feed.Collection.PublicationList.Add(item);
                 }
@@ -423,8 +424,7 @@ namespace FenroRio.ViewModels.Dashboard
         #region LocationNear
 
         /// <summary>
-        /// Loads items near the dashboard's current address into the slot whose position matches
-        /// Structure.Index. Items flagged as blocked when not operating go to PublicationsBlock
+        /// Loads items near the dashboard's current address into the given slot. Items flagged as blocked when not operating go to PublicationsBlock
         /// instead of the visible list. That list is shown only after the nearby results run out.
         /// </summary>
         public async Task LoadLocationNear(DashboardMenuitem menuitem, int skip = 0)
@@ -434,16 +434,14 @@ namespace FenroRio.ViewModels.Dashboard
                 if (menuitem == null)
                     return;
 
-                // The slot is looked up by Structure.Index and not by its position in the menu.
-                // Both agree only when the visible middle structures have Index values 0, 1, 2 …
-                // in order.
-                MenuDashboardItens[menuitem.Structure.Index].Itens.Collection.IsBusy = true;
+                // The busy flag is set on the given slot itself.
+                menuitem.Itens.Collection.IsBusy = true;
 
                 // Only the first nearby section's index is recorded, so later nearby sections
                 // never add to LocationNearIndexList.
                 if (CurrentDashboardItens.IndexInfo.LocationNearIndexList.Count.Equals(0))
                 {
-                    CurrentDashboardItens.IndexInfo.LocationNearIndexList.Add(menuitem.Structure.Index);
+                    CurrentDashboardItens.IndexInfo.LocationNearIndexList.Add(MenuDashboardItens.IndexOf(menuitem));
                 }
 
                 var dashboardVM = this.GetService<DashboardViewModel>();
@@ -501,7 +499,7 @@ namespace FenroRio.ViewModels.Dashboard
             }
             finally
             {
-                MenuDashboardItens[menuitem.Structure.Index].Itens.Collection.IsBusy = false;
+                menuitem.Itens.Collection.IsBusy = false;
                 RaisePropertiesChanged(() => MenuDashboardItens);
             }
         }
@@ -573,9 +571,9 @@ namespace FenroRio.ViewModels.Dashboard
             if (menuitem == null || menuitem.Structure.Target.TargetInfo.Page != PageNameType.DataItem)
                 return;
 
-            // The Date order sorts by title ascending. Other orders sort by event date when the
+            // The alphabetical order sorts by title ascending. Other orders sort by event date when the
             // Parameter is "Event", and by creation date otherwise, both newest first.
-            if (order == PageOrderType.Date)
+            if (order == PageOrderType.Apphabetical)
             {
                 menuitem.Itens.Collection.DataItemListService = await dataItemService.GetAllByDataStoreId(
                     CurrentApplication.DataStoreId,
@@ -1148,7 +1146,7 @@ namespace FenroRio.ViewModels.Dashboard
         #region Refresh
         /// <summary>
         /// Waits one second, resets every dashboard collection, then reloads the sections.
-        /// MenuDashboardItens is not reset, so the menu slots keep their accumulated lists and
+        /// MenuDashboardItens is rebuilt, so the menu slots start again with empty lists and
         /// LastSkip values.
         /// </summary>
         public async Task RefreshDashboardContent()
@@ -1160,6 +1158,7 @@ namespace FenroRio.ViewModels.Dashboard
                 await Task.Delay(1000);
 
                 ResetProps();
+                SetHorizontalMenu();
 
                 await FirstLoadItens();
             }
