@@ -387,7 +387,7 @@ namespace FenroRio.ViewModels
                     IsBusy = true;
                     if (DataItemChildListService.Count.Equals(0))
                         return;
-                    // LastSkip is not reset in ResetProps, so it carries over between loads in
+                    // LastSkip is reset in ResetProps, so each load pages from its first page in
                     // this instance.
                     LastSkip += DefaultChildSkip;
                     await LoadChild(LastSkip);
@@ -760,14 +760,12 @@ namespace FenroRio.ViewModels
                                     },
                                     UsersIds = new List<string>() { SelectedDataItem.ApplicationUserId }
                                 };
-                                // This text reads Inscription.Start and End with .Value, so here
-                                // an inscription window must exist on the item. Otherwise the
-                                // exception goes to the catch after the SignedUp relation has
-                                // already been created.
+                                // This text reads Inscription.Start and End when they are set,
+                                // and leaves them empty when the item has no inscription window.
                                 if (CompanyAppInfo.CompanyAppSelected == CompanyAppInfo.CompanyApp.TelmeLin)
                                 {
                                     notificationCommand.ApplicationNotification.Title = "Um Pizzaiolo se inscreveu para a sua vaga!";
-                                    notificationCommand.ApplicationNotification.Description = $"O pizzaiolo {CurrentApplicationUser.FullName} se inscreveu para a sua vaga {SelectedDataItem.Description.Title}.\nInício: {SelectedDataItem.Inscription.Start.Value.ToString()}\nTérmino: {SelectedDataItem.Inscription.End.Value.ToString()}";
+                                    notificationCommand.ApplicationNotification.Description = $"O pizzaiolo {CurrentApplicationUser.FullName} se inscreveu para a sua vaga {SelectedDataItem.Description.Title}.\nInício: {SelectedDataItem.Inscription?.Start?.ToString()}\nTérmino: {SelectedDataItem.Inscription?.End?.ToString()}";
                                 }
                                 await NotificationService.Create(notificationCommand);
                                 // Links the owner to the applicant's person item. The DataItemId
@@ -883,8 +881,8 @@ namespace FenroRio.ViewModels
             });
         }
         /// <summary>
-        /// Any parameter other than "+" decreases the quantity. Nothing here stops it from going to
-        /// zero or below, and the total is then calculated from that value.
+        /// Any parameter other than "+" decreases the quantity, which never goes below 1. The total
+        /// is then calculated from that value.
         /// </summary>
         public RelayCommand<string> QuantitySalesOrderChangeCommand
         {
@@ -892,7 +890,7 @@ namespace FenroRio.ViewModels
             {
                 if (parameter.Equals("+"))
                     SalesQuantiy += 1;
-                else
+                else if (SalesQuantiy > 1)
                     SalesQuantiy -= 1;
 
                 await ReloadTotalPrice();
@@ -1097,6 +1095,7 @@ namespace FenroRio.ViewModels
             PageTitle = string.Empty;
 
             SalesQuantiy = 1;
+            LastSkip = 0;
             // SetOnTag and AddInCurrentShoppingCard both use the short label here.
             // ReloadTotalPrice only checks for SetOnTag, so after a quantity change
             // AddInCurrentShoppingCard shows the long label.
