@@ -259,16 +259,16 @@ namespace FenroRio.ViewModels
             if(CurrentNewDataItem.Event.EventDateTime != null)
             {
                 CurrentDataItemDateInfo.Date = (DateTime)CurrentNewDataItem.Event.EventDateTime;
-                CurrentDataItemDateInfo.Duration = new TimeSpan(((DateTime)CurrentNewDataItem.Event.EventEndDateTime).Hour);
-                CurrentDataItemDateInfo.HourInitial = new TimeSpan(((DateTime)CurrentNewDataItem.Event.EventDateTime).Hour);
+                CurrentDataItemDateInfo.Duration = (DateTime)CurrentNewDataItem.Event.EventEndDateTime - (DateTime)CurrentNewDataItem.Event.EventDateTime;
+                CurrentDataItemDateInfo.HourInitial = ((DateTime)CurrentNewDataItem.Event.EventDateTime).TimeOfDay;
             }
             if (CurrentNewDataItem.IsInscription)
             {
                 if (CurrentNewDataItem.Inscription.Start != null)
                 {
                     CurrentDataItemDateInfo.Date = CurrentNewDataItem.Inscription.Start.Value.DateTime;
-                    CurrentDataItemDateInfo.Duration = new TimeSpan(CurrentNewDataItem.Inscription.End.Value.Hour);
-                    CurrentDataItemDateInfo.HourInitial = new TimeSpan(CurrentNewDataItem.Inscription.Start.Value.Hour);
+                    CurrentDataItemDateInfo.Duration = CurrentNewDataItem.Inscription.End.Value.TimeOfDay;
+                    CurrentDataItemDateInfo.HourInitial = CurrentNewDataItem.Inscription.Start.Value.TimeOfDay;
                 }
             }
 
@@ -627,7 +627,7 @@ namespace FenroRio.ViewModels
             if (customizationDataItem?.Count>0)
             {
                 var price = customizationDataItem.FirstOrDefault().DefaultPrice.InitialPrice;
-                if (price == null || price == 0)
+                if (price != null && price != 0)
                 {
                     CurrentNewDataItem.Price = customizationDataItem.FirstOrDefault().DefaultPrice;
                 }
