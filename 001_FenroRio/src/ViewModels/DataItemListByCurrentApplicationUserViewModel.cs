@@ -89,8 +89,8 @@ namespace FenroRio.ViewModels
             // Page results are kept separately so load-more can tell when the last page came back
             // empty.
             CurrentDataItemList.DataItemListService = await DataItemService.GetAllByCollaboratorEmail(CurrentApplication.DataStoreId, CurrentApplicationUser.Email, x=>x.Type == dtItemType, null, skip, DefaultSkip);
-            // Only an empty displayed list takes the page whole and marks every item IsAdmin;
-            // later pages are merged instead and keep IsAdmin as they arrive.
+            // Only an empty displayed list takes the page whole; later pages are merged instead.
+            // Every item shown is marked IsAdmin.
             if (CurrentDataItemList.DataItemList.Count.Equals(0))
             {
                 // ToList forces the lambda to run; the result is discarded because the items are
@@ -108,7 +108,10 @@ namespace FenroRio.ViewModels
                 {
                     // Skips ids already shown, so overlapping pages do not add duplicates.
                     if (!CurrentDataItemList.DataItemList.Any(x => x.Id.Equals(item.Id)))
+                    {
+                        item.IsAdmin = true;
                         CurrentDataItemList.DataItemList.Add(item);
+                    }
                 }
             }
 
