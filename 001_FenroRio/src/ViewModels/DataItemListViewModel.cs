@@ -218,7 +218,7 @@ namespace FenroRio.ViewModels
                     // Otherwise it is true only when the current user's email appears in the
                     // item's collaborator levels, or else in its Parent's. A null Parent gives
                     // false.
-                    x.IsAdmin = string.IsNullOrEmpty(x?.ApplicationUserId) || string.IsNullOrEmpty(CurrentApplicationUser?.Id) || !x.ApplicationUserId.Equals(CurrentApplicationUser?.Id) ? x != null && x.CollaboratorUserLevels?.Count > 0 && x.CollaboratorUserLevels.Any(y => y.Identity.Equals(CurrentApplicationUser?.Email)) ? true : x.Parent != null && x.Parent.CollaboratorUserLevels.Count > 0 && x.Parent.CollaboratorUserLevels.Any(y => y.Identity.Equals(CurrentApplicationUser?.Email)) : true;
+                    x.IsAdmin = string.IsNullOrEmpty(x?.ApplicationUserId) || string.IsNullOrEmpty(CurrentApplicationUser?.Id) || !x.ApplicationUserId.Equals(CurrentApplicationUser?.Id) ? x != null && x.CollaboratorUserLevels?.Count > 0 && x.CollaboratorUserLevels.Any(y => y.Identity.Equals(CurrentApplicationUser?.Email)) ? true : x.Parent != null && x.Parent.CollaboratorUserLevels?.Count > 0 && x.Parent.CollaboratorUserLevels.Any(y => y.Identity.Equals(CurrentApplicationUser?.Email)) : true;
                     return x;
                 }).ToList();
 
