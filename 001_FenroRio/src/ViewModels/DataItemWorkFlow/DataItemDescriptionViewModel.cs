@@ -214,9 +214,11 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
         private void ResetProps()
         {
             PageTitle = "Informações Básicas";
-            // Called with no argument, so each visit starts in CNPJ mode and, for Company items,
-            // clears the document number.
-            LoadPlaceholderByDataItemType();
+            // The mode follows the stored document number, which is kept across the visit.
+            var documentNumber = CurrentNewDataItem?.Company?.DocumentNumber;
+            LoadPlaceholderByDataItemType(documentNumber?.IsCPF() == true);
+            if (!string.IsNullOrEmpty(documentNumber) && CurrentNewDataItem?.Company != null)
+                CurrentNewDataItem.Company.DocumentNumber = documentNumber;
         }
 
         public bool IsPhysicalPerson
