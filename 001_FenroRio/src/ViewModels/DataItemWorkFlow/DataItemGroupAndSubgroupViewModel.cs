@@ -66,11 +66,11 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
                 SelectedGroupParameter.GroupList = list;
                 if (!string.IsNullOrEmpty(CurrentNewDataItem?.GroupTypeId) && SelectedGroupParameter.GroupList.Count > 0)
                 {
-                    // Restores the item's saved group. If the saved Id is not in the list, this
-                    // becomes null and the sub-group check below throws into the error dialog.
-                    SelectedGroupParameter.SelectedGroup = SelectedGroupParameter.GroupList.FirstOrDefault(x => x.Id.Equals(CurrentNewDataItem.GroupTypeId));
+                    // Restores the item's saved group. If the saved Id is not in the list, the
+                    // placeholder selection is kept.
+                    SelectedGroupParameter.SelectedGroup = SelectedGroupParameter.GroupList.FirstOrDefault(x => x.Id.Equals(CurrentNewDataItem.GroupTypeId)) ?? SelectedGroupParameter.SelectedGroup;
                     //now set de subgroupt
-                    if (!string.IsNullOrEmpty(CurrentNewDataItem?.SubGroupTypeId) && SelectedGroupParameter.SelectedGroup.SubGroups.Count > 0)
+                    if (!string.IsNullOrEmpty(CurrentNewDataItem?.SubGroupTypeId) && SelectedGroupParameter.SelectedGroup.SubGroups?.Count > 0)
                     {
                         // The sub-group is searched only within the restored group, so a sub-group
                         // saved under another group is not restored.
