@@ -300,9 +300,8 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
                 // Must run before the checks below, since they read the flags it fills in.
                 LoadActionAdminUserAvailable();
 
-                // One page and one parameter object are shared by the product, service and food
-                // entries. Each block overwrites Type, so all of them end up with the Type set by
-                // the last enabled block.
+                // One page is shared by the product, service and food entries; each block builds
+                // its own parameter object carrying its own Type.
                 var dateItemEditPage = new DataItemEditPage();
                 var dataItemEditParameter = new DataItemEditParameter()
                 {
@@ -317,7 +316,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
 
                 if (CurrentActionAdminUserAvailable.AddProduct)
                 {
-                    dataItemEditParameter.CurrentDataItem.Type = DataItemEnums.DataItemType.Product.ToString();
+                    dataItemEditParameter = NewChildItemParameter(DataItemEnums.DataItemType.Product.ToString());
                     navItems.Add(new NavMenuItem()
                     {
                         Title = "Adicionar Produto",
@@ -333,7 +332,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
 
                 if (CurrentActionAdminUserAvailable.AddService)
                 {
-                    dataItemEditParameter.CurrentDataItem.Type = DataItemEnums.DataItemType.Service.ToString();
+                    dataItemEditParameter = NewChildItemParameter(DataItemEnums.DataItemType.Service.ToString());
                     navItems.Add(new NavMenuItem()
                     {
                         Title = "Adicionar Serviço",
@@ -349,7 +348,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
 
                 if (CurrentActionAdminUserAvailable.AddEat)
                 {
-                    dataItemEditParameter.CurrentDataItem.Type = DataItemEnums.DataItemType.Food.ToString();
+                    dataItemEditParameter = NewChildItemParameter(DataItemEnums.DataItemType.Food.ToString());
                     navItems.Add(new NavMenuItem()
                     {
                         Title = "Adicionar Comida",
@@ -414,6 +413,21 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
             }
 
             return navItems;
+        }
+
+        private DataItemEditParameter NewChildItemParameter(string type)
+        {
+            return new DataItemEditParameter()
+            {
+                CurrentDataItem = new DataItem()
+                {
+                    ApplicationUserId = CurrentApplicationUser.Id,
+                    DataStoreId = CurrentApplication.DataStoreId,
+                    ParentId = CurrentNewDataItem.Id,
+                    Visible = true,
+                    Type = type
+                }
+            };
         }
 
         /// <summary>
