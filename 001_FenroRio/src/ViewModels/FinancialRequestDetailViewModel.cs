@@ -280,6 +280,11 @@ namespace FenroRio.ViewModels
 
                 LoadPaymentMethod();
 
+                // The order and its items must be loaded before the status check and the delivery
+                // fee, because LoadDeliveryFee writes DeliveryPrice onto SelectSaleOrder. Items set
+                // before the fee is known would be replaced by the reload.
+                await LoadSalesOrderItems();
+
                 // Only New and Open orders get an action button. Any other status hides both the
                 // payment and the general button, so a closed, completed or canceled order can
                 // only be viewed.
@@ -305,11 +310,6 @@ namespace FenroRio.ViewModels
                     PaymentButtonVisible = false;
                     BtnVisible = false;
                 }
-
-                // The order and its items must be loaded before the delivery fee, because
-                // LoadDeliveryFee writes DeliveryPrice onto SelectSaleOrder. Items set before the
-                // fee is known would be replaced by the reload.
-                await LoadSalesOrderItems();
 
                 await LoadRefundSolicitation();
 
@@ -622,6 +622,11 @@ namespace FenroRio.ViewModels
                         {
 
                             await UpdateCurrentItems();
+
+                            if (!_currentItemsUpdated)
+                            {
+                                return;
+                            }
 
                             await CloseOrder();
 
@@ -1298,8 +1303,11 @@ namespace FenroRio.ViewModels
             }
         }
 
+        private bool _currentItemsUpdated;
+
         public async Task UpdateCurrentItems()
         {
+            _currentItemsUpdated = false;
             try
             {
                 UserDialogService.ShowLoading("Aguarde...");
@@ -1312,6 +1320,8 @@ namespace FenroRio.ViewModels
                     return;
 
                 }
+
+                _currentItemsUpdated = true;
             }
             catch (Exception ex)
             {
