@@ -80,6 +80,8 @@ namespace FenroRio.ViewModels
 
         public RelayCommand LoadDataCommand => new RelayCommand(async () =>
         {
+            SaleOrderList = new ObservableCollection<FinancialRequest>();
+            LastSkip = 0;
             await LoadData();
         });
 
@@ -133,7 +135,7 @@ namespace FenroRio.ViewModels
                         {
                             return;
                         }
-                        // LastSkip is not cleared in ResetProps, so it keeps counting when the
+                        // LastSkip is cleared in ResetProps, so counting starts again when the
                         // page is opened again.
                         LastSkip += DefaultSkip;
                         await LoadData(LastSkip);
@@ -297,6 +299,7 @@ namespace FenroRio.ViewModels
             // selection to All.
             SelectedStatus = FinancialRequestStatus.SolicitacaoPendente;
             SaleOrderList = new ObservableCollection<FinancialRequest>();
+            LastSkip = 0;
         }
     }
 }
