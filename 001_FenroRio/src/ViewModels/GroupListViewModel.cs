@@ -103,7 +103,7 @@ namespace FenroRio.ViewModels
                 // keep their source order.
                 GroupList = List.ToList().OrderBy(x => x.Title).ToObservableCollection();
 
-                await oneSecondTaskToShowSpinner.ConfigureAwait(false);
+                await oneSecondTaskToShowSpinner;
             }
             catch (Exception ex)
             {
