@@ -149,6 +149,7 @@ namespace FenroRio.ViewModels
 
         public async Task CreateInteraction(DataItemInteractions.Interaction interaction)
         {
+            bool disabledHere = false;
             try
             {
 
@@ -162,6 +163,7 @@ namespace FenroRio.ViewModels
                         SetIsLoading(true);
 
                         LikeEnable = false;
+                        disabledHere = true;
                        
 
                         // A user has at most one interaction record per target; a second tap
@@ -202,10 +204,9 @@ namespace FenroRio.ViewModels
                             await interactionService.RegisterInteraction(interacaoEdit);
                         }
 
-                        // A non-null SelectedDataItem always wins, and ResetProps sets it to a new
-                        // DataItem, so the publication branch is taken only after SelectedDataItem
-                        // is set to null.
-                        if (this.SelectedDataItem != null)
+                        // A SelectedDataItem with an id always wins; ResetProps sets it to a new
+                        // DataItem with no id, so the publication branch is taken otherwise.
+                        if (this.SelectedDataItem != null && !String.IsNullOrEmpty(this.SelectedDataItem.Id))
                         {
                             await LoadInteractions(this.SelectedDataItem.Id, true);
                         }
@@ -219,6 +220,7 @@ namespace FenroRio.ViewModels
 
             catch (Exception ex)
             {
+                if (disabledHere) LikeEnable = true;
                 await FenroRio.Services.Dialog.DialogExceptionService.Show(ex);
             }
 
