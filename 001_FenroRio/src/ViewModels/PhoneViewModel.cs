@@ -124,9 +124,8 @@ namespace FenroRio.ViewModels
 
                                 // When the parameter carries a thanks message, the thanks page
                                 // becomes the new navigation root; otherwise the app goes back one
-                                // page. A null CurrentParameter throws here after the save has
-                                // already succeeded.
-                                if (!string.IsNullOrEmpty(CurrentParameter.ThanksPageMessage))
+                                // page. A null CurrentParameter also goes back one page.
+                                if (!string.IsNullOrEmpty(CurrentParameter?.ThanksPageMessage))
                                 {
                                     await NavigationService.NavigateSetRootAsync(new ThanksPage(), new ThanksPageParameter()
                                     {
