@@ -79,8 +79,10 @@ namespace FenroRio.ViewModels
                     PublicationToCreate.MediaImageData.WideImageUri = uri.ToString();
 
                 // GenerateHtmlUriFromPublication shows its own error dialog and returns null on
-                // failure. In that case HtmlUri is null and registration still goes ahead.
+                // failure. In that case registration is skipped and the user stays on the screen.
                 PublicationToCreate.HtmlUri = await GenerateHtmlUriFromPublication(PublicationToCreate);
+                if (PublicationToCreate.HtmlUri == null)
+                    return;
 
                 // The screen navigates back only after registration succeeds. Any exception keeps
                 // the user on the screen with the draft intact.
