@@ -112,14 +112,14 @@ namespace FenroRio.ViewModels
                 return new RelayCommand(async () =>
                 {
                     // Shares the link when the publication has one, otherwise its body text; both
-                    // paths read Description.Title, so a null Description throws here.
+                    // paths read Description.Title, which a publication may lack.
                     if (!string.IsNullOrEmpty(SelectedPublication?.HtmlUri))
                     {
-                        await SharePublication.ShareUri(SelectedPublication.HtmlUri, SelectedPublication.Description.Title);
+                        await SharePublication.ShareUri(SelectedPublication.HtmlUri, SelectedPublication.Description?.Title);
                     }
                     else
                     {
-                        await SharePublication.ShareText(SelectedPublication.Description.Body, SelectedPublication.Description.Title);
+                        await SharePublication.ShareText(SelectedPublication.Description?.Body, SelectedPublication.Description?.Title);
                     }
 
                 });
