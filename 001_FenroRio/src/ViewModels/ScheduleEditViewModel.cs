@@ -81,8 +81,8 @@ namespace FenroRio.ViewModels
         }
 
         /// <summary>
-        /// The choice from the action sheet is never stored. Picking a zone only returns, and
-        /// cancelling does the same, so SelectedTimeZone keeps the value set in LoadData.
+        /// The zone picked in the action sheet is stored in SelectedTimeZone. Cancelling only
+        /// returns, so SelectedTimeZone keeps its current value.
         /// </summary>
         public RelayCommand SelectedTimeZoneCommand
         {
@@ -97,6 +97,8 @@ namespace FenroRio.ViewModels
                     {
                         return;
                     }
+
+                    SelectedTimeZone = TimeZoneList.FirstOrDefault(x => x.DisplayName == selectedItem) ?? SelectedTimeZone;
                 });
             }
         }
