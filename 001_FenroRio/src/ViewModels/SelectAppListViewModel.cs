@@ -38,6 +38,7 @@ namespace FenroRio.ViewModels
         public SelectAppListViewModel(ApplicationService _applicationService)
         {
             applicationService = _applicationService;
+            PropertyChanged += SelectAppListViewModel_PropertyChanged;
         }
         public override async Task OnNavigatedToAsync(object parameter, NavigationMode mode)
         {
@@ -62,8 +63,8 @@ namespace FenroRio.ViewModels
         }
 
         /// <summary>
-        /// This handler is not subscribed to PropertyChanged here, so editing NameTextFilter does
-        /// not re-filter on its own.
+        /// This handler is subscribed to PropertyChanged in the constructor, so editing
+        /// NameTextFilter re-filters the list.
         /// </summary>
         private void SelectAppListViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
