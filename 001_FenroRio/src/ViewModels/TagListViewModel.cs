@@ -93,6 +93,8 @@ namespace FenroRio.ViewModels
                 TagHistory.Remove(TagHistory.LastOrDefault());
             }
 
+            ResetProps();
+
             // The tag restored from history is used as it is, without fetching it again.
             await LoadData(false);
 
@@ -120,8 +122,8 @@ namespace FenroRio.ViewModels
 
                 PageTitle = CurrentTag.Presentation.Title;
 
-                // Each load appends a description-only item, so the cart list grows on every visit
-                // to a level.
+                // A description-only item is appended once per level title.
+                if (!CurrentFinancialRequestItemList.Any(x => x != null && string.IsNullOrEmpty(x.TagId) && x.Description == CurrentTag.Presentation.Title))
                 CurrentFinancialRequestItemList.Add(new FinancialRequestItem
                 {
                     Description = CurrentTag.Presentation.Title
@@ -191,6 +193,7 @@ namespace FenroRio.ViewModels
             NavigatedFromDataItem = false;
             TagList = new List<Tag>();
             LastItemOnList = new Tag();
+            LastSkip = 0;
 
             // The request list is created only when it is missing, so picks made on a deeper level
             // survive a reset.
