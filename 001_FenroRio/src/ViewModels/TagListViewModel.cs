@@ -160,7 +160,7 @@ namespace FenroRio.ViewModels
 
             // The choice is recorded on every tag that matches the target tag, so there is one
             // selection per category.
-            foreach (var tag in TagList)
+            foreach (var tag in CurrentTagList)
             {
                 if (tag.Id.Equals(CurrentTargetTag.Id))
                 {

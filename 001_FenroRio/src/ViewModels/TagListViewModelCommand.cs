@@ -159,8 +159,8 @@ namespace FenroRio.ViewModels
         {
             var msg = "";
 
-            // Only the page held in TagList is checked, not every tag in CurrentTagList.
-            foreach (var tagDisplay in this.TagList)
+            // Every tag loaded so far in CurrentTagList is checked, not only the current page.
+            foreach (var tagDisplay in this.CurrentTagList)
             {
                 if (string.IsNullOrEmpty(tagDisplay?.SelectedDataItem?.Id))
                 {
@@ -248,8 +248,7 @@ namespace FenroRio.ViewModels
             //Busco todas as tags filhas
             var tmpList = await tagTagRelationService.GetAllByTagId(CurrentTag.Id, null, skip, 6, PageOrderType.Ascending);
 
-            // An empty later page falls through and leaves TagList empty, and that makes the
-            // selection check pass.
+            // An empty later page falls through and leaves TagList empty.
             if (tmpList.Count.Equals(0))
             {
                 if (CurrentTagList.Count.Equals(0))
