@@ -7,6 +7,7 @@ using FenroRio.Services.Dialog;
 using FenroRio.ViewModels.Base;
 using Naylah.Xamarin.Services.NavigationService;
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace FenroRio.ViewModels
@@ -85,11 +86,12 @@ namespace FenroRio.ViewModels
                     // An empty field clears the value to null instead of failing conversion.
                     if (!string.IsNullOrEmpty(PetWeight))
                     {
-                        // Dots become commas before Convert.ToDecimal, which parses with the
-                        // current culture, so "4.5" becomes "4,5". The rewritten text also goes
+                        // Dots and commas become the current culture's decimal separator before
+                        // Convert.ToDecimal, which parses with the current culture, so "4.5" and
+                        // "4,5" both read as the same value. The rewritten text also goes
                         // back to the bound field. Non-numeric text throws and the error dialog is
                         // shown.
-                        PetWeight = PetWeight.Replace(".", ",");
+                        PetWeight = PetWeight.Replace(".", ",").Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                         CurrentVaccinationCard.AnimalWeight = Convert.ToDecimal(PetWeight);
                     }
                     else
@@ -98,7 +100,7 @@ namespace FenroRio.ViewModels
                     }
                     if (!string.IsNullOrEmpty(Dose))
                     {
-                        Dose = Dose.Replace(".", ",");
+                        Dose = Dose.Replace(".", ",").Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                         CurrentVaccinationCard.Dose = Convert.ToDecimal(Dose);
                     }
                     else
