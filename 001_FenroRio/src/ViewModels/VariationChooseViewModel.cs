@@ -318,10 +318,10 @@ namespace FenroRio.ViewModels
 			{
 				return new RelayCommand<string>((parameter) =>
 				{
-					// Any parameter other than "+" decrements the quantity.
+					// Any parameter other than "+" decrements the quantity, down to 1.
 					if (parameter.Equals("+"))
 						SalesQuantiy += 1;
-					else
+					else if (SalesQuantiy > 1)
 						SalesQuantiy -= 1;
 
 					RaisePropertyChanged(() => TotalPriceItemByQuantity);
