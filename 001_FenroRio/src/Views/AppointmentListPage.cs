@@ -47,6 +47,7 @@ namespace FenroRio.Views
             // The command runs with no parameter and relies on SelectedAppointment already holding
             // the tapped item.
             appointmentListView.ItemTapped += (object s, Syncfusion.ListView.XForms.ItemTappedEventArgs e) => {
+                appointmentListView.SelectedItem = e.ItemData;
                 Vm.NavigateToDetailsCommand.Execute(null);
             };
 
