@@ -238,7 +238,7 @@ namespace FenroRio.Views
             // On Android, while the video is visible, the first back press does not leave the
             // page. It hides the player and loads another page in the WebView, and returning true
             // consumes the back press.
-            if (videoWeb.IsVisible)
+            if (videoWeb.IsVisible && (videoWeb.Parent as VisualElement)?.IsVisible == true)
             {
                 switch (Device.OS)
                 {
@@ -255,9 +255,12 @@ namespace FenroRio.Views
                 }
             }
             // When the video is hidden, or the platform is not Android, the view model navigates
-            // back and false is returned so the system handles the press as well.
+            // back and true is returned so the system does not handle the press again. With no page
+            // to go back to, the system handles the press.
+            if (!Vm.NavigationService.CanGoBack)
+                return false;
             Vm.NavigationService.GoBack(false);
-            return false;
+            return true;
         }
 
         private void VideoWeb_Navigated(object sender, WebNavigatedEventArgs e)
