@@ -92,6 +92,7 @@ namespace FenroRio.Views
             bannerList.SetBinding(ListView.IsRefreshingProperty, Binding.Create<CustomerListViewModel>(x => x.IsBusy));
             bannerList.SetBinding(ListView.ItemsSourceProperty, Binding.Create<CustomerListViewModel>(x => x.ClientList));
             bannerList.ItemTapped += ClientList_ItemTapped;
+            bannerList.RefreshCommand = new Command(async () => await Vm.OnNavigatedToAsync(null, Naylah.Xamarin.Services.NavigationService.NavigationMode.Refresh));
 
             Content = new StackLayout
             {
