@@ -96,8 +96,9 @@ namespace FenroRio.Views
                 Header = new CustomLabel(new CustomLabelParameter { Text = "Faturas:" }),
                 IsPullToRefreshEnabled = true,
             };
-            // The list has no handler for pulling down; the refresh spinner follows IsRefreshing
-            // only, so the view model must reset it when loading ends.
+            // Pulling down loads the invoices again; the refresh spinner follows IsRefreshing, which
+            // the view model resets when loading ends.
+            listInvoices.RefreshCommand = new Command(async () => await Vm.OnNavigatedToAsync(Vm.CurrentFinancialRequest, Naylah.Xamarin.Services.NavigationService.NavigationMode.Refresh));
             listInvoices.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x => x.CurrentFinancialInvoiceList));
             listInvoices.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x => x.IsRefreshing));
             listInvoices.AsNoSelectable();
