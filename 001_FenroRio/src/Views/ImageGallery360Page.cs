@@ -113,6 +113,7 @@ namespace FenroRio.Views
                     BackgroundColor = App.Current.StyleKit.PrimaryColorDark,
                     Children =
                 {
+                    lblTitle,
                     imageIcon
                 }
                 };
