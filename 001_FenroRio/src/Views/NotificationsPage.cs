@@ -23,7 +23,7 @@ namespace FenroRio.Views
             grid.Children.Add(ListNotifications());
             grid.Children.Add(ButtonMark());
 
-            Content = grid.ToScrollView();
+            Content = grid;
         }
 
         private View ListNotifications()
