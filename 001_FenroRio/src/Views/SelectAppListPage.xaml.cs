@@ -49,7 +49,13 @@ namespace FenroRio.Views {
             // The refresh indicator follows IsRefreshing on the view model.
             applicationList.SetBinding(ListView.IsRefreshingProperty, CreateBinding((SelectAppListViewModel x) => x.IsRefreshing));
 
-            this.SetContentLoader(applicationList, FenroRioContentLoader.LoaderType.WhiteSimple);
+            ToolbarItems.Add(searchToolbarItem);
+
+            var content = new Grid { RowSpacing = 0, RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star } } };
+            content.Children.Add(search, 0, 0);
+            content.Children.Add(applicationList, 0, 1);
+
+            this.SetContentLoader(content, FenroRioContentLoader.LoaderType.WhiteSimple);
         }
     }
 }
