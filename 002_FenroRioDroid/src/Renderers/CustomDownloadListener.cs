@@ -26,9 +26,9 @@ namespace FenroRio.Droid.Renderers
                 request.AllowScanningByMediaScanner();
                 // The notice appears both while the download runs and after it completes.
                 request.SetNotificationVisibility(DownloadVisibility.VisibleNotifyCompleted);
-                // The file name is guessed from the URL and its extension, since the
+                // The file name is guessed from the URL and the mime type, since the
                 // content-disposition header is not used.
-                request.SetDestinationInExternalPublicDir(Android.OS.Environment.DirectoryDownloads, URLUtil.GuessFileName(url, null, MimeTypeMap.GetFileExtensionFromUrl(url)));
+                request.SetDestinationInExternalPublicDir(Android.OS.Environment.DirectoryDownloads, URLUtil.GuessFileName(url, null, mimetype));
                 DownloadManager dm = DownloadManager.FromContext(context);
                 dm.Enqueue(request);
 
