@@ -70,7 +70,7 @@ namespace Android.Views
 
 	public enum KeyEventActions { Down = 0, Up = 1 }
 
-	public enum Keycode { Back = 4 }
+	public enum Keycode { Back = 4, Del = 67, ForwardDel = 112 }
 
 	public class KeyEvent
 	{

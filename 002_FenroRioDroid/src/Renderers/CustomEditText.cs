@@ -70,10 +70,19 @@ namespace FenroRio.Droid.Renderers
         /// </summary>
         public override bool DeleteSurroundingText(int beforeLength, int afterLength)
         {
-            // Only a key-down is sent, with Back as its key code.
-            base.SendKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Back));
-            // Returning false reports that no text was deleted through this call.
-            return false;
+            // Each character is sent as a Del (before the cursor) or ForwardDel (after it) key press.
+            for (int i = 0; i < beforeLength; i++)
+            {
+                base.SendKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Del));
+                base.SendKeyEvent(new KeyEvent(KeyEventActions.Up, Keycode.Del));
+            }
+            for (int i = 0; i < afterLength; i++)
+            {
+                base.SendKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.ForwardDel));
+                base.SendKeyEvent(new KeyEvent(KeyEventActions.Up, Keycode.ForwardDel));
+            }
+            // Returning true reports that the deletion was handled through this call.
+            return true;
         }
     }
 
