@@ -85,8 +85,8 @@ namespace FenroRio.Droid.Services
                 foreach (var part in cookieParts)
                 {
                     // RemoveEmptyEntries drops pairs with an empty value ("a=" gives one piece)
-                    // and they are skipped; a value containing '=' keeps only its first segment.
-                    string[] pieces = part.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                    // and they are skipped; a value containing '=' is kept whole.
+                    string[] pieces = part.Split(new[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
 
                     if (pieces.Length >= 2)
                     {
