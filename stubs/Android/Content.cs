@@ -16,6 +16,7 @@ namespace Android.Content
 
 		public virtual Context ApplicationContext => this;
 		public Resources Resources => Resources.System;
+		public Android.Content.PM.ApplicationInfo ApplicationInfo { get; } = new Android.Content.PM.ApplicationInfo();
 		public int ThemeResId { get; private set; }
 
 		public virtual void SetTheme(int resid) => ThemeResId = resid;
@@ -73,6 +74,11 @@ namespace Android.Content.PM
 	public enum LaunchMode { Multiple = 0, SingleTop = 1 }
 
 	public enum Permission { Denied = -1, Granted = 0 }
+
+	public class ApplicationInfo
+	{
+		public int Icon { get; set; }
+	}
 }
 
 namespace Android.Content.Res

@@ -82,7 +82,7 @@ namespace FenroRio.Droid.Services
                 }
 
                 // Fallback icon id, used when the named drawable field is absent or zero.
-                var iconNotification = 2130837646;
+                var iconNotification = ApplicationInfo.Icon;
                 // Looked up by reflection so builds without this drawable still compile and use
                 // the fallback.
                 var drawableField = typeof(Resource.Drawable).GetField("ic_BoutiquedoProfissional_notification");
