@@ -80,6 +80,10 @@ namespace FenroRio.ViewModels.Custom.Evrodex
 
         private async Task Login()
         {
+            if (IsBusy)
+            {
+                return;
+            }
             try
             {
                 // IsBusy prevents a second login from starting while one is in flight; validation
