@@ -15,8 +15,8 @@ namespace FenroRio.Views
         public override void OnCreate()
         {
             Title = "Minhas Reservas";
-            // The list is wrapped in a scroll view before it is handed to the content loader.
-            this.SetContentLoader(BookingList().ToScrollView(), FenroRioContentLoader.LoaderType.WhiteSimple);
+            // The list scrolls by itself, so it is handed to the content loader without a scroll view.
+            this.SetContentLoader(BookingList(), FenroRioContentLoader.LoaderType.WhiteSimple);
         }
 
         private View BookingList()
