@@ -124,6 +124,7 @@ namespace FenroRio.Views
             };
             list.SetBinding(ListView.ItemsSourceProperty, CreateBinding(x => x.DeliveryFeeList));
             list.SetBinding(ListView.IsRefreshingProperty, CreateBinding(x => x.IsRefreshing));
+            list.RefreshCommand = new Command(async () => await Vm.OnNavigatedToAsync(Vm.CurrentParameter, Naylah.Xamarin.Services.NavigationService.NavigationMode.Refresh));
             // The fee list is hidden while it has no items.
             list.SetBinding(IsVisibleProperty, CreateBinding(x => x.DeliveryFeeList, converter: new HasItemOnListToVisibleConverter()));
 
