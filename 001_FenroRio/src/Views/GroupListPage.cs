@@ -30,6 +30,7 @@ namespace FenroRio.Views
             // Pull-to-refresh state follows IsRefreshing, so the view model has to clear it when
             // loading ends.
             listView.SetBinding(ListView.IsRefreshingProperty, CreateBinding(vm => vm.IsRefreshing));
+            listView.RefreshCommand = new Command(async () => await Vm.OnNavigatedToAsync(Vm.CurrentParameter, Naylah.Xamarin.Services.NavigationService.NavigationMode.Refresh));
             listView.SetBinding(ListView.ItemsSourceProperty, CreateBinding(vm => vm.GroupList));
 
             Content = listView;
