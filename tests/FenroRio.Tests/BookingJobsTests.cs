@@ -40,10 +40,13 @@ namespace FenroRio.Tests
 			var item = Item("Product", $"Chalé {K}", $",\"Price\":{{\"InitialPrice\":100,\"FinalPrice\":100}},\"BookingConfigurationId\":\"{cfg}\",\"Helper\":{{\"Auxiliary\":{{\"Actions\":{{\"Booking\":true}}}}}}");
 			var phone = Member("Bia", out var user);
 			Post("Bookings", $"{{\"DataStoreId\":\"{Store}\",\"DataItemId\":\"{item}\",\"CheckInDate\":\"{month.AddDays(19):s}\",\"CheckOutDate\":\"{month.AddDays(20):s}\",\"Price\":{{\"InitialPrice\":100}},\"User\":{{\"UserApplicationInfo\":{{\"ApplicationUserId\":\"{user}\"}}}}}}");
+			Post("Bookings", $"{{\"DataStoreId\":\"{Store}\",\"DataItemId\":\"{item}\",\"CheckInDate\":\"{month.AddDays(24).AddHours(14):s}\",\"CheckOutDate\":\"{month.AddDays(25).AddHours(12):s}\",\"Price\":{{\"InitialPrice\":100}},\"User\":{{\"UserApplicationInfo\":{{\"ApplicationUserId\":\"{user}\"}}}}}}");
 			phone.OpenBySearch($"Chalé {K}");
 			phone.Do("tap Fazer Reserva");
 			phone.WaitFor("BookingEditPage");
 			Assert.Contains("[Button 20] (disabled)", phone.Screen);
+			// A night from 14:00 to 12:00 blocks its day, though it ends before the check-in hour.
+			Assert.Contains("[Button 25] (disabled)", phone.Screen);
 			phone.Do("tap 10");
 			phone.WaitFor("Reservar, Preço: R$ 100,00");
 			phone.Do("tap Reservar");

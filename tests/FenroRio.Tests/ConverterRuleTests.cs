@@ -16,5 +16,14 @@ namespace FenroRio.Tests
 			var value = new ValueFormatAsCurrencyConverter().ConvertBack(typed, typeof(decimal), null, CultureInfo.InvariantCulture);
 			Assert.Equal((decimal)expected, value);
 		}
+
+		// The title block of an item's description or of the terms is taken out; the rest of the text stays whole.
+		[Theory]
+		[InlineData("[title]Novidades[/title]Venha conhecer as Novidades.", "Venha conhecer as Novidades.")]
+		[InlineData("[title]Feira", "[title]Feira")]
+		public void TitleBlockIsTakenOutOfTheText(string text, string expected)
+		{
+			Assert.Equal(expected, new LineBreakModeLabelConverter().Convert(text, typeof(string), null, CultureInfo.InvariantCulture));
+		}
 	}
 }

@@ -128,6 +128,10 @@ namespace FenroRio.Tests
 			phone.Do("type Descrição Pães e bolos");
 			phone.Do("tap Salvar");
 			phone.WaitFor("Editar Informações Básicas | Padaria Aurora | Pães e bolos");
+			phone.Do("tap Editar Informações Básicas");
+			Assert.Contains("[Entry Documento: 11.222.333/0001-81]", phone.WaitFor("[Entry Documento: "));
+			phone.Do("tap Salvar");
+			phone.WaitFor("Editar Informações Básicas | Padaria Aurora | Pães e bolos");
 			phone.Do("tap Editar Formas de Pagamento");
 			phone.WaitFor("Aceita Dinheiro");
 			phone.Do("tap Salvar");

@@ -240,7 +240,7 @@ namespace FenroRio.Tests
 				MedicalReportList = new[] { new { Name = "Hemograma", Material = "Sangue", Attributes = new[] { new { Position = 1, Type = 1, Name = "Hemácias", Result = "6,5", Unity = "milhões/mm3" } } } } });
 			Post("SoldevoMedicalReports", new { Id = "B" + u, Protocol = "B" + u, Status = "EM ANDAMENTO", MedicalReportDate = "2026-11-05T10:00:00", ClinicId = cl, Pet = new { Id = "p2" + u, Name = "Luna" }, Responsible = new { Name = "Rita " + u } });
 			var phone = Open(Soldevo(u, "cli" + u, "abc123"), "Laudos");
-			phone.WaitFor("Pesquisar");
+			Assert.Contains("A" + u, phone.WaitFor("B" + u));
 			phone.Do("tap Pesquisar");
 			phone.Do("type Nome do responsável Rita " + u);
 			phone.Do("enter Nome do responsável");
