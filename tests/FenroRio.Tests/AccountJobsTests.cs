@@ -7,7 +7,7 @@ namespace FenroRio.Tests
 {
 	public class AccountJobsTests
 	{
-		// J2: offline when the start's navigation runs: the offline page; back online, "Conectado" and the dashboard.
+		// Offline when the start's navigation runs: the offline page; back online, "Conectado" and the dashboard.
 		[Fact]
 		public void OfflineStartWaitsForConnection()
 		{
@@ -22,7 +22,7 @@ namespace FenroRio.Tests
 			Assert.Contains("[Toast Conectado]", phone.WaitFor("DashboardPage"));
 		}
 
-		// J4: sign-out asks first ("Cancelar" keeps the user), then restarts signed out; J3: the landing's "Pular" leaves
+		// Sign-out asks first ("Cancelar" keeps the user), then restarts signed out; the landing's "Pular" leaves
 		// signed out, its "Entrar" signs in with the existing account after the identity page's message for a wrong password.
 		[Fact]
 		public void SignOutThenSignInWithExistingAccount()
@@ -55,7 +55,7 @@ namespace FenroRio.Tests
 			Assert.Contains("ApplicationUserPage", phone.WaitFor("caio.j10@example.com"));
 		}
 
-		// J36: a menu item with terms shows them first; "Voltar" leaves without recording, "Continuar" opens the item and
+		// A menu item with terms shows them first; "Voltar" leaves without recording, "Continuar" opens the item and
 		// next time it opens directly; terms updated after the acceptance are asked again.
 		[Fact]
 		public void TermsAcceptedOnceThenItemOpensDirectly()
@@ -84,7 +84,7 @@ namespace FenroRio.Tests
 		static JToken Accepted(string email) =>
 			JArray.Parse(Backend.Send(HttpMethod.Get, $"ApplicationUsers?$filter=Email eq '{email}'"))[0]["TermsOfUseAccepteds"]?.FirstOrDefault();
 
-		// J38: the built-in "Preferências" opens the switches (no user needed); a change shows its toast and is kept.
+		// The built-in "Preferências" opens the switches (no user needed); a change shows its toast and is kept.
 		[Fact]
 		public void PreferenceSwitchIsKept()
 		{

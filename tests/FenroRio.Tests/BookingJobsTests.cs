@@ -31,7 +31,7 @@ namespace FenroRio.Tests
 			return phone;
 		}
 
-		// J19: a stay picked on the calendar asks for the missing CPF and phone, then goes to the order and to "Minhas Reservas".
+		// A stay picked on the calendar asks for the missing CPF and phone, then goes to the order and to "Minhas Reservas".
 		[Fact]
 		public void BookingAsksUserDataThenJoinsOrderAndMyBookings()
 		{
@@ -69,7 +69,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"Chalé {K}", phone.WaitFor("Detalhes da Reserva"));
 		}
 
-		// J20: the slots come from the item's schedule less the appointments taken; a day without slots is refused.
+		// The slots come from the item's schedule less the appointments taken; a day without slots is refused.
 		[Fact]
 		public void AppointmentTakesFreeSlotsAndListsThem()
 		{
@@ -112,7 +112,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"Consulta {K}", phone.WaitFor("AppointmentDetailPage"));
 		}
 
-		// J28: from a company's edit page, a new opening-hours schedule is checked, saved and given to the company.
+		// From a company's edit page, a new opening-hours schedule is checked, saved and given to the company.
 		[Fact]
 		public void ScheduleIsCheckedSavedAndGivenToTheCompany()
 		{
@@ -144,7 +144,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Horário de Funcionamento: | Configuração", phone.WaitFor("DataItemEditPage"));
 		}
 
-		// J21: interest in an item of a store that takes payments asks how to pay, then the lead is registered.
+		// Interest in an item of a store that takes payments asks how to pay, then the lead is registered.
 		[Fact]
 		public void LeadAsksHowToPayThenIsRegistered()
 		{
@@ -165,7 +165,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"Entrega {K}", Backend.Send(HttpMethod.Get, $"Leads?$filter=InterestedItemId eq '{item}'"));
 		}
 
-		// J22: signing up for a vacancy tells its owner, marks the user as signed up and lists them among the subscribers.
+		// Signing up for a vacancy tells its owner, marks the user as signed up and lists them among the subscribers.
 		[Fact]
 		public void SignUpForVacancyListsTheSubscribers()
 		{
@@ -190,7 +190,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"Eva Teste se inscreveu em Vaga {K}", Backend.Send(HttpMethod.Get, "ApplicationNotifications"));
 		}
 
-		// J23: a user allowed to rate a company rates it; the rating joins the item's list and the best-rated aggregates.
+		// A user allowed to rate a company rates it; the rating joins the item's list and the best-rated aggregates.
 		[Fact]
 		public void RatingJoinsTheItemListAndTheBestRatedAggregate()
 		{

@@ -47,7 +47,7 @@ namespace FenroRio.Tests
 			return phone;
 		}
 
-		// J8: the dashboard's item, group and favourites strips, "Ver Todos", a group's sub-groups, a sub-group's items, an empty sub-group.
+		// The dashboard's item, group and favourites strips, "Ver Todos", a group's sub-groups, a sub-group's items, an empty sub-group.
 		[Fact]
 		public void DashboardStripsOpenItemAndGroupLists()
 		{
@@ -80,7 +80,7 @@ namespace FenroRio.Tests
 			Assert.Contains("[Toast Nenhum item econtrado]", phone.WaitFor("Nenhum item econtrado"));
 		}
 
-		// J8's list rules: pages of 10 load as the last row shows; with the application's closed-items switch on, an item closed
+		// The lists' rules: pages of 10 load as the last row shows; with the application's closed-items switch on, an item closed
 		// now stays (flagged) in a group's list and is left out of a list without a group filter.
 		[Fact]
 		public void ListsLoadPagesOfTenAndHideClosedItemsOutsideAGroup()
@@ -112,7 +112,7 @@ namespace FenroRio.Tests
 			}
 		}
 
-		// J9: the "Coleções" strip's tag, its child tags, a tag without items, and the items of a tag opening in the cart mode of the detail.
+		// The "Coleções" strip's tag, its child tags, a tag without items, and the items of a tag opening in the cart mode of the detail.
 		[Fact]
 		public void TagTreeLeadsToTheItemsOfATag()
 		{
@@ -136,7 +136,7 @@ namespace FenroRio.Tests
 			Assert.Contains("DataItemDetailPage: Chá Mate", phone.WaitFor("DataItemDetailPage"));
 		}
 
-		// J10: a store's detail with its children, WhatsApp, share and map; a child's detail; favourite on and off, and the limit of 10.
+		// A store's detail with its children, WhatsApp, share and map; a child's detail; favourite on and off, and the limit of 10.
 		[Fact]
 		public void ItemDetailShowsChildrenAndKeepsFavourites()
 		{
@@ -168,7 +168,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Você já atingiu o número máximo de 10 itens nos seus favoritos");
 		}
 
-		// J11: options of a grid with their stock, an option out of stock, two units of the other into the local cart as "ITEM - OPTION".
+		// Options of a grid with their stock, an option out of stock, two units of the other into the local cart as "ITEM - OPTION".
 		[Fact]
 		public void VariationChoiceAddsTheOptionToTheCart()
 		{
@@ -197,7 +197,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"[Toast Caneca {k} - Azul adicionado no carrinho!]", phone.WaitFor("adicionado no carrinho"));
 		}
 
-		// J16: every typed text searches the store's items; a result opens its detail; a text without matches empties the list.
+		// Every typed text searches the store's items; a result opens its detail; a text without matches empties the list.
 		[Fact]
 		public void SearchFindsItemsByText()
 		{
@@ -212,7 +212,7 @@ namespace FenroRio.Tests
 			Assert.DoesNotContain($"Café {k}", phone.Do($"type Buscar {k}zz"));
 		}
 
-		// J32: a document category lists its documents, filters them by type and opens one; a category without documents says so.
+		// A document category lists its documents, filters them by type and opens one; a category without documents says so.
 		[Fact]
 		public void DocumentCategoryListsItsDocuments()
 		{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace FenroRio.Tests
 {
-	// Rules that the price and fee entries rest on (J27 item price, J29 delivery fees).
+	// Rules that the price and fee entries rest on (item price, delivery fees).
 	public class ConverterRuleTests
 	{
 		[Theory]

@@ -18,7 +18,7 @@ namespace FenroRio.Tests
 
 		static JObject App() => (JObject)JArray.Parse(Backend.Send(HttpMethod.Get, "Applications")).First(a => (string)a["AppId"] == "APP_ID_PLACEHOLDER");
 
-		// J26: a notification sent through the backend reaches the signed-in device as a push, one sent while the phone was off
+		// A notification sent through the backend reaches the signed-in device as a push, one sent while the phone was off
 		// once it starts again; tapping it opens the newest notification; the dashboard bell opens the list, newest first,
 		// where "mark all" marks every one read.
 		[Fact]
@@ -46,7 +46,7 @@ namespace FenroRio.Tests
 			Assert.Equal(2, read.Count(n => (bool?)n.SelectToken("ReadData.Read") == true));
 		}
 
-		// J25: a publication on the dashboard's feed strip opens its detail, which the user shares.
+		// A publication on the dashboard's feed strip opens its detail, which the user shares.
 		[Fact]
 		public void FeedPublicationOpensDetailToShare()
 		{
@@ -59,7 +59,7 @@ namespace FenroRio.Tests
 			Assert.Contains("[opens] share \"Feira de verão\": Venha conhecer as novidades.", phone.Do("tap Compartilhar"));
 		}
 
-		// J26/J25: a tapped notification opens what its type names: a message or a system notice its detail, a
+		// A tapped notification opens what its type names: a message or a system notice its detail, a
 		// publication the publication.
 		[Fact]
 		public void NotificationOpensByType()
@@ -80,7 +80,7 @@ namespace FenroRio.Tests
 			}
 		}
 
-		// J37: "Sobre o App" shows who made the app; "A empresa" shows the company and calls it; the WhatsApp menu item
+		// "Sobre o App" shows who made the app; "A empresa" shows the company and calls it; the WhatsApp menu item
 		// tells when the company has no number; a web page menu item opens its address.
 		[Fact]
 		public void AboutCompanyWhatsAppAndWebPage()
@@ -103,7 +103,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Atendimento das 8h às 18h");
 		}
 
-		// J34: the subscribers of an inscription item, one subscriber's profile, and a chat whose messages come back
+		// The subscribers of an inscription item, one subscriber's profile, and a chat whose messages come back
 		// from the backend when it is opened again; an empty message is not sent.
 		[Fact]
 		public void SubscribersProfileAndChat()

@@ -64,7 +64,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("VER PEDIDO");
 		}
 
-		// J12: two items in the SQLite cart as "ITEM - OPTION" lines, "VER PEDIDO", the zenrofen confirmation, an observation,
+		// Two items in the SQLite cart as "ITEM - OPTION" lines, "VER PEDIDO", the zenrofen confirmation, an observation,
 		// "Ir para Fatura": a bank slip first sends the user without CPF to the profile, then is created; a card invoice opens
 		// its secure page and the thanks page. The order is on the server with its lines, and its invoices stay pending.
 		[Fact]
@@ -109,7 +109,7 @@ namespace FenroRio.Tests
 			Assert.All(invoices, i => Assert.Equal("pending", (string)i["Status"]));
 		}
 
-		// J13: "Meus pedidos" lists the user's orders; the one on its way opens in track mode with its invoices; an open one is closed;
+		// "Meus pedidos" lists the user's orders; the one on its way opens in track mode with its invoices; an open one is closed;
 		// "Selecionar Cliente" lists the customers and adds one (a nameless one is refused).
 		[Fact]
 		public void MyOrdersTrackingAndCustomers()
@@ -153,7 +153,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("marta.lia@example.com");
 		}
 
-		// J14: an order awaiting the store is canceled; one placed in the app and completed by the store, within the store's
+		// An order awaiting the store is canceled; one placed in the app and completed by the store, within the store's
 		// refund days, asks for a refund from its line (a reason is required).
 		[Fact]
 		public void CancelOrderAndAskRefund()
@@ -242,7 +242,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Não é possível cancelar este pedido");
 		}
 
-		// J29: the administrator of a company adds delivery fee bands from the item's menu, edits and deletes one; a band shorter
+		// The administrator of a company adds delivery fee bands from the item's menu, edits and deletes one; a band shorter
 		// than the last one is refused.
 		[Fact]
 		public void DeliveryFeesOfACompany()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FenroRio.Tests
 {
-	// J27, J30, J31, J33: the user's own items, reached from the profile's "Meus …" entries.
+	// The user's own items, reached from the profile's "Meus …" entries.
 	public class OwnItemJobsTests
 	{
 		const string Store = "3b0e6a52-6f0c-4c58-9a57-2f1d6c0a0002";
@@ -57,7 +57,7 @@ namespace FenroRio.Tests
 			return phone;
 		}
 
-		// J27: "Meus Produtos" lists the user's item; "Novo Produto" opens the edit page, whose checks list what is missing; a filled item is saved and listed.
+		// "Meus Produtos" lists the user's item; "Novo Produto" opens the edit page, whose checks list what is missing; a filled item is saved and listed.
 		[Fact]
 		public void NewProductIsCheckedSavedAndListed()
 		{
@@ -87,7 +87,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Pão de Queijo", screen);
 		}
 
-		// The rules under J27/J30: "Meus {tipo}" shows only for types with own items; "Gerenciar" shows for a collaborator, not for the item's owner alone.
+		// The rules of own items: "Meus {tipo}" shows only for types with own items; "Gerenciar" shows for a collaborator, not for the item's owner alone.
 		[Fact]
 		public void OwnEntriesFollowCollaboration()
 		{
@@ -108,7 +108,7 @@ namespace FenroRio.Tests
 			Assert.DoesNotContain("Gerenciar", phone.WaitFor("DataItemDetailPage: Cesta Rosa"));
 		}
 
-		// J27: "Gerenciar" on a company the user collaborates on (its menu shows its phone): the workflow pages check and save (the CNPJ typed keeps its mask), the main image is changed.
+		// "Gerenciar" on a company the user collaborates on (its menu shows its phone): the workflow pages check and save (the CNPJ typed keeps its mask), the main image is changed.
 		[Fact]
 		public void CompanyIsManagedThroughItsMenu()
 		{
@@ -149,7 +149,7 @@ namespace FenroRio.Tests
 			Assert.EndsWith(".png", (string)item["MediaImageData"]["WideImageUri"]);
 		}
 
-		// J30: the company's administrators: the e-mail checks, then the added administrator sees "Gerenciar" on the item.
+		// The company's administrators: the e-mail checks, then the added administrator sees "Gerenciar" on the item.
 		[Fact]
 		public void AddedAdministratorManagesTheItem()
 		{
@@ -175,7 +175,7 @@ namespace FenroRio.Tests
 			Assert.Contains("[Toolbar Gerenciar]", other.Screen);
 		}
 
-		// J31: the gallery opened from the detail holds the main image's slot; reloaded without images it says so and closes; an admin uploads a picked image.
+		// The gallery opened from the detail holds the main image's slot; reloaded without images it says so and closes; an admin uploads a picked image.
 		[Fact]
 		public void GalleryShowsAndUploadsImages()
 		{
@@ -207,7 +207,7 @@ namespace FenroRio.Tests
 			Assert.Equal(2, Where("DataItemMedias", "DataItemId", id).Count);
 		}
 
-		// J33: a pet's vaccination cards: the name check, two new cards, an edit and a delete.
+		// A pet's vaccination cards: the name check, two new cards, an edit and a delete.
 		[Fact]
 		public void VaccinationCardsAreCreatedEditedAndDeleted()
 		{

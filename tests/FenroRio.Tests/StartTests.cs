@@ -7,7 +7,7 @@ namespace FenroRio.Tests
 {
 	public class StartTests
 	{
-		// The start and J1: splash, introduction on the first launch, then the seeded application's dashboard with its bottom
+		// The start: splash, introduction on the first launch, then the seeded application's dashboard with its bottom
 		// menu; the next launch goes straight to the dashboard.
 		[Fact]
 		public void StartShowsIntroductionOnlyOnFirstLaunch()
@@ -18,7 +18,7 @@ namespace FenroRio.Tests
 			Assert.DoesNotContain("IntroductionPage", new Device(deviceDir: phone.DeviceDir).Screen);
 		}
 
-		// J3: a gated action asks for the login; the account made on the identity pages comes back signed in and stays
+		// A gated action asks for the login; the account made on the identity pages comes back signed in and stays
 		// signed in after a restart.
 		[Fact]
 		public void SignUpThroughIdentityPagesSignsIn()

@@ -13,7 +13,7 @@ namespace FenroRio.Tests
 
 		static Device Profile(string email) => new Device().SignedIn("Ana", email);
 
-		// J15: the address list (with the device's current location), a new address by postal code, its checks, saving it as the preferred one.
+		// The address list (with the device's current location), a new address by postal code, its checks, saving it as the preferred one.
 		[Fact]
 		public void AddressByPostalCodeIsSavedAndListed()
 		{
@@ -51,7 +51,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("pois está marcado como o preferêncial");
 		}
 
-		// J17: a person's phones from its edit page: the list, a new WhatsApp number, a wrong SMS code refused, the code the backend sent saves it.
+		// A person's phones from its edit page: the list, a new WhatsApp number, a wrong SMS code refused, the code the backend sent saves it.
 		[Fact]
 		public void PhoneIsSavedWithTheSmsCodeAndListed()
 		{
@@ -107,7 +107,7 @@ namespace FenroRio.Tests
 			Assert.Contains("- 2133334444", phone.Screen);
 		}
 
-		// J18: "Meus dados": a wrong CPF is refused, a right one and a birth date picked on the date picker save the profile, the profile
+		// "Meus dados": a wrong CPF is refused, a right one and a birth date picked on the date picker save the profile, the profile
 		// page shows the phone number; a new photo is uploaded.
 		[Fact]
 		public void ProfileIsSavedAndShowsThePhone()
@@ -147,7 +147,7 @@ namespace FenroRio.Tests
 			Assert.Equal(new DateTime(1990, 3, 15), ((DateTime)user["BirthDay"]).Date);
 		}
 
-		// J35: invitations from the menu: by e-mail (sent) and by phone (WhatsApp), listed, with its checks.
+		// Invitations from the menu: by e-mail (sent) and by phone (WhatsApp), listed, with its checks.
 		[Fact]
 		public void InvitationsByEmailAndPhone()
 		{
@@ -170,7 +170,7 @@ namespace FenroRio.Tests
 			Assert.Contains("[opens] share", phone.Do("tap Compartilhar"));
 		}
 
-		// J35 checks: empty, invalid, already added and own e-mail are refused with their message.
+		// The invitation's checks: empty, invalid, already added and own e-mail are refused with their message.
 		[Fact]
 		public void InvitationChecks()
 		{

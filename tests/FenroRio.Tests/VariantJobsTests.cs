@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FenroRio.Tests
 {
-	// Jobs of the other company variants (J5, J6, J7, J39–J42); each phone selects its variant before the start.
+	// Jobs of the other company variants; each phone selects its variant before the start.
 	public class VariantJobsTests
 	{
 		static string Uid() => Guid.NewGuid().ToString("N")[..8];
@@ -58,7 +58,7 @@ namespace FenroRio.Tests
 			return phone;
 		}
 
-		// J5: field checks, wrong password, then the partner login joins the clinic group; the next start signs in silently.
+		// Field checks, wrong password, then the partner login joins the clinic group; the next start signs in silently.
 		[Fact]
 		public void SoldevoPartnerLoginJoinsGroupAndIsSilentOnNextStart()
 		{
@@ -86,7 +86,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Cadastro da clínica", Open(again, "Cadastro da clínica").WaitFor("Nome Fantasia"));
 		}
 
-		// J5 (Evrodex): empty fields, a refused login, then the partner's modules as menu items.
+		// Evrodex: empty fields, a refused login, then the partner's modules as menu items.
 		[Fact]
 		public void EvrodexLoginAddsPartnerModulesToMenu()
 		{
@@ -117,7 +117,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Férias " + u, phone.Screen);
 		}
 
-		// J6 (TelmeLin): the profile group is asked before the dashboard; the choice is confirmed and kept on the user.
+		// TelmeLin: the profile group is asked before the dashboard; the choice is confirmed and kept on the user.
 		[Fact]
 		public void TelmeLinChoosesProfileGroup()
 		{
@@ -139,7 +139,7 @@ namespace FenroRio.Tests
 			Assert.Contains("Músicos " + u, UserJson($"tel{u}@example.com"));
 		}
 
-		// J7 (FabricaApp): the segment list, the switch restarts the start in the chosen app; the menu's segment item and the QR code pick another.
+		// FabricaApp: the segment list, the switch restarts the start in the chosen app; the menu's segment item and the QR code pick another.
 		[Fact]
 		public void FabricaAppSelectsApplicationBySegmentAndQrCode()
 		{
@@ -160,7 +160,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("SEGMENTO SELECIONADO: | FARMÁCIA BRISA");
 		}
 
-		// J7 (ZendaNia): the start offers the variant's choice list; the dashboard's segment bar switches to another, but not with a cart open.
+		// ZendaNia: the start offers the variant's choice list; the dashboard's segment bar switches to another, but not with a cart open.
 		[Fact]
 		public void ZendaniaChoosesFromItsAppList()
 		{
@@ -188,7 +188,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Não é possível mudar de segmento no momento, pois você possui um carrinho em aberto");
 		}
 
-		// J39: the responsible's active pets, the name filter, the detail and its reports; then the responsible's registration (J42).
+		// The responsible's active pets, the name filter, the detail and its reports; then the responsible's registration.
 		[Fact]
 		public void SoldevoResponsibleSeesPetsAndTheirReports()
 		{
@@ -214,7 +214,7 @@ namespace FenroRio.Tests
 			phone.Do("enter Nome do paciente");
 			phone.WaitFor("L" + u);
 
-			// J42: the responsible's registration, completed from the postal code; an active pet turned off there leaves "Meus animais".
+			// The responsible's registration, completed from the postal code; an active pet turned off there leaves "Meus animais".
 			Open(phone, "Meu cadastro").WaitFor("Salvar");
 			phone.Do("tap Animais");
 			Assert.Contains("[Switch Ativo on]", phone.Do("tap Bolinha"));
@@ -229,7 +229,7 @@ namespace FenroRio.Tests
 			Assert.DoesNotContain("Bolinha", phone.Screen);
 		}
 
-		// J40: reports searched by name, one still in progress, an unknown protocol, the detail and its PDF.
+		// Reports searched by name, one still in progress, an unknown protocol, the detail and its PDF.
 		[Fact]
 		public void SoldevoClinicSearchesReportsAndDownloadsPdf()
 		{
@@ -258,7 +258,7 @@ namespace FenroRio.Tests
 			Assert.Contains($"A{u}.pdf", phone.Do("tap Download"));
 		}
 
-		// J41: the clinic's collects and a new request, listed with the date the partner recorded.
+		// The clinic's collects and a new request, listed with the date the partner recorded.
 		[Fact]
 		public void SoldevoClinicCreatesCollect()
 		{
@@ -278,7 +278,7 @@ namespace FenroRio.Tests
 			phone.WaitFor("Data da solicitação: " + DateTime.Now.ToString("dd/MM/yyyy"));
 		}
 
-		// J42: clinic registration (unknown postal code, update under review), password change and the satisfaction survey.
+		// Clinic registration (unknown postal code, update under review), password change and the satisfaction survey.
 		[Fact]
 		public void SoldevoClinicUpdatesRegistrationPasswordAndAnswersSurvey()
 		{
