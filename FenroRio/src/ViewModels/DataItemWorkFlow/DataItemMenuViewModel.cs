@@ -300,23 +300,12 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
                 // Must run before the checks below, since they read the flags it fills in.
                 LoadActionAdminUserAvailable();
 
-                // One page is shared by the product, service and food entries; each block builds
+                // One page is shared by the product, service and food entries; each entry builds
                 // its own parameter object carrying its own Type.
                 var dateItemEditPage = new DataItemEditPage();
-                var dataItemEditParameter = new DataItemEditParameter()
-                {
-                    CurrentDataItem = new DataItem()
-                    {
-                       ApplicationUserId = CurrentApplicationUser.Id,
-                       DataStoreId = CurrentApplication.DataStoreId,
-                       ParentId = CurrentNewDataItem.Id,
-                       Visible = true
-                    }
-                };
 
                 if (CurrentActionAdminUserAvailable.AddProduct)
                 {
-                    dataItemEditParameter = NewChildItemParameter(DataItemEnums.DataItemType.Product.ToString());
                     navItems.Add(new NavMenuItem()
                     {
                         Title = "Adicionar Produto",
@@ -325,14 +314,13 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
                         NavigationInfo = new NavigationInfo()
                         {
                             Page = dateItemEditPage,
-                            Parameter = dataItemEditParameter
+                            Parameter = NewChildItemParameter(DataItemEnums.DataItemType.Product.ToString())
                         }
                     });
                 }
 
                 if (CurrentActionAdminUserAvailable.AddService)
                 {
-                    dataItemEditParameter = NewChildItemParameter(DataItemEnums.DataItemType.Service.ToString());
                     navItems.Add(new NavMenuItem()
                     {
                         Title = "Adicionar Serviço",
@@ -341,14 +329,13 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
                         NavigationInfo = new NavigationInfo()
                         {
                             Page = dateItemEditPage,
-                            Parameter = dataItemEditParameter
+                            Parameter = NewChildItemParameter(DataItemEnums.DataItemType.Service.ToString())
                         }
                     });
                 }
 
                 if (CurrentActionAdminUserAvailable.AddEat)
                 {
-                    dataItemEditParameter = NewChildItemParameter(DataItemEnums.DataItemType.Food.ToString());
                     navItems.Add(new NavMenuItem()
                     {
                         Title = "Adicionar Comida",
@@ -357,7 +344,7 @@ namespace FenroRio.ViewModels.DataItemWorkFlow
                         NavigationInfo = new NavigationInfo()
                         {
                             Page = dateItemEditPage,
-                            Parameter = dataItemEditParameter
+                            Parameter = NewChildItemParameter(DataItemEnums.DataItemType.Food.ToString())
                         }
                     });
                 }
