@@ -52,9 +52,9 @@ namespace FenroRio.ViewModels
 
         async System.Threading.Tasks.Task LoadData(int skip = 0)
         {
-            // Only bookings whose user matches the current application user are requested; take is
-            // fixed at 10, matching DefaultSkip.
-            var bookingListResponse = await BookingService.GetAllByDataStoreId(CurrentApplication.DataStoreId, x => x.User.UserApplicationInfo.ApplicationUserId == CurrentApplicationUser.Id, skip: skip, take: 10);
+            // Only bookings whose user matches the current application user are requested, a page
+            // of DefaultSkip at a time.
+            var bookingListResponse = await BookingService.GetAllByDataStoreId(CurrentApplication.DataStoreId, x => x.User.UserApplicationInfo.ApplicationUserId == CurrentApplicationUser.Id, skip: skip, take: DefaultSkip);
 
             BookingListService = bookingListResponse;
             // An empty list is replaced by a new collection, while later pages are appended item
