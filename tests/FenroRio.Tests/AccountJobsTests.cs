@@ -8,6 +8,7 @@ namespace FenroRio.Tests
 	public class AccountJobsTests
 	{
 		// Offline when the start's navigation runs: the offline page; back online, "Conectado" and the dashboard.
+		// A later drop and return of the network leaves the user where they are.
 		[Fact]
 		public void OfflineStartWaitsForConnection()
 		{
@@ -20,6 +21,12 @@ namespace FenroRio.Tests
 			phone.WaitFor("Ops! Você não está conectado");
 			phone.Do("network on");
 			Assert.Contains("[Toast Conectado]", phone.WaitFor("DashboardPage"));
+			phone.Do("tap #2");
+			phone.WaitFor("SearchDataItemPage");
+			phone.Do("network off");
+			phone.Do("network on");
+			phone.Do("wait 1500");
+			Assert.Contains("== SearchDataItemPage", phone.Do("screen"));
 		}
 
 		// Sign-out asks first ("Cancelar" keeps the user), then restarts signed out; the landing's "Pular" leaves

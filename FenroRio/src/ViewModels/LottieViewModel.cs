@@ -30,8 +30,8 @@ namespace FenroRio.ViewModels
 
         public LottieViewModel()
         {
-            // The handler is attached for the whole life of the view model and is never detached
-            // here, so it keeps firing after the user leaves the screen.
+            // The handler is attached again on each arrival and detached once internet access
+            // returns, so it does not fire after the user leaves the screen.
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
         }
 
@@ -40,6 +40,8 @@ namespace FenroRio.ViewModels
             // A cast rather than a fallback: a null parameter leaves no callback, and the handler
             // below tolerates that.
             CurrentLottieParameter = (LottieParameter)parameter;
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
+            Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
         }
 
         void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
@@ -49,6 +51,7 @@ namespace FenroRio.ViewModels
 
             if (hasInternet)
             {
+                Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
                 UserDialogService.Toast("Conectado");
 
                 if (CurrentLottieParameter?.LottieCallbackParameter?.CallBackType == CallBackType.Connectivity)
