@@ -1293,12 +1293,12 @@ namespace FenroRio.ViewModels
 
                     // This is the line for the item being created. FromItem has no Id because the
                     // item is not saved yet. The detail page receives SaveCurrentDataItem = true
-                    // and saves it there.
+                    // and saves it there, so the line takes the typed price as that save stores it.
                     var currentFItem = new FinancialRequestItem()
                     {
                         Price = new Price()
                         {
-                            InitialPrice = CurrentNewDataItem.Price.InitialPrice ?? 0
+                            InitialPrice = _initialPrice > 0 ? _initialPrice : CurrentNewDataItem.Price.InitialPrice ?? 0
                         },
                         Quantity = 1,
                         IsEditableQuantity = false,
