@@ -90,7 +90,7 @@ namespace FenroRio.ViewModels
                         LastSkip = LastSkip + DefaultSkip;
                         await LoadData(LastSkip);
                     }
-                    catch (Exception ex) { await Services.Dialog.DialogExceptionService.Show(ex); }
+                    catch (Exception ex) { LastSkip -= DefaultSkip; await Services.Dialog.DialogExceptionService.Show(ex); }
                     finally { IsBusy = false; }
                 });
             }

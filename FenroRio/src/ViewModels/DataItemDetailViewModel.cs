@@ -394,6 +394,7 @@ namespace FenroRio.ViewModels
                 }
                 catch (Exception ex)
                 {
+                    LastSkip -= DefaultChildSkip;
                     await DialogExceptionService.Show(ex);
                 }
                 finally

@@ -136,13 +136,14 @@ namespace FenroRio.ViewModels
                     try
                     {
                         IsBusy = true;
-                        // Skip grows before the call and is not rolled back on failure, so a
-                        // failed page is not asked for again.
+                        // Skip grows before the call and goes back in the catch, so a failed
+                        // page is asked for again on the next load-more.
                         CurrentDataItemList.LastSkip += DefaultSkip;
                         await LoadData(skip: CurrentDataItemList.LastSkip);
                     }
                     catch (Exception ex)
                     {
+                        CurrentDataItemList.LastSkip -= DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally

@@ -256,6 +256,8 @@ namespace FenroRio.ViewModels
             }
             catch (Exception ex)
             {
+                if (skip > 0)
+                    CurrentDataItemList.LastSkip -= DefaultSkip;
                 await DialogExceptionService.Show(ex);
             }
         }

@@ -142,6 +142,7 @@ namespace FenroRio.ViewModels
                     }
                     catch (Exception exception)
                     {
+                        LastSkip -= DefaultSkip;
                         await DialogExceptionService.Show(exception);
                     }
                     finally

@@ -224,6 +224,7 @@ namespace FenroRio.ViewModels
                         }
                         catch (Exception ex)
                         {
+                            LastSkip -= 6;
                             await DialogExceptionService.Show(ex);
                         }
                         finally

@@ -334,6 +334,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        CurrentDashboardItens.Feed.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -403,6 +404,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -495,6 +497,8 @@ namespace FenroRio.ViewModels.Dashboard
             }
             catch (Exception ex)
             {
+                if (skip > 0)
+                    menuitem.Itens.LastSkip -= DashboardItens.DefaultSkip;
                 await DialogExceptionService.Show(ex);
             }
             finally
@@ -649,6 +653,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[DataItemLoadMoreParameter.Index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -715,6 +720,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -793,6 +799,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -868,6 +875,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -935,6 +943,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
@@ -981,6 +990,7 @@ namespace FenroRio.ViewModels.Dashboard
                     }
                     catch (Exception ex)
                     {
+                        MenuDashboardItens[index].Itens.LastSkip -= DashboardItens.DefaultSkip;
                         await DialogExceptionService.Show(ex);
                     }
                     finally
